@@ -1,0 +1,274 @@
+using Microsoft.HomeServer.Controls;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Properties;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
+{
+    public class WireframeAdvancedSize : UserControl
+    {
+        private IContainer components = null;
+
+        public WireframeAdvancedSize()
+        {
+            this.InitializeComponent();
+
+            this.labelSize.Text = Resources.Size;
+
+            /* Wizard description */
+            labelDesc.Text = Resources.WireframeWizardAdvancedDesc
+                + Environment.NewLine
+                + Environment.NewLine
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_3_5) + " (" + 70.0 + ", " + 35.0 + ", " + -100.0 + ")"
+                + Environment.NewLine
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_5_25) + " (" + 100.0 + ", " + 50.0 + ", " + -150.0 + ")"
+                + Environment.NewLine
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_MULTI) + " (" + 100.0 + ", " + 70.0 + ", " + -100.0 + ")";
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(WireframeAdvancedSize));
+            labelSize = new Microsoft.HomeServer.Controls.PropertyPageSectionLabel();
+            line1 = new Microsoft.HomeServer.Controls.Line();
+            wizardPageFieldLabel6 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            X = new Microsoft.HomeServer.Controls.WizardPageTextBox();
+            wizardPageFieldLabel7 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            Y = new Microsoft.HomeServer.Controls.WizardPageTextBox();
+            wizardPageFieldLabel8 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            Z = new Microsoft.HomeServer.Controls.WizardPageTextBox();
+            labelDesc = new Microsoft.HomeServer.Common.Client.NormalText();
+            SuspendLayout();
+            // 
+            // labelSize
+            // 
+            labelSize.AccessibleDescription = null;
+            labelSize.AccessibleName = null;
+            resources.ApplyResources(labelSize, "labelSize");
+            labelSize.BackColor = Color.Transparent;
+            labelSize.ForeColor = Color.FromArgb(17, 42, 74);
+            labelSize.Name = "labelSize";
+            // 
+            // line1
+            // 
+            line1.AccessibleDescription = null;
+            line1.AccessibleName = null;
+            resources.ApplyResources(line1, "line1");
+            line1.BackColor = Color.FromArgb(190, 213, 232);
+            line1.BackgroundImage = null;
+            line1.Color = Color.FromArgb(190, 213, 232);
+            line1.Font = null;
+            line1.Name = "line1";
+            // 
+            // wizardPageFieldLabel6
+            // 
+            wizardPageFieldLabel6.AccessibleDescription = null;
+            wizardPageFieldLabel6.AccessibleName = null;
+            resources.ApplyResources(wizardPageFieldLabel6, "wizardPageFieldLabel6");
+            wizardPageFieldLabel6.BackColor = Color.Transparent;
+            wizardPageFieldLabel6.ForeColor = Color.FromArgb(17, 42, 74);
+            wizardPageFieldLabel6.Name = "wizardPageFieldLabel6";
+            wizardPageFieldLabel6.UseMnemonic = false;
+            // 
+            // X
+            // 
+            X.AccessibleDescription = null;
+            X.AccessibleName = null;
+            resources.ApplyResources(X, "X");
+            X.BackgroundImage = null;
+            X.BorderStyle = BorderStyle.FixedSingle;
+            X.ForeColor = Color.FromArgb(64, 64, 64);
+            X.Name = "X";
+            X.TextChanged += new EventHandler(Sizes_Changed);
+            X.KeyPress += new KeyPressEventHandler(OnlyNumbersKeyPressed);
+            // 
+            // wizardPageFieldLabel7
+            // 
+            wizardPageFieldLabel7.AccessibleDescription = null;
+            wizardPageFieldLabel7.AccessibleName = null;
+            resources.ApplyResources(wizardPageFieldLabel7, "wizardPageFieldLabel7");
+            wizardPageFieldLabel7.BackColor = Color.Transparent;
+            wizardPageFieldLabel7.ForeColor = Color.FromArgb(17, 42, 74);
+            wizardPageFieldLabel7.Name = "wizardPageFieldLabel7";
+            wizardPageFieldLabel7.UseMnemonic = false;
+            // 
+            // Y
+            // 
+            Y.AccessibleDescription = null;
+            Y.AccessibleName = null;
+            resources.ApplyResources(Y, "Y");
+            Y.BackgroundImage = null;
+            Y.BorderStyle = BorderStyle.FixedSingle;
+            Y.ForeColor = Color.FromArgb(64, 64, 64);
+            Y.Name = "Y";
+            Y.TextChanged += new EventHandler(Sizes_Changed);
+            Y.KeyPress += new KeyPressEventHandler(OnlyNumbersKeyPressed);
+            // 
+            // wizardPageFieldLabel8
+            // 
+            wizardPageFieldLabel8.AccessibleDescription = null;
+            wizardPageFieldLabel8.AccessibleName = null;
+            resources.ApplyResources(wizardPageFieldLabel8, "wizardPageFieldLabel8");
+            wizardPageFieldLabel8.BackColor = Color.Transparent;
+            wizardPageFieldLabel8.ForeColor = Color.FromArgb(17, 42, 74);
+            wizardPageFieldLabel8.Name = "wizardPageFieldLabel8";
+            wizardPageFieldLabel8.UseMnemonic = false;
+            // 
+            // Z
+            // 
+            Z.AccessibleDescription = null;
+            Z.AccessibleName = null;
+            resources.ApplyResources(Z, "Z");
+            Z.BackgroundImage = null;
+            Z.BorderStyle = BorderStyle.FixedSingle;
+            Z.ForeColor = Color.FromArgb(64, 64, 64);
+            Z.Name = "Z";
+            Z.TextChanged += new EventHandler(Sizes_Changed);
+            Z.KeyPress += new KeyPressEventHandler(OnlyNumbersKeyPressed);
+            // 
+            // labelDesc
+            // 
+            labelDesc.AccessibleDescription = null;
+            labelDesc.AccessibleName = null;
+            resources.ApplyResources(labelDesc, "labelDesc");
+            labelDesc.BackColor = Color.Transparent;
+            labelDesc.ForeColor = Color.FromArgb(34, 84, 148);
+            labelDesc.Name = "labelDesc";
+            // 
+            // WireframeAdvancedSize
+            // 
+            AccessibleDescription = null;
+            AccessibleName = null;
+            resources.ApplyResources(this, "$this");
+            AutoScaleMode = AutoScaleMode.Font;
+            BackColor = Color.Transparent;
+            BackgroundImage = null;
+            Controls.Add(labelDesc);
+            Controls.Add(wizardPageFieldLabel8);
+            Controls.Add(Z);
+            Controls.Add(wizardPageFieldLabel7);
+            Controls.Add(Y);
+            Controls.Add(wizardPageFieldLabel6);
+            Controls.Add(X);
+            Controls.Add(labelSize);
+            Controls.Add(line1);
+            Font = null;
+            Name = "WireframeAdvancedSize";
+            ParentChanged += new EventHandler(WireframeAdvancedSize_ParentChanged);
+            ResumeLayout(false);
+            PerformLayout();
+
+        }
+
+        #endregion
+
+        private PropertyPageSectionLabel labelSize;
+        private Line line1;
+        private WizardPageFieldLabel wizardPageFieldLabel6;
+        private WizardPageFieldLabel wizardPageFieldLabel7;
+        private WizardPageFieldLabel wizardPageFieldLabel8;
+        private WizardPageTextBox X;
+        private WizardPageTextBox Y;
+        private WizardPageTextBox Z;
+        private Microsoft.HomeServer.Common.Client.NormalText labelDesc;
+
+        /// <summary>
+        /// Get the user defined size
+        /// </summary>
+        /// <returns>Point3d</returns>
+        public Point3d GetSize()
+        {
+            double x, y, z;
+            if (X.Text != "" && X.Text != "-" && Y.Text != "" && Y.Text != "-" && Z.Text != "" && Z.Text != "-"
+                && Double.TryParse(X.Text, out x) && Double.TryParse(Y.Text, out y) && Double.TryParse(Z.Text, out z))
+                return new Point3d(x, y, z);
+
+            return new Point3d();
+        }
+
+        /// <summary>
+        /// Set the sizes.
+        /// </summary>
+        /// <param name="size">Size from drop-down list</param>
+        public void SetSize(DRIVE_BAY_SIZE size)
+        {
+            this.X.Enabled = true;
+            this.Y.Enabled = true;
+            this.Z.Enabled = true;
+
+            switch (size)
+            {
+                case DRIVE_BAY_SIZE.SIZE_3_5:
+                    X.Text = (70.0).ToString();
+                    Y.Text = (35.0).ToString();
+                    Z.Text = (-100.0).ToString();
+                    break;
+
+                case DRIVE_BAY_SIZE.SIZE_5_25:
+                    X.Text = (100.0).ToString();
+                    Y.Text = (50.0).ToString();
+                    Z.Text = (-150.0).ToString();
+                    break;
+
+                case DRIVE_BAY_SIZE.SIZE_MULTI:
+                    X.Text = (100.0).ToString();
+                    Y.Text = (70.0).ToString();
+                    Z.Text = (-100.0).ToString();
+                    break;
+            }
+        }
+
+        private void OnlyNumbersKeyPressed(object sender, KeyPressEventArgs e)
+        {
+            char key = e.KeyChar;
+            e.Handled = (!char.IsDigit(key) && !char.IsControl(key) && (key != char.Parse("-")));
+        }
+
+        private void Sizes_Changed(object sender, EventArgs e)
+        {
+            /* Check, if values changed */
+            double x, y, z;
+            if (X.Text != "" && X.Text != "-" && Y.Text != "" && Y.Text != "-" && Z.Text != "" && Z.Text != "-"
+                && Double.TryParse(X.Text, out x) && Double.TryParse(Y.Text, out y) && Double.TryParse(Z.Text, out z))
+                ((WireframeWizardForm)ParentForm).NewDriveBaySizeAdv = new Point3d(x, y, z);
+        }
+
+        private void WireframeAdvancedSize_ParentChanged(object sender, EventArgs e)
+        {
+            /* On visibility state changed */
+            if ((this.Parent != null) && (this.Parent.Controls.Contains(((WireframeWizardForm)ParentForm).BasicControls[1])))
+            {
+                /* Disable the size fields, if user defined size is empty */
+                if (X.Text == "" || X.Text == "-" || Y.Text == "" || Y.Text == "-" || Z.Text == "" || Z.Text == "-")
+                {
+                    X.Enabled = false;
+                    Y.Enabled = false;
+                    Z.Enabled = false;
+                }
+                else
+                {
+                    X.Enabled = true;
+                    Y.Enabled = true;
+                    Z.Enabled = true;
+                }
+            }            
+        }
+    }
+}
