@@ -48,7 +48,7 @@ namespace JalraNo.DiskMgt.Common.Ipc
                 transportProperties["secure"] = "True";
 
                 fooBarChannel = new IpcChannel(transportProperties, deserializationProvider, serializationProvider);
-                ChannelServices.RegisterChannel(fooBarChannel, true);
+                ChannelServices.RegisterChannel(fooBarChannel, false);
             }
             catch (Exception ex)
             {
@@ -97,7 +97,7 @@ namespace JalraNo.DiskMgt.Common.Ipc
                 transportProperties["secure"] = "True";
 
                 fooBarChannel = new IpcChannel(transportProperties, serializationProvider, deserializationProvider);
-                ChannelServices.RegisterChannel(fooBarChannel, true);
+                ChannelServices.RegisterChannel(fooBarChannel, false);
             }
             catch (Exception ex)
             {

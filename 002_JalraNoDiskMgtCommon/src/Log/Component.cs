@@ -58,5 +58,37 @@ namespace JalraNo.DiskMgt.Common.Log
         LicenseExpired,
         #endregion _______________
         ApplicationFolder = 60,
+
+        // Event IDs of the service.
+        Setup = 7,
+        Timer = 8,
+        Observer = 9,
+        Watcher = 15,
+        LogicalDisk = 16,
+        Smart = 17,
+        DiskUpdate = 18,
+        WhsPlugin = 24,
+        Disk = 32,
+        Core = 33,
+        Globals = 34,
+
+        // Event IDs of the main tab and the console.
+        MainTab = 43,
+        DiskMgt = 44,
+        StorageHardeware = 45,
+        CoreUI = 46,
+        DiskOperation = 47,
+        EventLog = 62,
+        ServiceConnection = 70,
+        ServiceControl = 71,
+        ServiceSettings = 72,
+        DiskManagementService = 73,
+        IpcChannel = 74,
+        IpcSend = 75,
+
+        // Event IDs of the settings tab.
+        frmchkserverpower = 48,
+        WHSInfo_Console_Settings = 49,
+        WHSInfo_Notifications = 61,
     }
 }
