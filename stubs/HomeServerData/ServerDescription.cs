@@ -34,7 +34,7 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
 
                     using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                     {
-                        return XElement.Load(stream);
+                        return XDocument.Load(stream, LoadOptions.PreserveWhitespace).Root;
                     }
                 }
                 catch (Exception ex) when ((ex is IOException || ex is System.Xml.XmlException) && attempt < 20)
@@ -45,12 +45,12 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
         }
 
         // Written to a temporary file and renamed over the original, so readers never see a
-        // partial file.
+        // partial file. Comments and layout of the file are kept.
         internal static void Save(XElement server)
         {
             string path = FilePath;
             string temp = path + "." + Guid.NewGuid().ToString("N") + ".tmp";
-            server.Save(temp);
+            server.Document.Save(temp, SaveOptions.DisableFormatting);
             File.Replace(temp, path, null);
         }
 
