@@ -43,7 +43,7 @@ internal static class DiskLogger
         // Defaults to Error until SetTraceLevel is called.
         currentTraceLevel = TraceLevel.Error;
 
-        tracing = new Tracing(ApplicationFolders.AppFolder(new WHSInfoClass()).Path, LogType.ServiceLog);
+        tracing = new Tracing(ApplicationFolders.AppFolder(new WHSInfoClass()).Path, LogType.Service);
     }
 
     #endregion

@@ -72,15 +72,16 @@ static class DiskManager
                 string.Format("IDiskInfo {0} checking current operation.", idiskinfo.SystemName));
             if (IsOperationInProgress(idiskinfo))
             {
-                dd.Operation = DiskOperation.Adding;
+                dd.Operation = DiskOperation.Add;
                 DiskLogger.WriteTrace(TraceLevel.Info, Component.Disk,
                     string.Format("IDiskInfo {0} current operation is now {1}.", idiskinfo.SystemName, dd.Operation));
             }
             try
             {
                 DiskInventory.ReadShadowCopySize(dd, true);
-                DiskInventory.ReadSmartStatus(dd, true);
+                // LoadDiskDetails sets the PnpDeviceId that the SMART data is matched on.
                 DiskInventory.LoadDiskDetails(dd, true);
+                DiskInventory.ReadSmartStatus(dd, true);
                 // Runs last because the fallback display name is the pool Name set by
                 // SetWhsFields.
                 SetDiskDriveName(dd);

@@ -46,6 +46,8 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         _serviceSettings = ReadSettings();
         _diskNames = DiskManager.LoadDiskNames();
 
+        FillDiskDrives();
+
         SetupTimers();
 
         _whsNotificationCallback = new DiskNotificationSink(this);
@@ -160,7 +162,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
         _diskDrives.Add(a);
 
-        NotifyObservers(a, NotificationType.Add);
+        NotifyObservers(a, NotificationType.Added);
     }
 
     /// <summary>
@@ -176,14 +178,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
         _diskDrives.Remove(a);
 
-        NotifyObservers(a, NotificationType.Remove);
+        NotifyObservers(a, NotificationType.Removed);
     }
 
     internal void OnDiskDriveChanged(DiskDrive a)
     {
         UpdateDiskStorage(a);
 
-        NotifyObservers(a, NotificationType.Update);
+        NotifyObservers(a, NotificationType.Updated);
     }
 
     internal DiskDrive FindDiskDrive(IDiskInfo a)
@@ -205,6 +207,25 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. Removing DiskDrive.", a.NameDisplay, a.DiskPath.Path));
 
             RemoveDiskDrive(a);
+        }
+    }
+
+    /// <summary>
+    /// Adds every disk of the server. A failure is only logged, since an exception escaping the
+    /// constructor would end the service.
+    /// </summary>
+    private void FillDiskDrives()
+    {
+        try
+        {
+            foreach (DiskDrive d in DiskManager.CreateDisks())
+            {
+                AddDiskDrive(d);
+            }
+        }
+        catch (Exception e)
+        {
+            DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to create the disk list. {0}", e));
         }
     }
 
@@ -248,7 +269,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. {2}", dd.NameDisplay, dd.DiskPath.Path, e.Message));
                 }
 
-                NotifyObservers(dd, NotificationType.Update);
+                NotifyObservers(dd, NotificationType.Updated);
             }
         }
     }
@@ -293,7 +314,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
                 if (temp != dd.Temperature || isFailing != dd.IsFailing)
                 {
-                    NotifyObservers(dd, NotificationType.Update);
+                    NotifyObservers(dd, NotificationType.Updated);
                 }
             }
         }
@@ -319,17 +340,20 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     {
                         _diskDrives.Remove(dd);
 
-                        NotifyObservers(dd, NotificationType.Remove);
+                        NotifyObservers(dd, NotificationType.Removed);
 
                         foreach (Disk d in QSMMgr.GetDisks())
                         {
-                            if (DiskManager.MatchIDiskInfoToDiskDrive(d, _diskDrives) == null)
+                            if (DiskManager.FindDiskDriveByQsmId(d.ID, _diskDrives) == null)
                             {
                                 DiskDrive diskDrive = DiskManager.CreateDiskFromQsmDisk(d);
 
-                                _diskDrives.Add(diskDrive);
+                                if (diskDrive != null)
+                                {
+                                    _diskDrives.Add(diskDrive);
 
-                                NotifyObservers(diskDrive, NotificationType.Add);
+                                    NotifyObservers(diskDrive, NotificationType.Added);
+                                }
                             }
                         }
                     }
@@ -337,7 +361,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     {
                         UpdateDiskStorage(dd);
 
-                        NotifyObservers(dd, NotificationType.Update);
+                        NotifyObservers(dd, NotificationType.Updated);
                     }
                     else
                     {
@@ -353,7 +377,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                             {
                                 DiskManager.UpdateDiskQsm(dd);
 
-                                NotifyObservers(dd, NotificationType.Update);
+                                NotifyObservers(dd, NotificationType.Updated);
                             }
                         }
                     }
@@ -388,7 +412,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
                     if (oldActivity != dd.DiskActivityBytesPerSecond)
                     {
-                        NotifyObservers(dd, NotificationType.Update);
+                        NotifyObservers(dd, NotificationType.Updated);
                     }
                 }
                 catch (DiskManagerException)
@@ -424,7 +448,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 dd.Temperature = 0;
                 dd.IsFailing = false;
 
-                NotifyObservers(dd, NotificationType.Update);
+                NotifyObservers(dd, NotificationType.Updated);
             }
         }
     }
@@ -446,7 +470,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             {
                 dd.DiskActivityBytesPerSecond = 0;
 
-                NotifyObservers(dd, NotificationType.Update);
+                NotifyObservers(dd, NotificationType.Updated);
             }
         }
     }
@@ -466,7 +490,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         {
             lock (dd)
             {
-                DiskName diskName = DiskManager.FindDiskDriveByQsmIdText(dd.PnpDeviceId, _diskNames);
+                DiskName diskName = DiskManager.FindDiskNameByPnpDeviceId(dd.PnpDeviceId, _diskNames);
                 if (diskName != null)
                 {
                     // Any old entry is dropped. A new entry is stored only when the name differs
@@ -491,7 +515,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
                 DiskManager.UpdateDiskDisplayName(dd);
 
-                NotifyObservers(dd, NotificationType.Update);
+                NotifyObservers(dd, NotificationType.Updated);
             }
 
         }
@@ -507,7 +531,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             {
                 dd.Operation = b;
 
-                NotifyObservers(dd, NotificationType.Update);
+                NotifyObservers(dd, NotificationType.Updated);
             }
         }
     }
@@ -538,17 +562,19 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
         _whsInfoClass.UnRegisterForNotifications();
 
-        // Viewers get a Remove for every disk before the list is emptied. The list stays empty
-        // until AddDiskDrive is called again.
+        // Viewers get a Remove for every disk before the list is emptied; the list is then filled
+        // again from the server's disks, and viewers get an Add for each.
         foreach (DiskDrive dd in _diskDrives)
         {
-            NotifyObservers(dd, NotificationType.Remove);
+            NotifyObservers(dd, NotificationType.Removed);
         }
 
         _serviceSettings = ReadSettings();
         _diskNames = DiskManager.LoadDiskNames();
 
         _diskDrives.Clear();
+
+        FillDiskDrives();
 
         SetupTimers();
 
@@ -582,7 +608,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 Notification n = new Notification();
                 n.Attempts = 0;
                 n.Disk = dd;
-                n.Type = NotificationType.Add;
+                n.Type = NotificationType.Added;
 
                 o.NotifyObserver(n);
             }
@@ -601,7 +627,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 Notification n = new Notification();
                 n.Attempts = 0;
                 n.Disk = dd;
-                n.Type = NotificationType.Remove;
+                n.Type = NotificationType.Removed;
 
                 existing.NotifyObserver(n);
             }
@@ -611,7 +637,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 Notification n = new Notification();
                 n.Attempts = 0;
                 n.Disk = dd;
-                n.Type = NotificationType.Add;
+                n.Type = NotificationType.Added;
 
                 existing.NotifyObserver(n);
             }
@@ -1034,10 +1060,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             switch (eventClass)
             {
                 case "__InstanceCreationEvent":
-                    WatcherEventHandled(NotificationType.Add, deviceID);
+                    WatcherEventHandled(NotificationType.Added, deviceID);
                     break;
                 case "__InstanceDeletionEvent":
-                    WatcherEventHandled(NotificationType.Remove, deviceID);
+                    WatcherEventHandled(NotificationType.Removed, deviceID);
                     break;
                 // Modification events are received but ignored. Only creation and deletion are
                 // acted on.
@@ -1064,7 +1090,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 {
                     // A disk that already lists the letter, as on a removal, is refreshed
                     // directly.
-                    if (dd.VolumeMountPoints.Contains(deviceID))
+                    if (dd.VolumeMountPoints.Contains(deviceID + @"\"))
                     {
                         OnDiskDriveChanged(dd);
                     }
@@ -1081,7 +1107,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                             DiskManager.UpdateDiskStorageInfo(dd, false);
                         }
 
-                        if (dd.VolumeMountPoints.Contains(deviceID))
+                        if (dd.VolumeMountPoints.Contains(deviceID + @"\"))
                         {
                             OnDiskDriveChanged(dd);
                         }
