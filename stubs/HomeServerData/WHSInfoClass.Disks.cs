@@ -1,7 +1,8 @@
 // Host stand-in for the Windows Home Server SDK (Microsoft.HomeServer.SDK.Interop.v1): the disks
 // of WHSInfoClass and its notifications, computed from the server description file. While a
 // callback is registered, the file's last-write time is polled every second, and each disk that
-// was added, changed (locationDisplayName aside) or removed is reported by PhysicalDiskChanged.
+// was added, changed in its attributes (locationDisplayName aside) or removed is reported by
+// PhysicalDiskChanged.
 namespace Microsoft.HomeServer.SDK.Interop.v1
 {
     using System;
@@ -85,16 +86,15 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
             }
         }
 
-        // Each disk keyed by its system id, without the location display name, which the
-        // console and the service write themselves and which is no disk change.
+        // Each disk's own attributes keyed by its system id. The location display name, which the
+        // console and the service write themselves, is no disk change, and neither are the
+        // volumes, whose letters the WMI stand-in reports.
         private static Dictionary<string, XElement> Snapshot(XElement server)
         {
             Dictionary<string, XElement> disks = new Dictionary<string, XElement>();
             foreach (XElement disk in server.Elements("disk"))
             {
-                XElement copy = new XElement(disk);
-                copy.SetAttributeValue("locationDisplayName", null);
-                disks[ServerDescription.Id(disk, "systemId").ToString("D")] = copy;
+                disks[ServerDescription.Id(disk, "systemId").ToString("D")] = new XElement(disk.Name, disk.Attributes().Where(a => a.Name != "locationDisplayName"));
             }
 
             return disks;
