@@ -60,11 +60,12 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
     {
         private string locationDisplayName;
 
-        internal DiskInfo(XElement disk, WHSDiskStatus status)
+        // A disk that left the description, or is no longer connected, is REMOVED.
+        internal DiskInfo(XElement disk, bool removed)
         {
             SystemName = ServerDescription.Id(disk, "systemId").ToString("D");
             DevicePath = @"\\?\PhysicalDrive" + ServerDescription.Text(disk, "deviceNumber");
-            Status = status;
+            Status = removed || string.Equals(ServerDescription.Text(disk, "isConnected"), "false", StringComparison.OrdinalIgnoreCase) ? WHSDiskStatus.REMOVED : WHSDiskStatus.PRESENT;
             locationDisplayName = ServerDescription.Text(disk, "locationDisplayName");
         }
 

@@ -2,7 +2,7 @@
 // of WHSInfoClass and its notifications, computed from the server description file. While a
 // callback is registered, the file's last-write time is polled every second, and each disk that
 // was added, changed in its attributes (locationDisplayName aside) or removed is reported by
-// PhysicalDiskChanged.
+// PhysicalDiskChanged; a disk that left the file or has isConnected="false" is REMOVED.
 namespace Microsoft.HomeServer.SDK.Interop.v1
 {
     using System;
@@ -22,7 +22,7 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
 
         public IDiskInfo2[] GetDiskInfo()
         {
-            return ServerDescription.Load().Elements("disk").Select(d => (IDiskInfo2)new DiskInfo(d, WHSDiskStatus.PRESENT)).ToArray();
+            return ServerDescription.Load().Elements("disk").Select(d => (IDiskInfo2)new DiskInfo(d, false)).ToArray();
         }
 
         public void RegisterForNotifications(INotificationCallback callback)
@@ -127,7 +127,7 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
                     XElement before;
                     if (!lastDisks.TryGetValue(disk.Key, out before) || !XNode.DeepEquals(before, disk.Value))
                     {
-                        changes.Add(new DiskInfo(server.Elements("disk").First(d => ServerDescription.Id(d, "systemId").ToString("D") == disk.Key), WHSDiskStatus.PRESENT));
+                        changes.Add(new DiskInfo(server.Elements("disk").First(d => ServerDescription.Id(d, "systemId").ToString("D") == disk.Key), false));
                     }
                 }
 
@@ -135,7 +135,7 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
                 {
                     if (!disks.ContainsKey(disk.Key))
                     {
-                        changes.Add(new DiskInfo(disk.Value, WHSDiskStatus.REMOVED));
+                        changes.Add(new DiskInfo(disk.Value, true));
                     }
                 }
 
