@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.HomeServer.Controls;
 using Microsoft.HomeServer.Controls.FancyListView;
 using Microsoft.HomeServer.Controls.QSM;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
@@ -16,7 +17,6 @@ using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Helper;
 using JalraNo.DiskMgt.Common.Interface;
 using JalraNo.DiskMgt.Common.Log;
-using JalraNo.DiskMgt.Common.Plugin;
 using qsmif;
 
 /// <summary>
@@ -50,7 +50,7 @@ internal static class DiskHelper
         // before the Add, so the lookup inside ChangeDiskOperation finds the old entry (if any)
         // and not this one. For a disk that was not yet in the list, the lookup finds nothing and
         // no change is made.
-        if (disk.Operation != DiskOperation.NONE)
+        if (disk.Operation != DiskOperation.None)
         {
             ChangeDiskOperation(disk.QsmId, DISK_OPERATION.NONE);
         }
@@ -169,6 +169,22 @@ internal static class DiskHelper
             RemoveFromDisks(disk);
             // The row is removed by its QsmId key. If no row has that key, nothing happens.
             listView.Items.RemoveByKey(disk.QsmId.ToString());
+        }
+    }
+
+    internal static void ChangeDisk(IDisk disk, ListView listView)
+    {
+        lock (Disks)
+        {
+            ModifyDisk(disk);
+            foreach (ListViewItem item in listView.Items)
+            {
+                if (item.Name == disk.QsmId.ToString())
+                {
+                    RefreshView(disk, item);
+                    break;
+                }
+            }
         }
     }
 
@@ -327,7 +343,7 @@ internal static class DiskHelper
         return disk.IDiskPath.Path;
     }
 
-    private static string GetTemperatureText(IDisk disk)
+    internal static string GetTemperatureText(IDisk disk)
     {
         // A temperature of zero or below is treated as no reading and shown as "-".
         if (disk.Temperature > 0 && _settings.IsDegreesCelcius)
@@ -430,7 +446,7 @@ internal static class DiskHelper
     {
         // the data of a new disk, just added to the disk but before rebooting, the Disk Id has not been changed
         // resulting in probably an incorrect icon. By checking for the operation we can resolve this issue.
-        if (disk.Operation != DiskOperation.NONE)
+        if (disk.Operation != DiskOperation.None)
         {
             return LogicalStatus.OperationInProgress;
         }
@@ -541,12 +557,12 @@ internal static class DiskHelper
     {
         IDiskInfo2 info = GetIDiskInfo2(disk);
 
-        Logger.log(TraceLevel.Info, Component.CoreUI, string.Format("ChangeDiskOperation(IDiskInfo2) changing Disk Operation of {0} to {1}", info.DevicePath, operation));
+        Logger.Write(TraceLevel.Info, Component.CoreUI, string.Format("ChangeDiskOperation(IDiskInfo2) changing Disk Operation of {0} to {1}", info.DevicePath, operation));
 
         // Any earlier "<operation> (Disk Management)" prefix is removed before a new one is added,
         // so the labels do not stack. The " - " form is removed first. Otherwise removing the bare
         // form would leave a stray " - " in front of the rest of the name.
-        if (!string.IsNullOrEmpty(info.LocationDisplayName) && disk.Operation != DiskOperation.NONE)
+        if (!string.IsNullOrEmpty(info.LocationDisplayName) && disk.Operation != DiskOperation.None)
         {
             info.LocationDisplayName = info.LocationDisplayName.Replace(string.Format("{0} ({1}) - ", Enum<DISK_OPERATION>.GetDescription(DISK_OPERATION.ADD), Resources.DiskManagement), string.Empty);
             info.LocationDisplayName = info.LocationDisplayName.Replace(string.Format("{0} ({1}) - ", Enum<DISK_OPERATION>.GetDescription(DISK_OPERATION.REMOVE), Resources.DiskManagement), string.Empty);
@@ -576,16 +592,16 @@ internal static class DiskHelper
         switch (operation)
         {
             case DISK_OPERATION.ADD:
-                ChangeDiskOperation(disk.QsmId, DiskOperation.ADD);
+                ChangeDiskOperation(disk.QsmId, DiskOperation.Add);
                 break;
             case DISK_OPERATION.REMOVE:
-                ChangeDiskOperation(disk.QsmId, DiskOperation.REMOVE);
+                ChangeDiskOperation(disk.QsmId, DiskOperation.Remove);
                 break;
             case DISK_OPERATION.REPAIR:
-                ChangeDiskOperation(disk.QsmId, DiskOperation.REPAIR);
+                ChangeDiskOperation(disk.QsmId, DiskOperation.Repair);
                 break;
             case DISK_OPERATION.NONE:
-                ChangeDiskOperation(disk.QsmId, DiskOperation.NONE);
+                ChangeDiskOperation(disk.QsmId, DiskOperation.None);
                 break;
         }
     }
@@ -664,7 +680,7 @@ internal static class DiskHelper
 
     internal static void ChangeDisplayName(Guid id, string displayName)
     {
-        IDiskManagementService ds = DiskManagementServiceSingleton.GetInstance();
+        IDiskManagementService ds = ServiceClient.GetService();
 
         IDisk disk = GetDisk(id);
 
@@ -673,7 +689,7 @@ internal static class DiskHelper
 
     internal static void ChangeDiskOperation(Guid id, DiskOperation operation)
     {
-        IDiskManagementService ds = DiskManagementServiceSingleton.GetInstance();
+        IDiskManagementService ds = ServiceClient.GetService();
 
         IDisk disk = GetDisk(id);
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt;
 using VelsaTra.Common.Interfaces;
 using VelsaTra.Common.Licenses;
 using JalraNo.DiskMgt.Common.Log;
@@ -23,12 +24,12 @@ internal static class LicenseHelper
         }
         catch (NullReferenceException)
         {
-            h.b(TraceLevel.Error, Component.ConsoleTab, "NullReferenceException");
+            Logger.Write(TraceLevel.Error, Component.ConsoleTab, "NullReferenceException");
             return null;
         }
         catch (LicenseException)
         {
-            h.b(TraceLevel.Error, Component.ConsoleTab, "LicenseException");
+            Logger.Write(TraceLevel.Error, Component.ConsoleTab, "LicenseException");
             return null;
         }
     }

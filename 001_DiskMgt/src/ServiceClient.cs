@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.ServiceProcess;
 using System.Threading;
+using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt;
 using JalraNo.DiskMgt.Common.Ipc;
 using JalraNo.DiskMgt.Common.Interface;
 using JalraNo.DiskMgt.Common.Log;
@@ -56,7 +57,7 @@ internal static class ServiceClient
         }
         catch (RemotingException e)
         {
-            h.b(TraceLevel.Error, Component.IpcSend, e.Message);
+            Logger.Write(TraceLevel.Error, Component.IpcSend, e.Message);
         }
     }
 
@@ -94,17 +95,17 @@ internal static class ServiceClient
                 }
                 catch (RemotingException e)
                 {
-                    h.b(TraceLevel.Error, Component.ServiceControl, string.Format("Failed to contact service, retrying. {0}", e.Message));
+                    Logger.Write(TraceLevel.Error, Component.ServiceControl, string.Format("Failed to contact service, retrying. {0}", e.Message));
                 }
             }
 
-            h.b(TraceLevel.Error, Component.ServiceControl, "Failed to contact service. Maximum retries exceeded.");
-            h.a(TraceLevel.Error, Component.ServiceControl, "Unable to contact WHS Disk Management Service. Please restart your home server.");
+            Logger.Write(TraceLevel.Error, Component.ServiceControl, "Failed to contact service. Maximum retries exceeded.");
+            Logger.WriteEventLog(TraceLevel.Error, Component.ServiceControl, "Unable to contact WHS Disk Management Service. Please restart your home server.");
         }
         else
         {
-            h.b(TraceLevel.Error, Component.ServiceControl, "Unable to start DiskManagement Service");
-            h.a(TraceLevel.Error, Component.ServiceControl, "Unable to contact WHS Disk Management Service. Please restart your home server.");
+            Logger.Write(TraceLevel.Error, Component.ServiceControl, "Unable to start DiskManagement Service");
+            Logger.WriteEventLog(TraceLevel.Error, Component.ServiceControl, "Unable to contact WHS Disk Management Service. Please restart your home server.");
         }
         return false;
     }
@@ -138,7 +139,7 @@ internal static class ServiceClient
             }
             catch (System.ServiceProcess.TimeoutException e)
             {
-                h.b(TraceLevel.Error, Component.ServiceControl, e.Message);
+                Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
                 return false;
             }
         }
@@ -154,7 +155,7 @@ internal static class ServiceClient
             }
             catch (System.ServiceProcess.TimeoutException e)
             {
-                h.b(TraceLevel.Error, Component.ServiceControl, e.Message);
+                Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
                 return false;
             }
         }
@@ -171,17 +172,17 @@ internal static class ServiceClient
             }
             catch (System.ServiceProcess.TimeoutException e)
             {
-                h.b(TraceLevel.Error, Component.ServiceControl, e.Message);
+                Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
                 return false;
             }
             catch (Win32Exception e)
             {
-                h.b(TraceLevel.Error, Component.ServiceControl, e.Message);
+                Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
                 return false;
             }
             catch (InvalidOperationException e)
             {
-                h.b(TraceLevel.Error, Component.ServiceControl, e.Message);
+                Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
                 return false;
             }
         }

@@ -9,7 +9,6 @@ using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Properties;
 using Microsoft.HomeServer.SDK.Interop.v1;
 using JalraNo.DiskMgt.Common.Io;
 using JalraNo.DiskMgt.Common.Log;
-using JalraNo.Management;
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt
 {
     /// <summary>
@@ -77,7 +76,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt
 					}
 					catch(Exception ex) 
 					{
-						Log.Write(TraceLevel.Error, Component.WHSInfo_Notifications, string.Format("Unable to RemoveNotification. {0}", ex.Message));
+						Logger.Write(TraceLevel.Error, Component.WHSInfo_Notifications, string.Format("Unable to RemoveNotification. {0}", ex.Message));
 					}
                 }
 
@@ -89,7 +88,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt
 				string xmlConsoleTabWirefameGraphics = string.Format("{0}\\{1}", ApplicationFolders.AppFolder(this.whsInfo).Path, Resources.XMLServerWireframe);
 				Serialize<Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD.ServerWireframe>.ToXml(this.settingsControl.ServerWireframe, xmlConsoleTabWirefameGraphics);
 
-                Log.Write(TraceLevel.Info, Component.WHSInfo_Console_Settings, "Settings committed.");
+                Logger.Write(TraceLevel.Info, Component.WHSInfo_Console_Settings, "Settings committed.");
                 // The user must refresh the console before saved settings take effect, hence the
                 // notice.
                 this.whsInfo.AddNotification("WHSDiskManagement.SettingsTab.Settings.Saved", WHS_Notification_Severity.WHS_Notification_Severity_Information, "WHS Disk Management Settings", "Settings have been saved. Refresh GUI.", null, null, null);

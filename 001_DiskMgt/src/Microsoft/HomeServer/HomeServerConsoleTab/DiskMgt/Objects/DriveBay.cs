@@ -5,30 +5,6 @@ using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD;
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 {
 	/// <summary>
-	/// Kind of content a bay holds; DriveBay also keeps separate flags for the same states, and
-	/// nothing here keeps the two in step.
-	/// </summary>
-	public enum DRIVE_BAY_TYPE
-	{
-		DRIVE_BAY_TYPE_EMPTY,
-		DRIVE_BAY_TYPE_NON_DISK,
-		DRIVE_BAY_TYPE_DISK,
-		DRIVE_BAY_TYPE_DISK_EXTERNAL
-	}
-
-	public enum DRIVE_BAY_SIZE
-	{
-		SINGLE,
-		DOUBLE
-	}
-
-	public enum DRIVE_BAY_ORIENTATION
-	{
-		VERTICAL,
-		HORIZONTAL
-	}
-	
-	/// <summary>
 	/// Serialized with the server layout, so renaming members breaks files already saved.
 	/// </summary>
 	[Serializable]

@@ -58,7 +58,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 				const Component component = Component.EventLog;
 				// The server's header and description are logged, joined by a space, before the
 				// screen is refreshed.
-				Logger.Trace(level, component, string.Format("{0} {1}", textHeader, textDescription));
+				Logger.Write(level, component, string.Format("{0} {1}", textHeader, textDescription));
 				if (this._refreshDelegate != null)
 					this._refreshDelegate();
 			}

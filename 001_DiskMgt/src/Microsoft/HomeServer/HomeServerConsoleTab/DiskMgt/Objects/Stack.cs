@@ -3,7 +3,9 @@ using System;
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 {
     /// <summary>
-    /// Holds two integers and a stack type under a Guid; all fields are private.
+    /// The multi-bay stack a bay belongs to: its Guid, type, bay count and this bay's position.
+    /// A value type, so a bay that is in no stack reads STACK_TYPE.NONE and Guid.Empty. The
+    /// properties are what XmlSerializer writes.
     /// </summary>
     public struct Stack
     {
@@ -11,5 +13,29 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
         private int first;
         private int second;
         private STACK_TYPE type;
+
+        public Guid GUID
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public STACK_TYPE Type
+        {
+            get { return type; }
+            set { type = value; }
+        }
+
+        public int StackCount
+        {
+            get { return first; }
+            set { first = value; }
+        }
+
+        public int StackPosition
+        {
+            get { return second; }
+            set { second = value; }
+        }
     }
 }

@@ -75,6 +75,17 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             }
         }
 
+        /// <summary>
+        /// Performs the operation on the disk: the location marker and the service's operation.
+        /// </summary>
+        public void ChangeDiskOperation(Guid qsmId, DISK_OPERATION operation) {
+            DiskHelper.ChangeDiskOperation(qsmId, operation);
+        }
+
+        public string GetDiskLocationText(Guid qsmId) {
+            return DiskHelper.GetComputerName(qsmId);
+        }
+
         protected override void Dispose(bool disposing) {
             if (disposing && (this.components != null)) {
                 this.components.Dispose();

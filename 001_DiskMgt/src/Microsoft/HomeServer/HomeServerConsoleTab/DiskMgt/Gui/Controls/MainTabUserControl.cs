@@ -10,6 +10,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Microsoft.HomeServer.Controls;
+using Microsoft.HomeServer.Controls.FancyListView;
 using Microsoft.HomeServer.Extensibility;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD;
@@ -87,7 +88,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private SplitContainer spContainerColumns;
 		private RightClickMenuItem tsmCancel;
 		private SplitContainer spContainerRows;
-		private Collapser caDisks;
+		private TransparentCollapser caDisks;
 		private RoundedPanel pnlBackground;
 		private RoundedMenuBar tbTabs;
 		private StorageUsageBasic suStorageUsage;
@@ -96,8 +97,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private ConsoleToolBarButton buttonCancel;
 		private RightClickMenuItem tsmChangeDisplayName;
 		private ToolStripButton buttonAbout;
-		private IpcChannel channel = ServiceConnector.CreateIpcChannel();
-		private readonly IDiskManagementService diskManagementService = ServiceConnector.GetDiskManagementService();
+		private IpcChannel channel = ServiceClient.CreateClientChannel();
+		private readonly IDiskManagementService diskManagementService = ServiceClient.GetService();
 		private readonly Timer serviceCheckTimer = new Timer();
 		private Guid previouslySelectedDisk = Guid.Empty;
 		private ServerWireframe serverWireframe = new ServerWireframe();
@@ -155,10 +156,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			columnStatus.Text = Resources.Status;
 			columnTemperature.Text = Resources.Temp;
 			columnUsed.Text = Resources.Used;
-			ListViewDisks.Groups.Add(StorageHardware.ServerStorageGroup);
-			ListViewDisks.Groups.Add(StorageHardware.ServerStorageGroupRepair);
-			ListViewDisks.Groups.Add(StorageHardware.ServerStorageExpansionGroup);
-			ListViewDisks.Groups.Add(StorageHardware.ServerStorageExpansionGroupRepair);
+			ListViewDisks.Groups.Add(DiskHelper.Storage);
+			ListViewDisks.Groups.Add(DiskHelper.AttentionRequired);
+			ListViewDisks.Groups.Add(DiskHelper.Archive);
+			ListViewDisks.Groups.Add(DiskHelper.Unmanaged);
 			ListViewDisks.ListViewItemSorter = new ListViewColumnSorter();
 
 			// This timer drives redraws every 100 ms while a right-button drag is rotating,
@@ -222,13 +223,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			
 			Logger.Write(TraceLevel.Info, Component.IpcChannel, String.Format("Registered channel(s) {0}",
 			                                                         IpcChannelHelper.RegisteredIpcChannels()));
-			VelsaTraFile tblf = LicenseValidator.GetLicenseFile(GetType(), this);
+			VelsaTraFile tblf = LicenseHelper.ValidateLicense(GetType(), this);
 
 			if (tblf != null)
 			{
 				Logger.Write(TraceLevel.Info, Component.DiskMgt, string.Format("{0} license granted to {1}",
 				                                                 tblf.LicenseType, tblf.LicenseUserName));
-				if (tblf.LicenseType != VelsaTraType.Free)
+				if (tblf.LicenseType != VelsaTraType.Full)
 				{
 					Logger.Write(TraceLevel.Info, Component.DiskMgt, string.Format("Expires {0}",
 					                                                 tblf.LicenseExpiryDate));
@@ -251,7 +252,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				if (Parent.Controls.Contains(this))
 				{
-					Parent.ControlAdded += ParentControlAddedHandler;
+					Parent.ControlRemoved += ControlRemovedHandler;
 
 					if (Parent.TopLevelControl != null)
 					{
@@ -332,7 +333,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				{
 					if (driveBay.DrivePath != null)
 					{
-						IDisk disk = StorageHardware.GetDiskByPath(driveBay.DrivePath);
+						IDisk disk = DiskHelper.GetDisk(driveBay.DrivePath);
 						// A bay counts as missing when no known disk sits at its path. A bay
 						// without a path is always missing.
 						driveBay.IsMissing = disk == null;
@@ -346,7 +347,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			// DrawServerImage is given the picture box's current size, so the image matches the
 			// control at the time of drawing.
-			Image bitmap = ImageGenerator.DrawServerImage(serverWireframe, pictureBoxServer.Size);
+			Image bitmap = WireframeRenderer.Render(serverWireframe, pictureBoxServer.Size);
 			Graphics g = Graphics.FromImage(bitmap);
 
 			if (wireframeLocked)
@@ -383,7 +384,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			LoadSettings();
 			Logger.SetTraceLevel(ConsoleTabSettings.TraceLevel);
-			StorageHardware.CreatePhysicalLocations(ConsoleTabSettings);
+			DiskHelper.SetSettings(ConsoleTabSettings);
 
 			suStorageUsage.WarningThresholdPercentageDisk = ConsoleTabSettings.DiskWarningThreshold;
 			suStorageUsage.CriticalThresholdPercentageDisk = ConsoleTabSettings.DiskCriticalThreshold;
@@ -414,7 +415,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// Each logical status maps to a fixed set of allowed actions. Add is for unmanaged or
 			// unknown disks, Remove for storage and archive disks, and Repair for any error
 			// status. Cancel is for operations in progress.
-			switch (StorageHardware.GetLogicalStatusForDisk(disk))
+			switch (DiskHelper.GetLogicalStatus(disk))
 			{
 				case LogicalStatus.SystemDisk:
 					EnableButtonState(false);
@@ -546,7 +547,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
 				// After a successful reconnect this resubscribes and calls itself again. It
 				// recurses as long as the reconnect succeeds and the remote call keeps failing.
-				if (ServiceConnector.ConnectToRemotingService())
+				if (ServiceClient.EnsureServiceAvailable())
 				{
 					Subscribe();
 					UpdateMonitoringButton();
@@ -595,7 +596,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			try
 			{
-				IDisk disk = StorageHardware.GetDiskById(item.Name);
+				IDisk disk = DiskHelper.GetDisk(item.Name);
 
 				SelectDriveBayWithDrivePath(disk.IDiskPath);
 
@@ -622,7 +623,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			foreach (ListViewItem item in ListViewDisks.Items)
 			{
-				if (item.Name == StorageHardware.GetDiskByPath(drivePath).QsmId.ToString())
+				if (item.Name == DiskHelper.GetDisk(drivePath).QsmId.ToString())
 				{
 					item.Selected = true;
 					break;
@@ -655,18 +656,18 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				{
 					// Statistics show the selected disk alone, or every disk when nothing is
 					// selected.
-					suStorageDetails.SelectableDisks = StorageHardware.Disks;
+					suStorageDetails.SelectableDisks = DiskHelper.Disks;
 
 					if (ListViewDisks.SelectedItems.Count > 0)
 					{
-						IDisk disk = StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name);
+						IDisk disk = DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name);
 						suStorageUsage.Disks = new List<IDisk> { disk };
 						suStorageDetails.Disks = new List<IDisk> { disk };
 					}
 					else
 					{
-						suStorageUsage.Disks = StorageHardware.Disks;
-						suStorageDetails.Disks = StorageHardware.Disks;
+						suStorageUsage.Disks = DiskHelper.Disks;
+						suStorageDetails.Disks = DiskHelper.Disks;
 					}
 				}
 				catch (Exception error)
@@ -693,7 +694,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				if (ListViewDisks.SelectedItems.Count > 0)
 				{
-					PopulateDataStatistics(StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name));
+					PopulateDataStatistics(DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name));
 				}
 			}
 			catch (Exception error)
@@ -728,7 +729,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException e)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
-				if (ServiceConnector.ConnectToRemotingService())
+				if (ServiceClient.EnsureServiceAvailable())
 				{
 					Subscribe();
 					InvokeEnableService(action);
@@ -833,7 +834,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException remotingException)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
-				if (ServiceConnector.ConnectToRemotingService())
+				if (ServiceClient.EnsureServiceAvailable())
 				{
 					Subscribe();
 					RefreshButtonClickHandler(sender, e);
@@ -845,7 +846,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			if (ListViewDisks.SelectedItems.Count > 0)
 			{
-				IDisk disk = StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name);
+				IDisk disk = DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name);
 				if (disk == null)
 				{
 					return;
@@ -855,7 +856,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				// sent straight away.
 				if (ConsoleTabSettings.ShowDiskOperationWizard)
 				{
-					using (DiskOperationForm doForm = new DiskOperationForm(DISK_WIZARD_OPERATION.ADD, disk, StorageHardware.GetQSMDisk(disk.QsmId)))
+					using (DiskOperationForm doForm = new DiskOperationForm(DISK_WIZARD_OPERATION.ADD, disk, DiskHelper.GetAddInDisk(disk.QsmId)))
 					{
 						doForm.HideDiskOperationWizard += GotoSettingsDiskOperationWizard;
 						DialogResult result = doForm.ShowDialog();
@@ -875,14 +876,45 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				}
 				else
 				{
-					StorageHardware.PerformDiskOperationOnDiskQsmId(disk.QsmId, DISK_OPERATION.ADD);
+					DiskHelper.ChangeDiskOperation(disk.QsmId, DISK_OPERATION.ADD);
 					consoleServices.OpenTab("a3989af6-6d33-4c12-b965-59399d05f283");
 				}
 			}
 		}
 		private void RepairButtonClickHandler(object sender, EventArgs e)
 		{
+			// As removal, but without the backup/restore guard.
+			if (ListViewDisks.SelectedItems.Count > 0)
+			{
+				IDisk disk = DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name);
+				if (disk != null)
+				{
+					Microsoft.HomeServer.Controls.QSM.Disk qsmdisk = DiskHelper.GetAddInDisk(disk.QsmId);
 
+					if (ConsoleTabSettings.ShowDiskOperationWizard)
+					{
+						using (DiskOperationForm doForm = new DiskOperationForm(DISK_WIZARD_OPERATION.REPAIR, disk, qsmdisk))
+						{
+							doForm.HideDiskOperationWizard += GotoSettingsDiskOperationWizard;
+							DialogResult result = doForm.ShowDialog();
+							doForm.HideDiskOperationWizard -= GotoSettingsDiskOperationWizard;
+							if (result == DialogResult.OK)
+							{
+								consoleServices.OpenTab("a3989af6-6d33-4c12-b965-59399d05f283");
+							}
+							else
+							{
+								UpdateSelection();
+							}
+						}
+					}
+					else
+					{
+						DiskHelper.ChangeDiskOperation(disk.QsmId, DISK_OPERATION.REPAIR);
+						consoleServices.OpenTab("a3989af6-6d33-4c12-b965-59399d05f283");
+					}
+				}
+			}
 		}
 		private void RemoveButtonClickHandler(object sender, EventArgs e)
 		{
@@ -899,10 +931,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			if (ListViewDisks.SelectedItems.Count > 0)
 			{
-				IDisk disk = StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name);
+				IDisk disk = DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name);
 				if (disk != null)
 				{
-					Microsoft.HomeServer.Controls.QSM.Disk qsmdisk = StorageHardware.GetQSMDisk(disk.QsmId);
+					Microsoft.HomeServer.Controls.QSM.Disk qsmdisk = DiskHelper.GetAddInDisk(disk.QsmId);
 
 					if (ConsoleTabSettings.ShowDiskOperationWizard)
 					{
@@ -923,7 +955,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					}
 					else
 					{
-						StorageHardware.PerformDiskOperationOnDiskQsmId(disk.QsmId, DISK_OPERATION.REMOVE);
+						DiskHelper.ChangeDiskOperation(disk.QsmId, DISK_OPERATION.REMOVE);
 						consoleServices.OpenTab("a3989af6-6d33-4c12-b965-59399d05f283");
 					}
 				}
@@ -946,11 +978,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				Logger.Write(TraceLevel.Info, Component.DiskOperation, 
 					String.Format("Canceling Disk Operation for {0}",
-					StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name).QsmId));
+					DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name).QsmId));
 				// DISK_OPERATION.NONE replaces the pending operation for the disk, which cancels
 				// it.
-				StorageHardware.PerformDiskOperationOnDiskQsmId
-					(StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name).QsmId,
+				DiskHelper.ChangeDiskOperation
+					(DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name).QsmId,
 					 DISK_OPERATION.NONE);
 				// The context menu is closed explicitly because it stays open after this click.
 				tsmStrip.Close();
@@ -962,7 +994,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			if (ListViewDisks.SelectedItems.Count > 0)
 			{
-				StorageHardware.OpenDisplayNameDialog(new Guid(ListViewDisks.SelectedItems[0].Name));
+				DiskHelper.ChangeDisplayName(new Guid(ListViewDisks.SelectedItems[0].Name));
 			}
 		}
 		private void SettingsButtonClickHandler(object sender, EventArgs e)
@@ -982,12 +1014,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				suStorageDetails.Disks = new List<IDisk>
 				{
-					StorageHardware.GetDiskById(ListViewDisks.SelectedItems[0].Name)
+					DiskHelper.GetDisk(ListViewDisks.SelectedItems[0].Name)
 				};
 			}
 			else
 			{
-				suStorageDetails.Disks = StorageHardware.Disks;
+				suStorageDetails.Disks = DiskHelper.Disks;
 			}
 
 			// Header index 1 is the Storage Details tab. The click runs the same path as a user
@@ -1013,7 +1045,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException remotingException)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
-				if (ServiceConnector.ConnectToRemotingService())
+				if (ServiceClient.EnsureServiceAvailable())
 				{
 					Subscribe();
 					EnableButtonClickHandler(sender, e);
@@ -1224,7 +1256,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		/// </summary>
 		private void diskManagementServiceCheckTimerHandler(Object sender, ElapsedEventArgs e)
 		{
-			if (ServiceConnector.CheckServiceControllerStatus())
+			if (ServiceClient.IsServiceRunning())
 			{
 				// The service is running but has lost this observer, so only a new subscription is
 				// needed.
@@ -1242,7 +1274,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				using (new WaitCursor(this))
 				{
 					// The service is not running. One reconnect is tried on each tick.
-					if (ServiceConnector.ConnectToRemotingService())
+					if (ServiceClient.EnsureServiceAvailable())
 					{
 						InvokeSubscription();
 					}
@@ -1269,7 +1301,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			ApplySettings();
 			InitializeWireFrame();
-			StorageHardware.LoadDisks(ListViewDisks);
+			DiskHelper.RefreshDisks(ListViewDisks);
 			InvokeUpdateMonitoringButton();
 			InvokeUpdateListViewStatistics();
 			InvokeUpdateWireFrameImage();
@@ -1278,7 +1310,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			Logger.Write(TraceLevel.Info, Component.StorageHardeware,
 				string.Format("Adding: {0} {1} {2}", disk.QsmId, disk.IDiskPath.Name, disk.IDiskPath.Path));
-			StorageHardware.AddDisk(disk, ListViewDisks);
+			DiskHelper.AddToView(disk, ListViewDisks);
 			// The selection saved by Unsubscribe is restored when that disk comes back through an
 			// add notification after resubscribing.
 			if (disk.QsmId == previouslySelectedDisk)
@@ -1291,11 +1323,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			Logger.Write(TraceLevel.Info, Component.StorageHardeware,
 				string.Format("Removing: {0} {1} {2}", disk.QsmId, disk.IDiskPath.Name, disk.IDiskPath.Path));
-			StorageHardware.RemoveDisk(disk, ListViewDisks);
+			DiskHelper.RemoveFromView(disk, ListViewDisks);
 		}
 		private void ActionOnDiskChanged(IDisk disk)
 		{
-			StorageHardware.ChangeDisk(disk, ListViewDisks);
+			DiskHelper.ChangeDisk(disk, ListViewDisks);
 		}
 
 		public Guid ObserverId { get { return observerId; } }
@@ -1347,7 +1379,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					// The list view is batched with BeginUpdate only when the first queued item is
 					// a disk addition. Removals and changes that come first are processed without
 					// batching.
-					if (notifications.Peek().Type == JalraNo.DiskMgt.Common.Ipc.NotificationType.DiskAdded)
+					if (notifications.Peek().Type == JalraNo.DiskMgt.Common.Ipc.NotificationType.Added)
 					{
 						LockListView(true);
 						updateListView = true;
@@ -1390,13 +1422,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				{
 					switch (notification.Type)
 					{
-						case JalraNo.DiskMgt.Common.Ipc.NotificationType.DiskAdded:
+						case JalraNo.DiskMgt.Common.Ipc.NotificationType.Added:
 							ActionOnDiskAdded(notification.Disk);
 							break;
-						case JalraNo.DiskMgt.Common.Ipc.NotificationType.DiskRemoved:
+						case JalraNo.DiskMgt.Common.Ipc.NotificationType.Removed:
 							ActionOnDiskRemoved(notification.Disk);
 							break;
-						case JalraNo.DiskMgt.Common.Ipc.NotificationType.DiskChanged:
+						case JalraNo.DiskMgt.Common.Ipc.NotificationType.Updated:
 							ActionOnDiskChanged(notification.Disk);
 							// State buttons are refreshed only when the changed disk is the
 							// selected row. Row names hold the disk's QsmId as a string.
@@ -1443,7 +1475,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			Subscribe(diskManagementService);
 			serviceCheckTimer.Enabled = true;
 
-			// Clearing the flag lets the wireframe and statistics read StorageHardware again.
+			// Clearing the flag lets the wireframe and statistics read DiskHelper again.
 			dataLoading = false;
 
 			// With no saved selection the buttons are reset now. Otherwise the reset waits until
@@ -1475,7 +1507,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				Logger.Write(TraceLevel.Error, Component.StorageHardeware, e.Message);
 				// After a reconnect the subscribe is retried on a new thread, not by recursion on
 				// this one.
-				if (ServiceConnector.ConnectToRemotingService())
+				if (ServiceClient.EnsureServiceAvailable())
 				{
 					InvokeSubscription();
 				}
@@ -1510,6 +1542,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// Set before the caches are cleared. This stops CreateServerImage from marking every
 			// bay missing, and stops statistics from being built on an emptied disk list.
 			dataLoading = true;
+			// The check timer would otherwise subscribe the closed control again on its next tick.
+			serviceCheckTimer.Enabled = false;
 			Unsubscribe(diskManagementService);
 		}
 		public void Unsubscribe(IDiskPublisher publisher)
@@ -1536,9 +1570,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				// Locking matches other users of the same collection. It does not marshal to the
 				// UI thread.
-				lock (StorageHardware.Disks)
+				lock (DiskHelper.Disks)
 				{
-					StorageHardware.Disks.Clear();
+					DiskHelper.Disks.Clear();
 				}
 				lock (ListViewDisks.Items)
 				{
@@ -1656,14 +1690,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private bool CheckLicense()
 		{
 			Type type = GetType();
-			VelsaTraFile tlf = LicenseValidator.GetLicenseFile(type, this);
+			VelsaTraFile tlf = LicenseHelper.ValidateLicense(type, this);
 			if (tlf != null)
 			{
 				Logger.Write(TraceLevel.Info, Component.DiskMgt, string.Format("{0} license granted to {1}",
 				                                                 tlf.LicenseType, tlf.LicenseUserName));
 				// Free licences show no label. Other licence types show the days left, truncated.
 				// An expiry 10.5 days away shows 10.
-				if (tlf.LicenseType == VelsaTraType.Free)
+				if (tlf.LicenseType == VelsaTraType.Full)
 				{
 					labelLicense.Visible = false;
 				}
@@ -1696,26 +1730,26 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private void InvokeOpenLicenseForm()
 		{
 			Type type = GetType();
-			VelsaTraFile tlf = LicenseValidator.GetLicenseFile(type, this);
+			VelsaTraFile tlf = LicenseHelper.ValidateLicense(type, this);
 
 			using (LicenseForm licenseForm = new LicenseForm(tlf, consoleServices))
 			{
-				licenseForm.LicenseModify += AddLicense;
+				licenseForm.LicenseAcknowledged += AddLicense;
 				licenseForm.ShowDialog();
-				licenseForm.LicenseModify -= AddLicense;
+				licenseForm.LicenseAcknowledged -= AddLicense;
 			}
 		}
 
 		private void ActionOpenLicenseAddForm()
 		{
 			Type type = GetType();
-			VelsaTraFile tlf = LicenseValidator.GetLicenseFile(type, this);
+			VelsaTraFile tlf = LicenseHelper.ValidateLicense(type, this);
 
 			using (LicenseForm licenseForm = new LicenseForm(tlf, consoleServices, true))
 			{
-				licenseForm.LicenseModify += AddLicense;
+				licenseForm.LicenseAcknowledged += AddLicense;
 				licenseForm.ShowDialog();
-				licenseForm.LicenseModify -= AddLicense;
+				licenseForm.LicenseAcknowledged -= AddLicense;
 			}
 		}
 		private void SaveSettings()
@@ -1733,12 +1767,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		/// If adding the key fails, settings are reloaded so the username change is dropped, and
 		/// the add form opens again. The label is refreshed either way.
 		/// </summary>
-		private void AddLicense(object sender, LicenseEventArgs e)
+		private void AddLicense(object sender, LicenseAcknowledgedEventArgs e)
 		{
 			try
 			{
 				ConsoleTabSettings.Username = e.LicenseUserName;
-				LicenseValidator.AddLicense(this, e.LicenseKey);
+				LicenseHelper.SetAssemblyLicense(this, e.LicenseKey);
 				SaveSettings();
 				// A new licence may turn on service access that was blocked before, so the control
 				// subscribes here.
@@ -1784,7 +1818,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			Header header1 = new Header();
 			Header header2 = new Header();
 			spContainerColumns = new SplitContainer();
-			caDisks = new Collapser();
+			caDisks = new TransparentCollapser();
 			spContainerRows = new SplitContainer();
 			ListViewDisks = new FancyListView();
 			columnPhysicalDisk = new ColumnHeader(resources.GetString("ListViewDisks.Columns"));

@@ -21,14 +21,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
     using JalraNo.DiskMgt.Common;
     using JalraNo.DiskMgt.Common.Interface;
     using JalraNo.DiskMgt.Common.Io;
-    using JalraNo.Management.Common.Io;
     /// <summary>
     /// Settings tab with two pages: a 3D wireframe of the server's drive bays (rotate, pan, zoom,
     /// create, edit, import, export) and configuration (temperature units, wizard display, fill
     /// thresholds). Any change calls EnableApply so the console enables its Apply button.
     /// </summary>
     public class SettingsTabUserControl : UserControl {
-        private readonly IDiskManagementService diskManagementService = ServiceConnection.GetDiskManagementService();
+        private readonly IDiskManagementService diskManagementService = ServiceClient.GetService();
         private readonly IConsoleServices consoleServices;
         private readonly System.Timers.Timer refreshTimer = new System.Timers.Timer();
         public Microsoft.HomeServer.SDK.Interop.v1.WHSInfoClass Interop = new Microsoft.HomeServer.SDK.Interop.v1.WHSInfoClass();
@@ -182,13 +181,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             ServerWireframe = Serialize<ServerWireframe>.FromXml(string.Format("{0}\\{1}", ApplicationFolders.AppFolder(Interop).Path, Resources.XMLServerWireframe));
             // The first render runs on a new thread.
             ReloadServerWireframeThreaded();
-            Log.Write(TraceLevel.Info, Log.Component.ConsoleTab, "SettingsTabUserControl loaded successfully.");
+            Logger.Write(TraceLevel.Info, JalraNo.DiskMgt.Common.Log.Component.ConsoleTab, "SettingsTabUserControl loaded successfully.");
             // Load to controls.
             LoadControls();
         }
         /// <summary>
         /// On a RemotingException this logs and calls itself again while
-        /// ServiceConnection.ShouldRetry returns true; otherwise it returns an empty list, so
+        /// ServiceClient.EnsureServiceAvailable returns true; otherwise it returns an empty list, so
         /// callers never get null from this path.
         /// </summary>
         private List<IDisk> GetDiskList() {
@@ -196,8 +195,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                 return diskManagementService.GetDisks();
             }
             catch (RemotingException ex) {
-                Log.Write(TraceLevel.Error, Log.Component.ConsoleTab, ex.Message);
-                if (ServiceConnection.ShouldRetry())
+                Logger.Write(TraceLevel.Error, JalraNo.DiskMgt.Common.Log.Component.ConsoleTab, ex.Message);
+                if (ServiceClient.EnsureServiceAvailable())
                     return GetDiskList();
             }
             return new List<IDisk>();
@@ -254,6 +253,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                     ServerWireframe.ClearSelection();
             }
             midDown = false;
+            // The timer runs only during a drag, which changed the wireframe that Commit saves.
+            if (refreshTimer.Enabled) EnableApply();
             refreshTimer.Enabled = false;
             this.Cursor = Cursors.Default;
             RenderServerWireframe();
@@ -534,7 +535,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
                     // The wireframe is drawn at a fixed 250x410 and scaled with bilinear filtering
                     // to fill the picture box.
-                    g.DrawImage(ServerWireframe.Draw(new Size(250, 410)), 0, 0, image.Width, image.Height);
+                    g.DrawImage(WireframeRenderer.Render(ServerWireframe, new Size(250, 410)), 0, 0, image.Width, image.Height);
                 }
                 else {
                     g.FillRectangle(new SolidBrush(Constants.ColorBlankWireframe), 0, 0, image.Width, image.Height);

@@ -288,7 +288,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                     used += value[0].Used;
                     vss += value[0].Vss;
 
-                    DiskIcon.Image = Icons.GetIconResource(value[0]);
+                    DiskIcon.Image = DiskHelper.GetImage(value[0]);
                     DiskTitle.Title = value[0].NameDisplay.Trim();
 
                     this.StorageUsageBar.WarningThreshold = this.WarningThresholdPercentageDisk;

@@ -43,7 +43,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             ((WireframeWizardForm)this.ParentForm).NewDriveBaySize = Enum<DRIVE_BAY_SIZE>.GetEnum(driveBayTypeComboBox.SelectedItem.ToString());
             if (((WireframeWizardForm)this.ParentForm).checkBoxAdvancedMode.Checked)
             {
-                ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv = ((WireframeAdvancedSize)((WireframeWizardForm)this.ParentForm).AdvancedControls[(int)ADVANCED_PAGES.ADD_PAGE_1]).GetSize();
+                ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv = ((WireframeAdvancedSize)((WireframeWizardForm)this.ParentForm).AdvancedControls[(int)WizardAdvControl.ADVSIZE]).GetSize();
             }
 
             ((WireframeWizardForm)this.ParentForm).NewDriveBayIsExternal = checkBoxIsExternal.Checked;
@@ -60,7 +60,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                 return;
             }
 
-            ((WireframeWizardForm)this.ParentForm).SetAdvancedControl(ADVANCED_PAGES.ADD_PAGE_1);
+            ((WireframeWizardForm)this.ParentForm).SetAdvancedControl((int)WizardAdvControl.ADVSIZE);
 
             // No need to enable external if there are no other drive bays in the server.
             if (((WireframeWizardForm)this.ParentForm).ServerWireframe.DriveBays.Count > 0)
@@ -103,7 +103,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             // control, which the user may then change.
             if (((WireframeWizardForm)this.ParentForm).checkBoxAdvancedMode.Checked)
             {
-                ((WireframeAdvancedSize)((WireframeWizardForm)this.ParentForm).AdvancedControls[(int)ADVANCED_PAGES.ADD_PAGE_1]).SetSize(Enum<DRIVE_BAY_SIZE>.GetEnum(driveBayTypeComboBox.SelectedItem.ToString()));
+                ((WireframeAdvancedSize)((WireframeWizardForm)this.ParentForm).AdvancedControls[(int)WizardAdvControl.ADVSIZE]).SetSize(Enum<DRIVE_BAY_SIZE>.GetEnum(driveBayTypeComboBox.SelectedItem.ToString()));
             }
         }
 

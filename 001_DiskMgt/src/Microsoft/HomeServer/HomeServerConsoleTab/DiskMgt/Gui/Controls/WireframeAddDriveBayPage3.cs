@@ -206,7 +206,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					}
 					catch (NullReferenceException ex)
 					{
-						LOG.Write(TraceLevel.Error, Component.frmchkserverpower, string.Format("Unable to SetDriveBayContent(). {0}", ex.Message));
+						Logger.Write(TraceLevel.Error, Component.frmchkserverpower, string.Format("Unable to SetDriveBayContent(). {0}", ex.Message));
 					}
 
 					((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].IsEmpty = false;

@@ -389,7 +389,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             }
             else if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays.Count == 1)
             {
-                if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == DriveStackType.Singleton)
+                if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == STACK_TYPE.NONE)
                 {
                     ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Rotate(r, myRotationPoint);
                 }
@@ -436,7 +436,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             }
             else if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays.Count == 1)
             {
-                if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == DriveStackType.Singleton)
+                if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == STACK_TYPE.NONE)
                 {
                     ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Move(point);
                 }

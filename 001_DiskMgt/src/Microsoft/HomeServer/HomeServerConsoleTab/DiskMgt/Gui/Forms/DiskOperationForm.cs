@@ -15,8 +15,6 @@ using JalraNo.DiskMgt.Common.Interface;
 
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 {
-    public delegate void HideDiskOperationWizard (DiskOperationForm dOpForm, System.EventArgs e);
-
     /// <summary>
     /// Two-page wizard for adding, removing or repairing a drive. Page 0 leads to page 1, and Next
     /// on page 1 closes the form with DialogResult.OK.

@@ -422,7 +422,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 
 		private Image GetWireframeImage()
 		{
-			return WireframeRenderer.GetBitmap(ServerWireframe.GetBoxesToRender(), ServerWireframe.Camera, ServerWireframe.Zoom, pictureBoxServer.Size);
+			return WireframeRenderer.Render(ServerWireframe.GetBoxesToRender(), ServerWireframe.Camera, ServerWireframe.Zoom, pictureBoxServer.Size);
 		}
 
 		private void pictureBoxServer_MouseEnter(object sender, EventArgs e)

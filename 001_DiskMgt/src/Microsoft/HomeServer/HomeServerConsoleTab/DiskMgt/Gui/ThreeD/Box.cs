@@ -230,12 +230,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         private void RotatePoints(Point3d[] points)
         {
             //Relative Rotation
-            MatrixTransform.Translate(points, _rotationpoint, _translation);
-            MatrixTransform.Translate(points, _rotationpoint, new Point3d(0, 0, 0));
-            MatrixTransform.RotateX(points, _rotationobj.X.Rotation);
-            MatrixTransform.RotateY(points, _rotationobj.Y.Rotation);
-            MatrixTransform.RotateZ(points, _rotationobj.Z.Rotation);
-            MatrixTransform.Translate(points, new Point3d(0, 0, 0), _rotationpoint);
+            WireframeRenderer.Translate(points, _rotationpoint, _translation);
+            WireframeRenderer.Translate(points, _rotationpoint, new Point3d(0, 0, 0));
+            WireframeRenderer.RotateX(points, _rotationobj.X.Rotation);
+            WireframeRenderer.RotateY(points, _rotationobj.Y.Rotation);
+            WireframeRenderer.RotateZ(points, _rotationobj.Z.Rotation);
+            WireframeRenderer.Translate(points, new Point3d(0, 0, 0), _rotationpoint);
 
         }
 
@@ -245,12 +245,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         /// </summary>
         private Point3d RotatePoint(Point3d point)
         {
-            point = MatrixTransform.Translate(point, _rotationpoint, _translation);
-            point = MatrixTransform.Translate(point, _rotationpoint, new Point3d(0, 0, 0));
-            point = MatrixTransform.RotateX(point, _rotationobj.X.Rotation);
-            point = MatrixTransform.RotateY(point, _rotationobj.Y.Rotation);
-            point = MatrixTransform.RotateZ(point, _rotationobj.Z.Rotation);
-            point = MatrixTransform.Translate(point, new Point3d(0, 0, 0), _rotationpoint);
+            point = WireframeRenderer.Translate(point, _rotationpoint, _translation);
+            point = WireframeRenderer.Translate(point, _rotationpoint, new Point3d(0, 0, 0));
+            point = WireframeRenderer.RotateX(point, _rotationobj.X.Rotation);
+            point = WireframeRenderer.RotateY(point, _rotationobj.Y.Rotation);
+            point = WireframeRenderer.RotateZ(point, _rotationobj.Z.Rotation);
+            point = WireframeRenderer.Translate(point, new Point3d(0, 0, 0), _rotationpoint);
 
             return point;
         }
@@ -261,11 +261,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         /// </summary>
         private Point3d RotatePoint(Point3d point, Rotation3d angle, Point3d rotationPoint)
         {
-            point = MatrixTransform.Translate(point, rotationPoint, Center);
-            point = MatrixTransform.RotateX(point, angle.X.Rotation);
-            point = MatrixTransform.RotateY(point, angle.Y.Rotation);
-            point = MatrixTransform.RotateZ(point, angle.Z.Rotation);
-            point = MatrixTransform.Translate(point, Center, rotationPoint);
+            point = WireframeRenderer.Translate(point, rotationPoint, Center);
+            point = WireframeRenderer.RotateX(point, angle.X.Rotation);
+            point = WireframeRenderer.RotateY(point, angle.Y.Rotation);
+            point = WireframeRenderer.RotateZ(point, angle.Z.Rotation);
+            point = WireframeRenderer.Translate(point, Center, rotationPoint);
 
             return point;
         }
@@ -355,7 +355,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
             foreach (Face face in faces)
             {
                 // The face shares the box corner objects; how RotatePoints treats them in place
-                // follows MatrixTransform, and the relative rotation is redone on every call.
+                // follows WireframeRenderer, and the relative rotation is redone on every call.
                 RotatePoints(face.Vertices);
 
                 // Distance is measured after rotation so the sort reflects what is on screen.

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
-using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Common;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
 
 using JalraNo.DiskMgt.Common.Interface;
@@ -786,8 +785,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         {
             Point3d translation = startingPoint;
 
-            // One Stack instance is shared by every bay in the row. Its StackPosition is
-            // overwritten on each pass, so after the loop all bays see the last position.
+            // One Stack variable serves every bay in the row. Stack is a struct, so each bay gets
+            // its own copy and keeps the position it was added with (0 .. n-1).
             Stack stack = new Stack();
             stack.Type = stackType;
             stack.StackCount = numberOfDriveBays;
@@ -859,8 +858,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
 
         /// <summary>
-        /// Removes every bay whose stack GUID matches. Each bay must have a non-null Stack, and at
-        /// least one must match, or the element-0 check throws. Internal stacks are refused when
+        /// Removes every bay whose stack GUID matches. At least one must match, or the element-0
+        /// check throws. Internal stacks are refused when
         /// removing them would leave no internal bays while external ones remain, because external
         /// bays are placed relative to the case built from internal bays.
         /// </summary>
