@@ -36,6 +36,7 @@ namespace Service.Tests
     {
         private readonly DiskManagementService service = new DiskManagementService();
         private readonly IpcChannel client;
+        private readonly AppDomain console = AppDomain.CreateDomain("console", null, AppDomain.CurrentDomain.SetupInformation);
 
         public ServiceFixture()
         {
@@ -127,18 +128,35 @@ namespace Service.Tests
             Write(doc.ToString(), silent);
         }
 
+        /// <summary>
+        /// An observer in another application domain, so that the service calls it through a
+        /// proxy and its notifications arrive by value, as in the console.
+        /// </summary>
+        public static Observer NewObserver(AppDomain domain) => (Observer)domain.CreateInstanceAndUnwrap(typeof(Observer).Assembly.FullName, typeof(Observer).FullName);
+
         public Observer Subscribe()
         {
-            Observer o = new Observer();
+            Observer o = NewObserver(console);
             Remote.AddObserver(o);
             o.Take();
             return o;
+        }
+
+        public static void WaitFor(Observer o, Func<Notification, bool> match)
+        {
+            List<Notification> seen = new List<Notification>();
+            WaitUntil(() =>
+            {
+                seen.AddRange(o.Take());
+                return seen.Any(match);
+            });
         }
 
         public void Dispose()
         {
             Call(service, typeof(ServiceBase), "OnStop");
             ChannelServices.UnregisterChannel(client);
+            AppDomain.Unload(console);
             try
             {
                 Directory.Delete(Root, true);
@@ -169,7 +187,7 @@ namespace Service.Tests
     }
 
     /// <summary>
-    /// A console-side observer: the service calls it back over the client's channel.
+    /// A console-side observer that keeps what the service sends it.
     /// </summary>
     public sealed class Observer : MarshalByRefObject, IDiskObserver
     {
