@@ -92,7 +92,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             SetValue(position[1], translation.Y);
             SetValue(position[2], translation.Z);
             updating = false;
-            labelSizeValue.Text = string.Format("{0} x {1} x {2}", bay.Box.Width, bay.Box.Height, bay.Box.Depth);
+            labelSizeValue.Text = string.Format("{0:0.#} x {1:0.#} x {2:0.#}", bay.Box.Width, bay.Box.Height, bay.Box.Depth);
         }
 
         private static void SetValue(NumericUpDown box, double value)
