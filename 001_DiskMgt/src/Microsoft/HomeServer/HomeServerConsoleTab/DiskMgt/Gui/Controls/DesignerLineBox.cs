@@ -59,10 +59,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             }
         }
 
+        /// <summary>
+        /// The background (transparent where BackColor is) is painted before this by the base
+        /// class; Label's own text drawing is replaced.
+        /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            e.Graphics.Clear(BackColor);
-
             TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.NoPadding;
             if (AutoEllipsis)
             {
