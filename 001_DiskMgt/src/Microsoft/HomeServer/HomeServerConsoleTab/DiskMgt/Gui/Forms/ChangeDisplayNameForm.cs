@@ -78,7 +78,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
         {
             if (Saved != null)
             {
-                Saved(this, new SavedEventArgs(QsmId, textBoxName.Text.Trim()));
+                Saved(this, new SavedEventArgs(QsmId, textBoxName.Text));
             }
 
             DialogResult = DialogResult.OK;
