@@ -40,9 +40,10 @@ namespace Microsoft.HomeServer.Controls.FancyListView
             base.OnDrawColumnHeader(e);
         }
 
+        // In Details view each cell is drawn by OnDrawSubItem; a default-drawn item would skip it.
         protected override void OnDrawItem(DrawListViewItemEventArgs e)
         {
-            e.DrawDefault = true;
+            e.DrawDefault = View != View.Details;
             base.OnDrawItem(e);
         }
 
