@@ -1695,7 +1695,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				Logger.Write(TraceLevel.Info, Component.DiskMgt, string.Format("{0} license granted to {1}",
 				                                                 tlf.LicenseType, tlf.LicenseUserName));
-				// Free licences show no label. Other licence types show the days left, truncated.
+				// Full licences show no label. Other licence types show the days left, truncated.
 				// An expiry 10.5 days away shows 10.
 				if (tlf.LicenseType == VelsaTraType.Full)
 				{
