@@ -48,6 +48,7 @@ namespace Service.Tests
             Environment.SetEnvironmentVariable("DISKMGT_SERVER_XML", ServerXml);
             Environment.SetEnvironmentVariable("DISKMGT_APPFOLDER_ROOT", Path.Combine(Root, "folders"));
 
+            WaitForFreePort();
             Call(service, typeof(ServiceBase), "OnStart", new object[] { new string[0] });
             client = IpcChannelHelper.CreateClientIpcChannel();
             Remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
@@ -94,6 +95,16 @@ namespace Service.Tests
                 Assert.True(DateTime.UtcNow < end, "timed out");
                 Thread.Sleep(100);
             }
+        }
+
+        /// <summary>
+        /// A running service (another run of these tests, or one started by hand) holds the IPC
+        /// socket until it stops; wait for it, up to a minute, since a second server fails.
+        /// </summary>
+        public static void WaitForFreePort()
+        {
+            for (int i = 0; i < 600 && File.Exists(Path.Combine(Path.GetTempPath(), "JalraNo.DiskManagement")); i++)
+                Thread.Sleep(100);
         }
 
         public static object Call(object target, Type type, string method, params object[] args) =>

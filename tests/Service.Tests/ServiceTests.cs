@@ -76,30 +76,37 @@ namespace Service.Tests
         public void MonoServiceServesTheDisksUntilItIsStopped()
         {
             string root = Path.Combine(Path.GetTempPath(), "diskmgt-mono-service-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(root);
             string lockFile = Path.Combine(root, "diskmgt.lock");
             string socket = Path.Combine(Path.GetTempPath(), "JalraNo.DiskManagement");
             ProcessStartInfo start = new ProcessStartInfo("mono-service", string.Format("-l:{0} -d:{1} {2}", lockFile, root, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"))) { UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["DISKMGT_SERVER_XML"] = Path.Combine(root, "server.xml");
             start.EnvironmentVariables["DISKMGT_APPFOLDER_ROOT"] = root;
-            File.Copy(ServiceFixture.Sample(), Path.Combine(root, "server.xml"));
-            Process.Start(start).WaitForExit();
-            IpcChannel client = IpcChannelHelper.CreateClientIpcChannel();
+            Directory.CreateDirectory(root);
             try
             {
-                IDiskManagementService remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
-                ServiceFixture.WaitUntil(() => remote.GetDisks().Count == 4);
-                Assert.Equal(4, remote.GetDisks().Select(d => d.PnpDeviceId).Distinct().Count());
+                File.Copy(ServiceFixture.Sample(), Path.Combine(root, "server.xml"));
+                ServiceFixture.WaitForFreePort();
+                Process.Start(start).WaitForExit();
+                IpcChannel client = IpcChannelHelper.CreateClientIpcChannel();
+                try
+                {
+                    IDiskManagementService remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
+                    ServiceFixture.WaitUntil(() => remote.GetDisks().Count == 4);
+                    Assert.Equal(4, remote.GetDisks().Select(d => d.PnpDeviceId).Distinct().Count());
+                }
+                finally
+                {
+                    ChannelServices.UnregisterChannel(client);
+                    if (File.Exists(lockFile)) Process.Start("kill", "-TERM " + File.ReadAllText(lockFile).Trim()).WaitForExit();
+                }
+
+                ServiceFixture.WaitUntil(() => !File.Exists(lockFile) && !File.Exists(socket));
             }
             finally
             {
-                ChannelServices.UnregisterChannel(client);
-                if (File.Exists(lockFile)) Process.Start("kill", "-TERM " + File.ReadAllText(lockFile).Trim()).WaitForExit();
+                Directory.Delete(root, true);
             }
-
-            ServiceFixture.WaitUntil(() => !File.Exists(lockFile) && !File.Exists(socket));
-            Directory.Delete(root, true);
         }
     }
 }
