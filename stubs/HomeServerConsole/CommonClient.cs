@@ -17,10 +17,20 @@ namespace Microsoft.HomeServer.Common.Client
     {
         private static Image wizardTopBannerImage;
 
-        // A blank banner; the wizard draws its title over it.
+        // A blank banner in the console's dark blue; the wizard draws its light title over it.
         public static Image WizardTopBannerImage
         {
-            get { return wizardTopBannerImage ?? (wizardTopBannerImage = new Bitmap(1, 1)); }
+            get
+            {
+                if (wizardTopBannerImage == null)
+                {
+                    Bitmap banner = new Bitmap(1, 1);
+                    banner.SetPixel(0, 0, Color.FromArgb(22, 48, 94));
+                    wizardTopBannerImage = banner;
+                }
+
+                return wizardTopBannerImage;
+            }
         }
     }
 }

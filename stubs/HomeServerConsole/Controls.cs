@@ -90,6 +90,11 @@ namespace Microsoft.HomeServer.Controls
 
     public class ConsoleToolBar : ToolStrip
     {
+        // The console's toolbar is dark blue; the add-in draws its button texts light on it.
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            e.Graphics.Clear(Color.FromArgb(22, 48, 94));
+        }
     }
 
     public class ConsoleToolBarButton : ToolStripButton
