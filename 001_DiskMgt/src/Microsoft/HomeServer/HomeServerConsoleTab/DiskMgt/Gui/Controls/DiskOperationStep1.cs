@@ -43,10 +43,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.labelResult.BackColor = Color.Transparent;
             this.labelResult.Font = new Font(this.Font, FontStyle.Bold);
             this.labelResult.Location = new Point(45, 20);
-            this.labelResult.Size = new Size(400, 20);
+            this.labelResult.Size = new Size(400, 30);
 
             this.labelResultDesc.BackColor = Color.Transparent;
-            this.labelResultDesc.Location = new Point(45, 50);
+            this.labelResultDesc.Location = new Point(45, 55);
             this.labelResultDesc.Size = new Size(400, 100);
 
             this.BackColor = Color.FromArgb(0xe7, 0xeb, 0xf7);

@@ -215,6 +215,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private void TaskpageLoaded(object sender, EventArgs e)
 		{
 			ApplySettings();
+			// Rows the subscription in Prepare added before now were drawn without the settings.
+			DiskHelper.RefreshDisks(ListViewDisks);
 			InitializeWireFrame();
 			InvokeUpdateMonitoringButton();
 			InvokeUpdateWireFrameImage();
@@ -1332,18 +1334,26 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 		public Guid ObserverId { get { return observerId; } }
 		/// <summary>
-		/// Called by the disk service for each disk event. The notification is queued, and a worker
-		/// thread is started only when none is marked as running.
+		/// Called by the disk service for each disk event, on remoting threads. The notification is
+		/// queued, and a worker thread is started only when none is marked as running; the queue
+		/// and the mark are used under the queue's lock.
 		/// </summary>
 		public void Notify(Notification notification)
 		{
-			notifications.Enqueue(notification);
-			if (!processingNotifications)
+			lock (notifications)
 			{
-				// The notification is handled on its own thread, so the service call returns
-				// without waiting for list view work.
-				new Thread(NotifyWithNotificationsQueue).Start();
+				notifications.Enqueue(notification);
+				if (processingNotifications)
+				{
+					return;
+				}
+
+				processingNotifications = true;
 			}
+
+			// The notification is handled on its own thread, so the service call returns
+			// without waiting for list view work.
+			new Thread(NotifyWithNotificationsQueue).Start();
 		}
 
 		private void LockListView(bool action)
@@ -1368,8 +1378,6 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void NotifyWithNotificationsQueue()
 		{
-			// Set at the start of the worker, before the queue is read.
-			processingNotifications = true;
 			bool updateListView = false;
 
 			try
@@ -1379,7 +1387,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					// The list view is batched with BeginUpdate only when the first queued item is
 					// a disk addition. Removals and changes that come first are processed without
 					// batching.
-					if (notifications.Peek().Type == JalraNo.DiskMgt.Common.Ipc.NotificationType.Added)
+					Notification first;
+					lock (notifications)
+					{
+						first = notifications.Peek();
+					}
+
+					if (first.Type == JalraNo.DiskMgt.Common.Ipc.NotificationType.Added)
 					{
 						LockListView(true);
 						updateListView = true;
@@ -1406,18 +1420,31 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			}
 
 			// This is cleared only after the finally block. Notify does not start another worker
-			// while it is set, so items queued until then are left for the running loop.
-			processingNotifications = false;
+			// while it is set, so items queued until then get a new worker here.
+			lock (notifications)
+			{
+				processingNotifications = notifications.Count > 0;
+			}
+
+			if (processingNotifications)
+			{
+				new Thread(NotifyWithNotificationsQueue).Start();
+			}
 		}
 
 		private void ProcessNotificationsQueue()
 		{
-			// The loop has no empty check of its own. Peek on an empty queue throws
+			// The loop has no empty check of its own. Dequeue on an empty queue throws
 			// InvalidOperationException, which the caller catches. That exception is how draining
 			// ends.
-			while (notifications.Peek() != null)
+			while (true)
 			{
-				Notification notification = notifications.Dequeue();
+				Notification notification;
+				lock (notifications)
+				{
+					notification = notifications.Dequeue();
+				}
+
 				try
 				{
 					switch (notification.Type)
@@ -1618,30 +1645,34 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private void ShowStorageDetailsHandler(object sender, EventArgs e)
 		{
 			spContainerRows.Panel1Collapsed = true;
+			// Mono does not show the other panel when one collapses, so it is shown here.
+			spContainerRows.Panel2Collapsed = false;
 			spContainerRows.Panel1.Refresh();
 			spContainerRows.Panel2.Refresh();
 		}
 		private void ShowDiskListHandler(object sender, EventArgs e)
 		{
 			spContainerRows.Panel2Collapsed = true;
+			spContainerRows.Panel1Collapsed = false;
 			spContainerRows.Panel1.Refresh();
 			spContainerRows.Panel2.Refresh();
 		}
 		private void InvokeExpandColumns()
 		{
-			ListViewDisks.BeginInvoke(new EventHandler(ExpandColumnsHandler), (object[]) null);
+			// The arguments are passed explicitly; Mono does not supply them for an EventHandler.
+			ListViewDisks.BeginInvoke(new EventHandler(ExpandColumnsHandler), this, EventArgs.Empty);
 		}
 		private void InvokeCollapseColumns()
 		{
-			ListViewDisks.BeginInvoke(new EventHandler(CollapseColumnsHandler), (object[]) null);
+			ListViewDisks.BeginInvoke(new EventHandler(CollapseColumnsHandler), this, EventArgs.Empty);
 		}
 		private void InvokeShowStorageDetails()
 		{
-			ListViewDisks.BeginInvoke(new EventHandler(ShowStorageDetailsHandler), (object[]) null);
+			ListViewDisks.BeginInvoke(new EventHandler(ShowStorageDetailsHandler), this, EventArgs.Empty);
 		}
 		private void InvokeShowDiskList()
 		{
-			ListViewDisks.BeginInvoke(new EventHandler(ShowDiskListHandler), (object[]) null);
+			ListViewDisks.BeginInvoke(new EventHandler(ShowDiskListHandler), this, EventArgs.Empty);
 		}
 		#endregion
 

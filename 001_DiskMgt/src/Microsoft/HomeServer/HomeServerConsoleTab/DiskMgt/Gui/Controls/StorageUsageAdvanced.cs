@@ -208,8 +208,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             }
             else
             {
-                listViewFigures.SetBounds(200, 60, width - 210, 180);
-                pictureBoxHistory.SetBounds(10, 250, width - 20, Math.Max(height - 260, 100));
+                // Tall enough for the 13 figures of one disk without a scroll bar.
+                listViewFigures.SetBounds(200, 60, width - 210, 220);
+                pictureBoxHistory.SetBounds(10, 290, width - 20, Math.Max(height - 300, 100));
             }
 
             labelNoData.Location = new Point(pictureBoxHistory.Left + 5, pictureBoxHistory.Top + 5);
