@@ -179,8 +179,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             // LoadControls then copies them into the controls.
             AppSettings = Serialize<ConsoleTabSettings>.FromXml(string.Format("{0}\\{1}", ApplicationFolders.AppFolder(Interop).Path, Resources.XMLFileAppSettings));
             ServerWireframe = Serialize<ServerWireframe>.FromXml(string.Format("{0}\\{1}", ApplicationFolders.AppFolder(Interop).Path, Resources.XMLServerWireframe));
-            // The first render runs on a new thread.
-            ReloadServerWireframeThreaded();
+            // The first render runs here: on a second thread its writes to the rotation and zoom
+            // boxes raced LoadControls' writes (Mono joined them into "300300", a zoom change).
+            RenderServerWireframe();
             Logger.Write(TraceLevel.Info, JalraNo.DiskMgt.Common.Log.Component.ConsoleTab, "SettingsTabUserControl loaded successfully.");
             // Load to controls.
             LoadControls();
