@@ -68,8 +68,12 @@ namespace Console.Tests
 
         public void Dispose() => Window.Dispose();
 
-        internal static T Get<T>(object owner, string field) =>
-            (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        internal static T Get<T>(object owner, string field)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null) type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
 
         internal static object Call(object owner, string method, params object[] args) =>
             owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
@@ -79,6 +83,19 @@ namespace Console.Tests
             ButtonBase b = Get<ButtonBase>(owner, button);
             Assert.True(b.Enabled, button + " is disabled");
             Call(b, "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Answers the tab's file dialog (Mono's dialog window) with a file name.
+        /// </summary>
+        internal void ChooseFile(string dialog, string button, string file)
+        {
+            FileDialog fileDialog = Get<FileDialog>(Tab, dialog);
+            WhileModal(() => Click(Tab, button), modal =>
+            {
+                Get<ComboBox>(fileDialog, "fileNameComboBox").Text = file;
+                Click(fileDialog, "openSaveButton");
+            });
         }
 
         internal string Text(string box) => Get<TextBox>(Tab, box).Text;
@@ -195,6 +212,94 @@ namespace Console.Tests
                 finally
                 {
                     mainTab.UnRegisterForNotifications();
+                }
+            }
+        }
+
+        [Fact]
+        public void RotationZoomDragsAndClicksChangeTheViewThatCommitSaves()
+        {
+            using (SettingsHost host = new SettingsHost())
+            {
+                SettingsTabUserControl tab = host.Tab;
+                tab.ServerWireframe.AddInternalDriveBay(DRIVE_BAY_SIZE.SIZE_5_25, DRIVE_BAY_ORIENTATION.HORIZONTAL);
+                host.Type("textBoxXRotation", "30");
+                Assert.Equal(30, tab.ServerWireframe.RotationObject.X.Rotation);
+                Assert.True(tab.IsApplyPending);
+
+                tab.IsApplyPending = false;
+                PictureBox picture = SettingsHost.Get<PictureBox>(tab, "pictureBoxServer");
+                SettingsHost.Call(tab, "Pic3dMouseDown", picture, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0));
+                SettingsHost.Call(tab, "Pic3dMouseMove", picture, new MouseEventArgs(MouseButtons.Right, 0, 40, 50, 0));
+                Assert.Equal(new[] { 40f, 350f }, new[] { tab.ServerWireframe.RotationObject.X.Rotation, tab.ServerWireframe.RotationObject.Y.Rotation });
+                Assert.False(tab.IsApplyPending);
+                SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Right, 1, 40, 50, 0));
+                Assert.True(tab.IsApplyPending);
+                Assert.Equal(new[] { "40", "350" }, new[] { "textBoxXRotation", "textBoxYRotation" }.Select(host.Text));
+                SettingsHost.Call(tab, "Pic3dMouseWheel", picture, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+                Assert.Equal("276", host.Text("textBoxZoom"));
+
+                host.Extender.Commit();
+                ServerWireframe saved = Serialize<ServerWireframe>.FromXml(host.WireframeFile);
+                Assert.Equal(new[] { 40f, 350f, 276f }, new[] { saved.RotationObject.X.Rotation, saved.RotationObject.Y.Rotation, saved.Zoom });
+
+                // A left click selects the bay under it (the picture shows a 250x410 render at half
+                // size), a second click deselects it, and a click on empty space clears.
+                tab.ServerWireframe.RotationObject.X.Rotation = tab.ServerWireframe.RotationObject.Y.Rotation = 0;
+                DriveBay bay = tab.ServerWireframe.DriveBays[0];
+                Point onBay = Enumerable.Range(0, picture.Width * picture.Height).Select(i => new Point(i % picture.Width, i / picture.Width))
+                    .First(p => tab.ServerWireframe.GetDriveBayAtPoint(new PointF(p.X * 2, p.Y * 2)) == bay);
+                SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, onBay.X, onBay.Y, 0));
+                Assert.True(bay.IsSelected);
+                SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, onBay.X, onBay.Y, 0));
+                Assert.False(bay.IsSelected);
+                SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, onBay.X, onBay.Y, 0));
+                SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Assert.False(bay.IsSelected);
+            }
+        }
+
+        [Fact]
+        public void ExportWritesTheWireframeAndImportReplacesItForApply()
+        {
+            using (SettingsHost host = new SettingsHost())
+            {
+                string file = Path.Combine(host.Root, "exported.xml");
+                host.Tab.ServerWireframe.AddInternalStack(2, STACK_TYPE.STACKED_ROW);
+                host.ChooseFile("settingsSaveFileDialog", "buttonExport", file);
+                Assert.Equal(2, Serialize<ServerWireframe>.FromXml(file).DriveBays.Count);
+                Assert.False(host.Tab.IsApplyPending);
+
+                File.WriteAllText(file, File.ReadAllText(file).Replace("<Zoom>300</Zoom>", "<Zoom>150</Zoom>"));
+                host.Tab.ServerWireframe = new ServerWireframe();
+                host.ChooseFile("settingsOpenFileDialog", "buttonImport", file);
+                Assert.Equal(2, host.Tab.ServerWireframe.DriveBays.Count);
+                Assert.True(host.Tab.IsApplyPending);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal("150", host.Text("textBoxZoom"));
+            }
+        }
+
+        [Fact]
+        public void LinksOpenTheWireframeDownloadsAndTheHelpFile()
+        {
+            using (SettingsHost host = new SettingsHost())
+            {
+                SettingsHost.Call(host.Tab, "linkDownloadServerWireframes_LinkClicked", null, null);
+                Assert.Equal(new[] { Resources.URLDownloadWireframes }, host.Urls);
+
+                // Mono's Help.ShowHelp starts MONO_HELP_VIEWER with the help file.
+                string viewer = Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "true");
+                try
+                {
+                    Assert.True(host.Extender.GetHelp());
+                    SettingsHost.Call(host.Tab, "linkUrl_LinkClicked", null, null);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
                 }
             }
         }
