@@ -70,9 +70,10 @@ namespace Console.Tests
 
         internal static T Get<T>(object owner, string field)
         {
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             Type type = owner.GetType();
-            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null) type = type.BaseType;
-            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            while (type.GetField(field, flags) == null) type = type.BaseType;
+            return (T)type.GetField(field, flags).GetValue(owner);
         }
 
         internal static object Call(object owner, string method, params object[] args) =>
