@@ -1,0 +1,289 @@
+// The main tab and DiskHelper's lists are process-wide; no two tests use them at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Console.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Runtime.Remoting.Channels;
+    using System.Runtime.Remoting.Channels.Ipc;
+    using System.ServiceProcess;
+    using System.Threading;
+    using System.Windows.Forms;
+    using System.Xml.Linq;
+    using JalraNo.DiskMgt.Common.Interface;
+    using JalraNo.DiskMgt.Common.Io;
+    using Microsoft.HomeServer.Extensibility;
+    using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt;
+    using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls;
+    using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD;
+    using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
+    using Microsoft.HomeServer.SDK.Interop.v1;
+    using Service.Tests;
+    using Xunit;
+
+    [CollectionDefinition("MainTab")]
+    public class MainTabCollection : ICollectionFixture<MainTabFixture>
+    {
+    }
+
+    /// <summary>
+    /// The main tab as the console stand-in builds it (HomeServerTabExtender, Prepare, a window),
+    /// on its own UI thread, against the service started in this process (as in the service tests)
+    /// on a copy of stubs/server.xml. The licence stand-in refuses, so Prepare leaves the tab
+    /// unsubscribed; the fixture then calls the subscription directly, behind the licence check.
+    /// The tab's server picture has four bays: disks 1-3 and a path no disk has.
+    /// </summary>
+    public sealed class MainTabFixture : IDisposable, IConsoleServices
+    {
+        public const string SavedNotification = "WHSDiskManagement.SettingsTab.Settings.Saved";
+
+        private readonly DiskManagementService service = new DiskManagementService();
+        private readonly string original;
+        private readonly Form window;
+        private readonly ServerWireframe wireframe = new ServerWireframe();
+
+        public MainTabFixture()
+        {
+            Root = Path.Combine(Path.GetTempPath(), "diskmgt-maintab-" + Guid.NewGuid().ToString("N"));
+            ServerXml = Path.Combine(Root, "server.xml");
+            Directory.CreateDirectory(Root);
+            original = File.ReadAllText(Sample());
+            File.WriteAllText(ServerXml, original);
+            Environment.SetEnvironmentVariable("DISKMGT_SERVER_XML", ServerXml);
+            Environment.SetEnvironmentVariable("DISKMGT_APPFOLDER_ROOT", Path.Combine(Root, "folders"));
+            Environment.SetEnvironmentVariable("DISKMGT_SERVICE_LOCK", Path.Combine(Root, "service.lock"));
+            ServiceFixture.WaitForFreePort();
+
+            // A socket still there after that wait was left by a test run that crashed.
+            File.Delete(Path.Combine(Path.GetTempPath(), "JalraNo.DiskManagement"));
+            StartService();
+
+            ManualResetEventSlim shown = new ManualResetEventSlim();
+            Thread ui = new Thread(() =>
+            {
+                Extender = new HomeServerTabExtender(982, 565, this);
+                Extender.Prepare();
+                Tab = (MainTabUserControl)Extender.TabControl;
+                Form form = new Form { ClientSize = new Size(990, 600) };
+                form.Controls.Add(Tab);
+                form.Shown += (sender, e) => shown.Set();
+                Application.Run(form);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            shown.Wait();
+            window = Tab.FindForm();
+
+            RefusedLabel = Ui(() => Item("ButtonLicense").Text);
+            RowsBeforeSubscribe = Ui(() => Tab.ListViewDisks.Items.Count);
+            Remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
+            Ui(() => Tab.Subscribe());
+            ServiceFixture.WaitUntil(() => Ui(() => Tab.ListViewDisks.Items.Count) == 4);
+
+            wireframe.AddInternalDriveBay(DRIVE_BAY_SIZE.SIZE_3_5, DRIVE_BAY_ORIENTATION.HORIZONTAL);
+            for (int i = 1; i < 4; i++)
+            {
+                wireframe.AddInternalDriveBay(DRIVE_BAY_SIZE.SIZE_3_5, DRIVE_BAY_ORIENTATION.HORIZONTAL, DRIVE_BAY_OPERATION.ADD_ABOVE, wireframe.DriveBays[i - 1]);
+                wireframe.DriveBays[i - 1].DrivePath = new DrivePath(Disk(i).IDiskPath);
+            }
+
+            wireframe.DriveBays[3].DrivePath = new DrivePath { DriveController = "Removed controller", SCSIPort = 7 };
+            Reset();
+        }
+
+        public string Root { get; }
+
+        public string ServerXml { get; }
+
+        public HomeServerTabExtender Extender { get; private set; }
+
+        public MainTabUserControl Tab { get; private set; }
+
+        public IDiskManagementService Remote { get; }
+
+        public string RefusedLabel { get; }
+
+        public int RowsBeforeSubscribe { get; }
+
+        /// <summary>
+        /// The console services the tab called: "OpenTab guid", "OpenSettings guid", "OpenUrl url".
+        /// </summary>
+        public List<string> Calls { get; } = new List<string>();
+
+        public string AppFolder => Path.Combine(Root, "folders", "ad6d2dad-bbcb-4c4d-878c-a8a19935fd0a");
+
+        public string SettingsFile => Path.Combine(AppFolder, "whsdiskmgt.consolesettings.xml");
+
+        public static string QsmId(int disk) => "6f1c2a10-0b0e-4f55-9a36-1d2e3f4a5b0" + disk;
+
+        public void StartService() => ServiceFixture.Call(service, typeof(ServiceBase), "OnStart", new object[] { new string[0] });
+
+        public void StopService() => ServiceFixture.Call(service, typeof(ServiceBase), "OnStop");
+
+        public IDisk Disk(int disk) => Remote.GetDisks().Single(d => d.QsmId.ToString() == QsmId(disk));
+
+        public ListViewItem Row(int disk) => Tab.ListViewDisks.Items[QsmId(disk)];
+
+        public string Cell(int disk, string column) => Ui(() => Row(disk).SubItems[column].Text);
+
+        public ToolStripItem Item(string name) => ((ToolStrip)Tab.Controls.Find("consoleToolBar", true)[0]).Items[name];
+
+        public ToolStripItem MenuItem(string name) => Tab.ListViewDisks.ContextMenuStrip.Items[name];
+
+        public T Control<T>(string name) where T : Control => (T)Tab.Controls.Find(name, true)[0];
+
+        public T Field<T>(string name) => (T)typeof(MainTabUserControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tab);
+
+        public void Raise(Control control, string method, EventArgs e) =>
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+
+        public T Ui<T>(Func<T> f) => (T)window.Invoke(f);
+
+        public void Ui(Action action) => window.Invoke(action);
+
+        /// <summary>
+        /// Starts a click that opens a modal dialog, and returns that dialog once it is shown.
+        /// </summary>
+        public T Dialog<T>(Action click) where T : Form
+        {
+            window.BeginInvoke(click);
+            T dialog = null;
+            ServiceFixture.WaitUntil(() => (dialog = Ui(() => Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f != window))) != null);
+            return dialog;
+        }
+
+        public void Select(int disk)
+        {
+            Ui(() => Row(disk).Selected = true);
+            ServiceFixture.WaitUntil(() => Ui(() => Tab.ListViewDisks.SelectedItems.Count == 1 && Tab.ListViewDisks.SelectedItems[0].Name == QsmId(disk)));
+        }
+
+        public string LocationDisplayName(int disk) =>
+            XDocument.Load(ServerXml).Root.Elements("disk").Single(d => (string)d.Attribute("qsmId") == QsmId(disk)).Attribute("locationDisplayName").Value;
+
+        /// <summary>
+        /// Changes the server description, as a disk change the WHS notifications report (or, when
+        /// silent, one that only the service's timers would see).
+        /// </summary>
+        public void Edit(int disk, string attribute, string value, bool silent = false)
+        {
+            XDocument doc = XDocument.Load(ServerXml);
+            XElement element = disk == 0 ? doc.Root : doc.Root.Elements("disk").Single(d => (string)d.Attribute("qsmId") == QsmId(disk));
+            element.SetAttributeValue(attribute, value);
+            Write(doc.ToString(), silent);
+        }
+
+        /// <summary>
+        /// The settings dialog's save: the files written, then the "settings saved" notification
+        /// sent (on the UI thread, as the dialog does), which the tab answers with RefreshSettings.
+        /// </summary>
+        public void SaveSettings(Action<ConsoleTabSettings> change)
+        {
+            ConsoleTabSettings settings = new ConsoleTabSettings();
+            change?.Invoke(settings);
+            Serialize<ConsoleTabSettings>.ToXml(settings, SettingsFile);
+            Serialize<ServerWireframe>.ToXml(wireframe, Path.Combine(AppFolder, "whsdiskmgt.serverwireframe.xml"));
+            Ui(() => new WHSInfoClass().AddNotification(SavedNotification, WHS_Notification_Severity.WHS_Notification_Severity_Information, "Settings", "Saved", null, null, null));
+        }
+
+        /// <summary>
+        /// Back to the sample server, no saved names, the given console settings (defaults
+        /// otherwise), nothing selected, and the rows rebuilt by the service's ForceRefresh.
+        /// </summary>
+        public void Reset(Action<ConsoleTabSettings> settings = null)
+        {
+            // Openly, so the host-data stand-in's picture of the disks is the sample again (a later
+            // edit to a value it last saw would go unreported); its notifications are let pass
+            // before the rebuild.
+            if (File.ReadAllText(ServerXml) != original)
+            {
+                Write(original, false);
+                Thread.Sleep(2500);
+            }
+
+            File.Delete(Path.Combine(AppFolder, "whsdiskmgt.disknamelist.xml"));
+            Ui(() => Tab.ListViewDisks.SelectedItems.Clear());
+            SaveSettings(settings);
+            Remote.ForceRefresh();
+            WaitForRows(4);
+            lock (Calls)
+            {
+                Calls.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Waits until the tab has handled every queued notification and shows this many rows.
+        /// </summary>
+        public void WaitForRows(int count) =>
+            ServiceFixture.WaitUntil(() => Ui(() => Field<Queue<JalraNo.DiskMgt.Common.Ipc.Notification>>("notifications").Count == 0
+                && !Field<bool>("processingNotifications") && Tab.ListViewDisks.Items.Count == count));
+
+        public bool Called(string call)
+        {
+            lock (Calls)
+            {
+                return Calls.Contains(call);
+            }
+        }
+
+        public void OpenTab(string tabGuid) => Record("OpenTab " + tabGuid);
+
+        public void OpenSettings(Guid settingsGuid) => Record("OpenSettings " + settingsGuid);
+
+        public void OpenUrl(string url) => Record("OpenUrl " + url);
+
+        public void EnableSettingsApply()
+        {
+        }
+
+        public void Dispose()
+        {
+            Ui(() => window.Close());
+            StopService();
+
+            // The tab's client channel, so that another fixture in this process can open one.
+            ChannelServices.UnregisterChannel(Field<IpcChannel>("channel"));
+            try
+            {
+                Directory.Delete(Root, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        private void Record(string call)
+        {
+            lock (Calls)
+            {
+                Calls.Add(call);
+            }
+        }
+
+        private void Write(string text, bool silent)
+        {
+            string temp = ServerXml + ".tmp";
+            File.WriteAllText(temp, text);
+            if (silent) File.SetLastWriteTimeUtc(temp, File.GetLastWriteTimeUtc(ServerXml));
+            File.Replace(temp, ServerXml, null);
+        }
+
+        private static string Sample()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
+            {
+                string path = Path.Combine(d.FullName, "stubs", "server.xml");
+                if (File.Exists(path)) return path;
+            }
+
+            throw new FileNotFoundException("stubs/server.xml");
+        }
+    }
+}
