@@ -57,6 +57,7 @@ namespace Console.Tests
             Environment.SetEnvironmentVariable("DISKMGT_SERVER_XML", ServerXml);
             Environment.SetEnvironmentVariable("DISKMGT_APPFOLDER_ROOT", Path.Combine(Root, "folders"));
             Environment.SetEnvironmentVariable("DISKMGT_SERVICE_LOCK", Path.Combine(Root, "service.lock"));
+            Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", null);
             ServiceFixture.WaitForFreePort();
 
             // A socket still there after that wait was left by a test run that crashed.
@@ -248,8 +249,10 @@ namespace Console.Tests
             Ui(() => window.Close());
             StopService();
 
-            // The tab's client channel, so that another fixture in this process can open one.
+            // The tab's client channel, so that another fixture in this process can open one; no
+            // service to start for the tests that follow.
             ChannelServices.UnregisterChannel(Field<IpcChannel>("channel"));
+            Environment.SetEnvironmentVariable("DISKMGT_SERVICE_LOCK", null);
             try
             {
                 Directory.Delete(Root, true);

@@ -153,8 +153,11 @@ namespace Console.Tests
             ServiceFixture.WaitUntil(() => f.Ui(() => rows.Panel1Collapsed && !rows.Panel2Collapsed));
             Assert.Equal("Disk 2", f.Ui(() => chooser.Text));
 
-            f.Ui(() => chooser.SelectedIndex = chooser.Items.IndexOf("Disk 3"));
-            Assert.True(f.Ui(() => f.Row(3).Selected));
+            ServiceFixture.WaitUntil(() => f.Ui(() =>
+            {
+                chooser.SelectedIndex = chooser.Items.IndexOf("Disk 3");
+                return f.Row(3).Selected;
+            }));
             f.Ui(() => chooser.SelectedIndex = 0);
             Assert.Equal(0, f.Ui(() => f.Tab.ListViewDisks.SelectedItems.Count));
 
@@ -318,6 +321,7 @@ namespace Console.Tests
                     Process.Start("kill", "-TERM " + File.ReadAllText(lockFile).Trim()).WaitForExit();
                 }
 
+                Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", null);
                 ServiceFixture.WaitForFreePort();
                 f.StartService();
                 f.Ui(() => f.Tab.Subscribe());

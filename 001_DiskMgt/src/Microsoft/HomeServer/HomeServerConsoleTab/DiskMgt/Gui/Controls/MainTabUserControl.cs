@@ -1310,6 +1310,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void ActionOnDiskAdded(IDisk disk)
 		{
+			// Rows change on the list view's thread; Mono's owner-drawn list fails to paint rows
+			// that another thread is changing.
+			if (ListViewDisks.InvokeRequired)
+			{
+				ListViewDisks.Invoke(new Action<IDisk>(ActionOnDiskAdded), disk);
+				return;
+			}
+
 			Logger.Write(TraceLevel.Info, Component.StorageHardeware,
 				string.Format("Adding: {0} {1} {2}", disk.QsmId, disk.IDiskPath.Name, disk.IDiskPath.Path));
 			DiskHelper.AddToView(disk, ListViewDisks);
@@ -1323,12 +1331,24 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void ActionOnDiskRemoved(IDisk disk)
 		{
+			if (ListViewDisks.InvokeRequired)
+			{
+				ListViewDisks.Invoke(new Action<IDisk>(ActionOnDiskRemoved), disk);
+				return;
+			}
+
 			Logger.Write(TraceLevel.Info, Component.StorageHardeware,
 				string.Format("Removing: {0} {1} {2}", disk.QsmId, disk.IDiskPath.Name, disk.IDiskPath.Path));
 			DiskHelper.RemoveFromView(disk, ListViewDisks);
 		}
 		private void ActionOnDiskChanged(IDisk disk)
 		{
+			if (ListViewDisks.InvokeRequired)
+			{
+				ListViewDisks.Invoke(new Action<IDisk>(ActionOnDiskChanged), disk);
+				return;
+			}
+
 			DiskHelper.ChangeDisk(disk, ListViewDisks);
 		}
 
