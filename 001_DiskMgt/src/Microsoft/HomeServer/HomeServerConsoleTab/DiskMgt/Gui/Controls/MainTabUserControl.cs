@@ -529,20 +529,25 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			try
 			{
-				buttonMonitor.Enabled = true;
 				// Monitoring counts as on when either the activity timer or the SMART timer runs.
-				if (diskManagementService.EnableTimerActivity || diskManagementService.EnableTimerSmart)
+				// The service is asked on this thread; the button is set on the tab's.
+				bool monitoring = diskManagementService.EnableTimerActivity || diskManagementService.EnableTimerSmart;
+				InvokeOnTab(delegate
 				{
-					buttonMonitor.Image = Resources.cog_stop;
-					buttonMonitor.Text = Resources.DisableMonitoring;
-					buttonMonitor.ToolTipText = Resources.DisableMonitoringTooltip;
-				}
-				else
-				{
-					buttonMonitor.Image = Resources.cog_start;
-					buttonMonitor.Text = Resources.EnableMonitoring;
-					buttonMonitor.ToolTipText = Resources.EnableMonitoringTooltip;
-				}
+					buttonMonitor.Enabled = true;
+					if (monitoring)
+					{
+						buttonMonitor.Image = Resources.cog_stop;
+						buttonMonitor.Text = Resources.DisableMonitoring;
+						buttonMonitor.ToolTipText = Resources.DisableMonitoringTooltip;
+					}
+					else
+					{
+						buttonMonitor.Image = Resources.cog_start;
+						buttonMonitor.Text = Resources.EnableMonitoring;
+						buttonMonitor.ToolTipText = Resources.EnableMonitoringTooltip;
+					}
+				});
 			}
 			catch (RemotingException e)
 			{
@@ -557,7 +562,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				else
 				{
 					// The button is disabled only when no reconnect was possible.
-					buttonMonitor.Enabled = false;
+					InvokeOnTab(delegate { buttonMonitor.Enabled = false; });
 				}
 			}
 		}
@@ -740,18 +745,30 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void InvokeUpdateSelectedDiskState()
 		{
-			Thread thread = new Thread(UpdateSelectedDiskState);
-			thread.Start();
+			InvokeOnTab(UpdateSelectedDiskState);
 		}
 		private void InvokeUpdateWireFrameImage()
 		{
-			Thread thread = new Thread(UpdateWireFrameImage);
-			thread.Start();
+			InvokeOnTab(UpdateWireFrameImage);
 		}
 		private void InvokeUpdateListViewStatistics()
 		{
-			Thread thread = new Thread(UpdateListViewStatistics);
-			thread.Start();
+			InvokeOnTab(UpdateListViewStatistics);
+		}
+		/// <summary>
+		/// Controls change on the tab's thread; under Mono a control written from another thread
+		/// can end the console. Before the tab has a handle the method runs on the caller's thread.
+		/// </summary>
+		private void InvokeOnTab(MethodInvoker method)
+		{
+			if (IsHandleCreated)
+			{
+				BeginInvoke(method);
+			}
+			else
+			{
+				method();
+			}
 		}
 		private void InvokeUpdateMonitoringButton()
 		{

@@ -577,9 +577,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             textBoxZRotation.Text = ((int) ServerWireframe.RotationObject.Z.Rotation).ToString();
             textBoxZoom.Text = ((int) ServerWireframe.Zoom).ToString();
         }
+        /// <summary>
+        /// The drag timer and Import call this; the picture and boxes change on the tab's thread.
+        /// </summary>
         private void ReloadServerWireframeThreaded() {
-            var threadStart = new Thread(new ThreadStart(RenderServerWireframe));
-            threadStart.Start();
+            if (IsHandleCreated) BeginInvoke(new MethodInvoker(RenderServerWireframe));
+            else RenderServerWireframe();
         }
         private void linkUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {

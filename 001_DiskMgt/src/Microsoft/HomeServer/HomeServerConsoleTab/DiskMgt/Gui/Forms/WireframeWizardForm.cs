@@ -562,8 +562,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 
 		public void wireframeMouseMovementTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			// Sets a control property from the timer thread.
-			pictureBoxServer.Image = GetWireframeImage();
+			// The timer runs on a worker thread; the picture is set on the form's thread.
+			if (IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(delegate { pictureBoxServer.Image = GetWireframeImage(); }));
+			}
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)
