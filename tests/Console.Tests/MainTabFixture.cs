@@ -5,10 +5,12 @@ namespace Console.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.Diagnostics;
     using System.Drawing;
     using System.IO;
     using System.Linq;
     using System.Reflection;
+    using System.Runtime.Remoting;
     using System.Runtime.Remoting.Channels;
     using System.Runtime.Remoting.Channels.Ipc;
     using System.ServiceProcess;
@@ -62,6 +64,7 @@ namespace Console.Tests
 
             // A socket still there after that wait was left by a test run that crashed.
             File.Delete(Path.Combine(Path.GetTempPath(), "JalraNo.DiskManagement"));
+            Remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
             StartService();
 
             ManualResetEventSlim shown = new ManualResetEventSlim();
@@ -83,7 +86,6 @@ namespace Console.Tests
 
             RefusedLabel = Ui(() => Item("ButtonLicense").Text);
             RowsBeforeSubscribe = Ui(() => Tab.ListViewDisks.Items.Count);
-            Remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
             Ui(() => Tab.Subscribe());
             ServiceFixture.WaitUntil(() => Ui(() => Tab.ListViewDisks.Items.Count) == 4);
 
@@ -123,9 +125,26 @@ namespace Console.Tests
 
         public static string QsmId(int disk) => "6f1c2a10-0b0e-4f55-9a36-1d2e3f4a5b0" + disk;
 
-        public void StartService() => ServiceFixture.Call(service, typeof(ServiceBase), "OnStart", new object[] { new string[0] });
+        /// <summary>
+        /// The service's start, which publishes the monitor on a thread of its own; returns once
+        /// it answers.
+        /// </summary>
+        public void StartService()
+        {
+            ServiceFixture.Call(service, typeof(ServiceBase), "OnStart", new object[] { new string[0] });
+            ServiceFixture.WaitUntil(() => Remote.GetDisks() != null);
+        }
 
-        public void StopService() => ServiceFixture.Call(service, typeof(ServiceBase), "OnStop");
+        /// <summary>
+        /// The service's stop. A real stop ends the process; here its published monitor is
+        /// disconnected, so that the next start publishes a new one.
+        /// </summary>
+        public void StopService()
+        {
+            MarshalByRefObject monitor = (MarshalByRefObject)typeof(DiskManagementService).GetField("diskMgr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            ServiceFixture.Call(service, typeof(ServiceBase), "OnStop");
+            RemotingServices.Disconnect(monitor);
+        }
 
         public IDisk Disk(int disk) => Remote.GetDisks().Single(d => d.QsmId.ToString() == QsmId(disk));
 
@@ -225,6 +244,41 @@ namespace Console.Tests
         public void WaitForRows(int count) =>
             ServiceFixture.WaitUntil(() => Ui(() => Field<Queue<JalraNo.DiskMgt.Common.Ipc.Notification>>("notifications").Count == 0
                 && !Field<bool>("processingNotifications") && Tab.ListViewDisks.Items.Count == count));
+
+        /// <summary>
+        /// Runs the action with this process's service stopped and DISKMGT_SERVICE_EXE set, so the
+        /// tab's ServiceController stand-in can start the service under mono-service; then stops
+        /// that one, starts this process's service again and subscribes the tab.
+        /// </summary>
+        public void WithServiceDown(Action action)
+        {
+            string lockFile = Environment.GetEnvironmentVariable("DISKMGT_SERVICE_LOCK");
+            StopService();
+            File.Delete(lockFile);
+            Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"));
+            try
+            {
+                action();
+            }
+            finally
+            {
+                // The started service's connections outlive its socket, until it has exited.
+                if (File.Exists(lockFile))
+                {
+                    using (Process started = Process.GetProcessById(int.Parse(File.ReadAllText(lockFile).Trim())))
+                    {
+                        Process.Start("kill", "-TERM " + started.Id).WaitForExit();
+                        started.WaitForExit(30000);
+                    }
+                }
+
+                Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", null);
+                ServiceFixture.WaitForFreePort();
+                StartService();
+                Ui(() => Tab.Subscribe());
+                WaitForRows(4);
+            }
+        }
 
         public bool Called(string call)
         {

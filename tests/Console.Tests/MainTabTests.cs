@@ -304,29 +304,30 @@ namespace Console.Tests
             ServiceFixture.WaitUntil(() => f.Remote.ObserverSubscribed(f.Tab));
 
             // Down: the check starts it under mono-service (ServiceController stand-in) and subscribes.
-            f.StopService();
-            File.Delete(lockFile);
-            Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"));
-            try
+            f.WithServiceDown(() =>
             {
                 Tick();
                 ServiceFixture.WaitUntil(() => f.Remote.ObserverSubscribed(f.Tab), 60);
                 f.Edit(1, "temperature", "47");
                 ServiceFixture.WaitUntil(() => f.Cell(1, "Temperature") == "47 C", 30);
-            }
-            finally
-            {
-                if (File.Exists(lockFile))
-                {
-                    Process.Start("kill", "-TERM " + File.ReadAllText(lockFile).Trim()).WaitForExit();
-                }
+            });
+        }
 
-                Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", null);
-                ServiceFixture.WaitForFreePort();
-                f.StartService();
-                f.Ui(() => f.Tab.Subscribe());
-                f.WaitForRows(4);
-            }
+        [Fact]
+        public void RefreshStartsAServiceThatIsDownAndLeavesATabThatNeverSubscribedEmpty()
+        {
+            f.Reset();
+            // As a tab whose licence was refused: not subscribed, no rows.
+            f.Ui(() => f.Tab.Unsubscribe());
+            f.WithServiceDown(() =>
+            {
+                f.Ui(() => f.Item("ButtonRefresh").PerformClick());
+                Assert.True(ServiceClient.IsServiceRunning());
+                Assert.False(f.Remote.ObserverSubscribed(f.Tab));
+                f.Remote.ForceRefresh();
+                System.Threading.Thread.Sleep(2000);
+                Assert.Equal(0, f.Ui(() => f.Tab.ListViewDisks.Items.Count));
+            });
         }
 
         [Fact]

@@ -41,6 +41,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private readonly Queue<Notification> notifications;
 		private bool processingNotifications;
 		private bool dataLoading;
+		// Set by Subscribe, cleared by Unsubscribe: a reconnect subscribes only a tab that had
+		// subscribed, so a refused licence never lists the disks.
+		private bool subscribed;
 		private readonly IConsoleServices consoleServices;
 		public ConsoleTabSettings ConsoleTabSettings;
 		public WHSInfoClass Interop;
@@ -552,11 +555,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException e)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
-				// After a successful reconnect this resubscribes and calls itself again. It
-				// recurses as long as the reconnect succeeds and the remote call keeps failing.
+				// After a successful reconnect a subscribed tab resubscribes, and this calls itself
+				// again. It recurses as long as the reconnect succeeds and the remote call keeps failing.
 				if (ServiceClient.EnsureServiceAvailable())
 				{
-					Subscribe();
+					if (subscribed)
+					{
+						Subscribe();
+					}
 					UpdateMonitoringButton();
 				}
 				else
@@ -738,7 +744,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
 				if (ServiceClient.EnsureServiceAvailable())
 				{
-					Subscribe();
+					if (subscribed)
+					{
+						Subscribe();
+					}
 					InvokeEnableService(action);
 				}
 			}
@@ -855,7 +864,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
 				if (ServiceClient.EnsureServiceAvailable())
 				{
-					Subscribe();
+					if (subscribed)
+					{
+						Subscribe();
+					}
 					RefreshButtonClickHandler(sender, e);
 				}
 			}
@@ -1066,7 +1078,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
 				if (ServiceClient.EnsureServiceAvailable())
 				{
-					Subscribe();
+					if (subscribed)
+					{
+						Subscribe();
+					}
 					EnableButtonClickHandler(sender, e);
 				}
 			}
@@ -1279,7 +1294,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				// The service is running but has lost this observer, so only a new subscription is
 				// needed.
-				if (!diskManagementService.ObserverSubscribed(this))
+				if (subscribed && !diskManagementService.ObserverSubscribed(this))
 				{
 					Logger.Write(TraceLevel.Error, Component.DiskManagementService, 
 						"Not subscribed to service. Attempting subscription.");
@@ -1292,10 +1307,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					"Service has failed. Attempting restart.");
 				using (new WaitCursor(this))
 				{
-					// The service is not running. One reconnect is tried on each tick.
+					// The service is not running. One reconnect is tried on each tick; only a
+					// subscribed tab subscribes again.
 					if (ServiceClient.EnsureServiceAvailable())
 					{
-						InvokeSubscription();
+						if (subscribed)
+						{
+							InvokeSubscription();
+						}
 					}
 					else
 					{
@@ -1536,6 +1555,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		/// </summary>
 		public void Subscribe()
 		{
+			subscribed = true;
 			Subscribe(diskManagementService);
 			serviceCheckTimer.Enabled = true;
 
@@ -1569,11 +1589,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException e)
 			{
 				Logger.Write(TraceLevel.Error, Component.StorageHardeware, e.Message);
-				// After a reconnect the subscribe is retried on a new thread, not by recursion on
+				// After a reconnect a subscribed tab retries on a new thread, not by recursion on
 				// this one.
 				if (ServiceClient.EnsureServiceAvailable())
 				{
-					InvokeSubscription();
+					if (subscribed)
+					{
+						InvokeSubscription();
+					}
 				}
 			}
 		}
@@ -1608,6 +1631,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			dataLoading = true;
 			// The check timer would otherwise subscribe the closed control again on its next tick.
 			serviceCheckTimer.Enabled = false;
+			subscribed = false;
 			Unsubscribe(diskManagementService);
 		}
 		public void Unsubscribe(IDiskPublisher publisher)
