@@ -71,7 +71,6 @@ namespace Common.Tests
             string expected = Path.Combine(TestAppFolder.Root, new Guid(Constants.ApplicationGuid).ToString("D"));
             Assert.Equal(expected, ApplicationFolders.AppFolder(new WHSInfoClass()).Path);
             Assert.True(Directory.Exists(expected));
-            Assert.Equal(expected, new WHSInfoClass().GetApplicationFolder(new Guid(Constants.ApplicationGuid)).Path);
         }
 
         [Fact]

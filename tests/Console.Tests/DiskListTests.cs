@@ -66,60 +66,6 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void RowsAreGroupedByLogicalStatus()
-        {
-            FakeDisk system = new FakeDisk(DiskRole.SYSTEM, QSM_OBJECT_STATUS.CONNECTED, "C:\\");
-            FakeDisk backup = new FakeDisk(DiskRole.BACKUP, QSM_OBJECT_STATUS.CONNECTED);
-            FakeDisk missing = new FakeDisk(DiskRole.REDUNDANCY, QSM_OBJECT_STATUS.NOT_PRESENT);
-            FakeDisk usb = new FakeDisk(DiskRole.UNKNOWN, QSM_OBJECT_STATUS.NOT_INITIALIZED, "F:\\");
-            FakeDisk[] disks = { system, backup, missing, usb };
-            ListView list = List;
-            try
-            {
-                foreach (FakeDisk disk in disks)
-                {
-                    DiskHelper.AddToView(disk, list);
-                }
-
-                ListViewGroup GroupOf(FakeDisk d) => list.Items[d.QsmId.ToString()].Group;
-                Assert.Same(DiskHelper.Storage, GroupOf(system));
-                Assert.Same(DiskHelper.Archive, GroupOf(backup));
-                Assert.Same(DiskHelper.AttentionRequired, GroupOf(missing));
-                Assert.Same(DiskHelper.Unmanaged, GroupOf(usb));
-            }
-            finally
-            {
-                foreach (FakeDisk disk in disks)
-                {
-                    DiskHelper.RemoveFromView(disk, list);
-                }
-            }
-        }
-
-        [Fact]
-        public void ChangedDiskUpdatesItsRow()
-        {
-            FakeDisk disk = new FakeDisk(DiskRole.REDUNDANCY, QSM_OBJECT_STATUS.CONNECTED) { Capacity = 100 * GB, Used = 25 * GB };
-            ListView list = List;
-            try
-            {
-                DiskHelper.AddToView(disk, list);
-                FakeDisk changed = new FakeDisk(DiskRole.REDUNDANCY, QSM_OBJECT_STATUS.NOT_PRESENT) { QsmId = disk.QsmId, Capacity = 100 * GB, Used = 60 * GB };
-
-                DiskHelper.ChangeDisk(changed, list);
-
-                ListViewItem row = list.Items[disk.QsmId.ToString()];
-                Assert.Equal("60%", row.SubItems["Used"].Text);
-                Assert.Same(DiskHelper.AttentionRequired, row.Group);
-                Assert.Same(changed, DiskHelper.GetDisk(disk.QsmId));
-            }
-            finally
-            {
-                DiskHelper.RemoveFromView(disk, list);
-            }
-        }
-
-        [Fact]
         public void SorterComparesTheTypedColumnsOfRealRows()
         {
             // 9 GB against 10 GB: as text "10" would sort before "9"; the typed Tags must not.

@@ -290,17 +290,22 @@ namespace Console.Tests
                 SettingsHost.Call(host.Tab, "linkDownloadServerWireframes_LinkClicked", null, null);
                 Assert.Equal(new[] { Resources.URLDownloadWireframes }, host.Urls);
 
-                // Mono's Help.ShowHelp starts MONO_HELP_VIEWER with the help file.
+                // Mono's Help.ShowHelp starts MONO_HELP_VIEWER with the help file; touch makes it.
+                string help = Path.Combine(Application.StartupPath, "JalraNo.DiskMgt.chm");
                 string viewer = Environment.GetEnvironmentVariable("MONO_HELP_VIEWER");
-                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "true");
+                Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "touch");
                 try
                 {
-                    Assert.True(host.Extender.GetHelp());
                     SettingsHost.Call(host.Tab, "linkUrl_LinkClicked", null, null);
+                    Service.Tests.ServiceFixture.WaitUntil(() => File.Exists(help));
+                    File.Delete(help);
+                    Assert.True(host.Extender.GetHelp());
+                    Service.Tests.ServiceFixture.WaitUntil(() => File.Exists(help));
                 }
                 finally
                 {
                     Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+                    File.Delete(help);
                 }
             }
         }

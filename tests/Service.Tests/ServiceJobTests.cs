@@ -61,7 +61,7 @@ namespace Service.Tests
 
             service.Edit(s => Disk(s, 3).SetAttributeValue("locationDisplayName", "Add (Disk Management) - Shelf"));
             DiskDrive created = DiskManager.CreateDiskDriveFromIDiskInfo(new WHSInfoClass().GetDiskInfo()[2]);
-            // The SMART values are there from creation (W6).
+            // The SMART values are there from creation.
             Assert.Equal((DiskOperation.Add, 36), (created.Operation, created.Temperature));
             service.Edit(s => Disk(s, 3).SetAttributeValue("status", "NOT_PRESENT"), true);
             DiskManager.UpdateDiskQsm(created);
