@@ -12,10 +12,7 @@ namespace Microsoft.HomeServer.Extensibility
     {
         public TabIdentifierAttribute(string guid)
         {
-            TabId = new Guid(guid);
         }
-
-        public Guid TabId { get; }
     }
 
     public interface IConsoleTab

@@ -15,7 +15,6 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
     {
         private static readonly object RegistryLock = new object();
         private static readonly Dictionary<WHSInfoClass, List<INotificationCallback>> Registry = new Dictionary<WHSInfoClass, List<INotificationCallback>>();
-        private static readonly HashSet<string> Notifications = new HashSet<string>();
         private static Timer pollTimer;
         private static DateTime lastWriteTime;
         private static Dictionary<string, XElement> lastDisks;
@@ -59,11 +58,6 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
 
         public void AddNotification(string uniqueId, WHS_Notification_Severity severity, string textHeader, string textDescription, string helpFilename, string helpSection, string helpLinkText)
         {
-            lock (RegistryLock)
-            {
-                Notifications.Add(uniqueId);
-            }
-
             foreach (INotificationCallback callback in Callbacks())
             {
                 callback.NotificationChanged(uniqueId, WHS_Notification_Type.WHSNotificationType_Task, severity, 0, textHeader, textDescription, helpFilename, helpSection, helpLinkText);
@@ -72,10 +66,6 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
 
         public void RemoveNotification(string uniqueId)
         {
-            lock (RegistryLock)
-            {
-                Notifications.Remove(uniqueId);
-            }
         }
 
         private static List<INotificationCallback> Callbacks()

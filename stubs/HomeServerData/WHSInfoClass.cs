@@ -13,11 +13,8 @@ namespace Microsoft.HomeServer.SDK.Interop.v1
 
     public partial class WHSInfoClass
     {
-        private string applicationName;
-
         public void Init(string appName)
         {
-            applicationName = appName;
         }
 
         public IApplicationFolder GetApplicationFolder(Guid applicationId)
