@@ -54,7 +54,7 @@ namespace Console.Tests
             Root = Path.Combine(Path.GetTempPath(), "diskmgt-maintab-" + Guid.NewGuid().ToString("N"));
             ServerXml = Path.Combine(Root, "server.xml");
             Directory.CreateDirectory(Root);
-            original = File.ReadAllText(Sample());
+            original = File.ReadAllText(ServiceFixture.Sample());
             File.WriteAllText(ServerXml, original);
             Environment.SetEnvironmentVariable("DISKMGT_SERVER_XML", ServerXml);
             Environment.SetEnvironmentVariable("DISKMGT_APPFOLDER_ROOT", Path.Combine(Root, "folders"));
@@ -196,7 +196,7 @@ namespace Console.Tests
             XDocument doc = XDocument.Load(ServerXml);
             XElement element = disk == 0 ? doc.Root : doc.Root.Elements("disk").Single(d => (string)d.Attribute("qsmId") == QsmId(disk));
             element.SetAttributeValue(attribute, value);
-            Write(doc.ToString(), silent);
+            ServiceFixture.Write(ServerXml, doc.ToString(), silent);
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace Console.Tests
             // before the rebuild.
             if (File.ReadAllText(ServerXml) != original)
             {
-                Write(original, false);
+                ServiceFixture.Write(ServerXml, original, false);
                 Thread.Sleep(2500);
             }
 
@@ -322,25 +322,6 @@ namespace Console.Tests
             {
                 Calls.Add(call);
             }
-        }
-
-        private void Write(string text, bool silent)
-        {
-            string temp = ServerXml + ".tmp";
-            File.WriteAllText(temp, text);
-            if (silent) File.SetLastWriteTimeUtc(temp, File.GetLastWriteTimeUtc(ServerXml));
-            File.Replace(temp, ServerXml, null);
-        }
-
-        private static string Sample()
-        {
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
-            {
-                string path = Path.Combine(d.FullName, "stubs", "server.xml");
-                if (File.Exists(path)) return path;
-            }
-
-            throw new FileNotFoundException("stubs/server.xml");
         }
     }
 }

@@ -119,7 +119,7 @@ namespace Service.Tests
         public void Reset(Action<ServiceSettings> settings = null)
         {
             // Silently, so no notification of the old state races the rebuild.
-            Write(Original, true);
+            Write(ServerXml, Original, true);
             File.Delete(NamesFile);
             ServiceSettings s = new ServiceSettings();
             settings?.Invoke(s);
@@ -136,7 +136,7 @@ namespace Service.Tests
         {
             XDocument doc = XDocument.Load(ServerXml);
             change(doc.Root);
-            Write(doc.ToString(), silent);
+            Write(ServerXml, doc.ToString(), silent);
         }
 
         /// <summary>
@@ -177,15 +177,19 @@ namespace Service.Tests
             }
         }
 
-        private void Write(string text, bool silent)
+        /// <summary>
+        /// Replaces the server description at once; silent keeps its last-write time, so only the
+        /// service's timers see the change.
+        /// </summary>
+        public static void Write(string serverXml, string text, bool silent)
         {
-            string temp = ServerXml + ".tmp";
+            string temp = serverXml + ".tmp";
             File.WriteAllText(temp, text);
-            if (silent) File.SetLastWriteTimeUtc(temp, File.GetLastWriteTimeUtc(ServerXml));
-            File.Replace(temp, ServerXml, null);
+            if (silent) File.SetLastWriteTimeUtc(temp, File.GetLastWriteTimeUtc(serverXml));
+            File.Replace(temp, serverXml, null);
         }
 
-        internal static string Sample()
+        public static string Sample()
         {
             for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
             {
