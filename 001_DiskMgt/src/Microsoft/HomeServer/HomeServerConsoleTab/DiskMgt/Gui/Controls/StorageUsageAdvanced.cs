@@ -103,13 +103,6 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         {
             set
             {
-                // The main tab sets both lists from worker threads; the chooser is changed on its own.
-                if (InvokeRequired)
-                {
-                    Invoke(new Action<List<IDisk>>(v => Disks = v), value);
-                    return;
-                }
-
                 lock (value)
                 {
                     shownDisks = new List<IDisk>(value);
@@ -131,12 +124,6 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         {
             set
             {
-                if (InvokeRequired)
-                {
-                    Invoke(new Action<List<IDisk>>(v => SelectableDisks = v), value);
-                    return;
-                }
-
                 List<IDisk> disks;
                 lock (value)
                 {
