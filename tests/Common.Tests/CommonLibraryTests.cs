@@ -82,5 +82,11 @@ namespace Common.Tests
             string log = Directory.GetFiles(dir, "ConsoleTab.*.log").Single();
             Assert.Contains("traced message", File.ReadAllText(log));
         }
+
+        [Fact]
+        public void TracingInAMissingFolderReportsToAnUnregisteredEventLogWithoutThrowing()
+        {
+            Assert.Null(Record.Exception(() => new Tracing(Path.Combine(TestAppFolder.Root, "missing"), LogType.ConsoleTab).WriteLine("lost")));
+        }
     }
 }

@@ -177,7 +177,10 @@ namespace JalraNo.DiskMgt.Common.Log
         /// </param>
         public static void LogMessage(EventLogEntryType entryType, Component component, string message)
         {
-            EventLog.WriteEntry(string.Format(CultureInfo.CurrentCulture, "{0}", message), entryType, (int)component);
+            if (EventLog != null)
+            {
+                EventLog.WriteEntry(string.Format(CultureInfo.CurrentCulture, "{0}", message), entryType, (int)component);
+            }
         }
 
         /// <summary>
