@@ -76,9 +76,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.
         /// <returns>Index of the item added</returns>
         public int Add(Header header) {
             int value = List.Add(header);
-            // Raised without a null check, so adding throws NullReferenceException unless a
-            // handler is attached to Added.
-            _added(this, new EventArgs());
+            if (_added != null) {
+                _added(this, new EventArgs());
+            }
             return value;
         }
 
@@ -90,7 +90,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.
             List.Remove(header);
             // Raised even when the header was not in the list, since List.Remove ignores missing
             // items.
-            _removed(this, new EventArgs());
+            if (_removed != null) {
+                _removed(this, new EventArgs());
+            }
         }
     }
 }

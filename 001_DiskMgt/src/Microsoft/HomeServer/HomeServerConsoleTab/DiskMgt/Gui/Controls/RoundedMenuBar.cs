@@ -49,9 +49,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             Headers.Added += HeaderAdded;
             Headers.Removed += HeaderRemoved;
 
-            // Regions are first measured when the panel gets a parent; a later change of size or
-            // font does not recompute them.
+            // Regions are first measured when the panel gets a parent, and again when it is
+            // resized; a later change of font does not recompute them.
             this.ParentChanged += this.CalculateRegions;
+            this.Resize += this.CalculateRegions;
             this.MouseMove += MouseOverControl;
             this.MouseLeave += MouseLeaveControl;
             this.MouseClick += MouseClickControl;
@@ -285,11 +286,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                 SizeF measurment = g.MeasureString(h.Title, this.Font, TitlePosition,
                                                    drawFormat);
                 PointF tabCoordinates = new PointF(0, point.Y);
-                // The width is read now, so the strips keep their old width after the panel is
-                // resized.
                 h.Region = new Rectangle((int)tabCoordinates.X, (int)tabCoordinates.Y, this.Width, (int)(measurment.Height + TitlePosition.Y));
                 point = new PointF(tabCoordinates.X, tabCoordinates.Y + h.Region.Height);
             }
+            drawFormat.Dispose();
+            g.Dispose();
             Invalidate();
         }
 
@@ -346,16 +347,19 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                 }
                 else if (h.Selected)
                 {
-                    using (SolidBrush sb = new SolidBrush(ColorSelected))
+                    using (GraphicsPath tab = DrawRoundTab(h.Region, BorderRadius))
                     {
-                        // Fill and outline use the same path shape, so the border traces the
-                        // filled tab exactly.
-                        e.Graphics.FillPath(sb, DrawRoundTab(h.Region, BorderRadius));
-                    }
+                        using (SolidBrush sb = new SolidBrush(ColorSelected))
+                        {
+                            // Fill and outline use the same path, so the border traces the
+                            // filled tab exactly.
+                            e.Graphics.FillPath(sb, tab);
+                        }
 
-                    using (Pen p = new Pen(ColorBorder))
-                    {
-                        e.Graphics.DrawPath(p, DrawRoundTab(h.Region, BorderRadius));    
+                        using (Pen p = new Pen(ColorBorder))
+                        {
+                            e.Graphics.DrawPath(p, tab);
+                        }
                     }
 
                     color = this.ForeColor;
@@ -367,8 +371,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
                 // Text starts half of TitlePosition.Y down, which centers the top gap within a
                 // strip whose height already includes the full Y.
-                e.Graphics.DrawString(h.Title, this.Font, new SolidBrush(color), h.Region.X + TitlePosition.X, h.Region.Y + (TitlePosition.Y) / 2, drawFormat);
+                using (SolidBrush textBrush = new SolidBrush(color))
+                {
+                    e.Graphics.DrawString(h.Title, this.Font, textBrush, h.Region.X + TitlePosition.X, h.Region.Y + (TitlePosition.Y) / 2, drawFormat);
+                }
             }
+            drawFormat.Dispose();
         }
     }
 }

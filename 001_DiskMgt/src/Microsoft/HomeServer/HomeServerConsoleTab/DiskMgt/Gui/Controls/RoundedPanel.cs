@@ -98,14 +98,17 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            using (SolidBrush b = new SolidBrush(ColorFill))
+            using (GraphicsPath path = BorderPath)
             {
-                e.Graphics.FillPath(b, BorderPath);
-            }
+                using (SolidBrush b = new SolidBrush(ColorFill))
+                {
+                    e.Graphics.FillPath(b, path);
+                }
 
-            using (Pen p = new Pen(ColorBorder, (float)BorderWidth))
-            {
-                e.Graphics.DrawPath(p, BorderPath);
+                using (Pen p = new Pen(ColorBorder, (float)BorderWidth))
+                {
+                    e.Graphics.DrawPath(p, path);
+                }
             }
         }
 

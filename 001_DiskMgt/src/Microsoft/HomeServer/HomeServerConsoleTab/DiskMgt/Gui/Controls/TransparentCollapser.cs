@@ -205,6 +205,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             //some clean-up
             brushShade.Dispose();
             brushHighlight.Dispose();
+            border.Dispose();
             gPath.Dispose();
         }
     }
