@@ -257,6 +257,12 @@ namespace Console.Tests
                 SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, onBay.X, onBay.Y, 0));
                 SettingsHost.Call(tab, "Pic3dMouseUp", picture, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 Assert.False(bay.IsSelected);
+
+                // The wheel takes the zoom below 0; deleting its digits leaves a lone minus sign.
+                for (int i = 0; i < 12; i++) SettingsHost.Call(tab, "Pic3dMouseWheel", picture, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+                Assert.Equal("-12", host.Text("textBoxZoom"));
+                host.Type("textBoxZoom", "-");
+                Assert.Equal(-12, tab.ServerWireframe.Zoom);
             }
         }
 

@@ -399,10 +399,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private void textBoxZoom_TextChanged(object sender, EventArgs e) {
             if (textBoxZoom.Text.Length > 0) {
                 // Same re-entry guard as the rotation boxes. Empty text resets zoom to 300 without
-                // rendering or enabling Apply.
+                // rendering or enabling Apply; the lone minus sign left when the digits of a
+                // negative zoom are deleted changes nothing.
                 var currentVal = (int) ServerWireframe.Zoom;
-                if (currentVal != float.Parse(textBoxZoom.Text)) {
-                    ServerWireframe.Zoom = float.Parse(textBoxZoom.Text);
+                if (float.TryParse(textBoxZoom.Text, out float zoom) && currentVal != zoom) {
+                    ServerWireframe.Zoom = zoom;
                     RenderServerWireframe();
                     EnableApply();
                 }
