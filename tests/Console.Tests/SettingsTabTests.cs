@@ -209,6 +209,18 @@ namespace Console.Tests
                     Assert.True(Serialize<ConsoleTabSettings>.FromXml(host.SettingsFile).IsDegreesCelcius);
                     Assert.Equal(2, refreshed);
                     Assert.True(host.Extender.IsNotificationAdded);
+
+                    // Typing 95 over the critical 100 passes through 9; the warning is kept below
+                    // the critical value only once the box is left.
+                    SettingsHost.Get<TabControl>(host.Tab, "settingsTabControl").SelectedIndex = 1;
+                    TextBox critical = SettingsHost.Get<TextBox>(host.Tab, "textBoxDiskSpaceCritical");
+                    Assert.True(critical.Focus());
+                    host.Type("textBoxDiskSpaceCritical", "9");
+                    host.Type("textBoxDiskSpaceCritical", "95");
+                    Assert.Equal(89, host.Tab.AppSettings.DiskWarningThreshold);
+                    host.Type("textBoxDiskSpaceCritical", "50");
+                    Assert.True(SettingsHost.Get<TextBox>(host.Tab, "textBoxDiskSpaceWarning").Focus());
+                    Assert.Equal(new[] { 49, 50 }, new[] { host.Tab.AppSettings.DiskWarningThreshold, host.Tab.AppSettings.DiskCriticalThreshold });
                 }
                 finally
                 {

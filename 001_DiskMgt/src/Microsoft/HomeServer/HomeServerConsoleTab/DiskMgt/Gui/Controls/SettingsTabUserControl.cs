@@ -173,6 +173,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             currentVersionTextBox.Text = "v" + Assembly.GetExecutingAssembly().GetName().Version;
             // MouseWheel is not set in the designer, so it is subscribed here.
             pictureBoxServer.MouseWheel += Pic3dMouseWheel;
+            // While a critical value is typed, the warning is kept below it only once the box is
+            // left, so the first digit of 95 does not lower the warning to 8.
+            textBoxDiskSpaceCritical.Validated += (sender, e) => ValidateNumericInput(textBoxDiskSpaceWarning, textBoxDiskSpaceCritical);
+            textBoxStoragePoolCritical.Validated += (sender, e) => ValidateNumericInput(textBoxStoragePoolWarning, textBoxStoragePoolCritical);
         }
         public void SettingsTabUserControl_Load(object sender, EventArgs e) {
             // Settings and wireframe both load from XML files in the application folder;
@@ -427,7 +431,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private void textBoxDiskSpaceCritical_TextChanged(object sender, EventArgs e) {
             if (!string.IsNullOrEmpty(textBoxDiskSpaceCritical.Text)) {
                 ValidateNumericInput(textBoxDiskSpaceCritical);
-                ValidateNumericInput(textBoxDiskSpaceWarning, textBoxDiskSpaceCritical);
+                if (!textBoxDiskSpaceCritical.Focused)
+                    ValidateNumericInput(textBoxDiskSpaceWarning, textBoxDiskSpaceCritical);
                 if (AppSettings.DiskCriticalThreshold != int.Parse(textBoxDiskSpaceCritical.Text)) {
                     AppSettings.DiskCriticalThreshold = int.Parse(textBoxDiskSpaceCritical.Text);
                     EnableApply();
@@ -447,7 +452,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private void textBoxStoragePoolCritical_TextChanged(object sender, EventArgs e) {
             if (!string.IsNullOrEmpty(textBoxStoragePoolCritical.Text)) {
                 ValidateNumericInput(textBoxStoragePoolCritical);
-                ValidateNumericInput(textBoxStoragePoolWarning, textBoxStoragePoolCritical);
+                if (!textBoxStoragePoolCritical.Focused)
+                    ValidateNumericInput(textBoxStoragePoolWarning, textBoxStoragePoolCritical);
                 if (AppSettings.StoragePoolCriticalThreshold != int.Parse(textBoxStoragePoolCritical.Text)) {
                     AppSettings.StoragePoolCriticalThreshold = int.Parse(textBoxStoragePoolCritical.Text);
                     EnableApply();
