@@ -526,9 +526,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         #endregion
         #region Functional
         public void RenderServerWireframe() {
-            // A new bitmap is built on every render; the rotation and zoom boxes are then
-            // rewritten from the model as truncated integers.
+            // A new bitmap is built on every render and the one it replaces is freed; the rotation
+            // and zoom boxes are then rewritten from the model as truncated integers.
+            var previousImage = pictureBoxServer.Image;
             pictureBoxServer.Image = CreateImage();
+            if (previousImage != null) previousImage.Dispose();
             textBoxXRotation.Text = ((int) ServerWireframe.RotationObject.X.Rotation).ToString();
             textBoxYRotation.Text = ((int) ServerWireframe.RotationObject.Y.Rotation).ToString();
             textBoxZRotation.Text = ((int) ServerWireframe.RotationObject.Z.Rotation).ToString();
@@ -543,13 +545,16 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
                     // The wireframe is drawn at a fixed 250x410 and scaled with bilinear filtering
                     // to fill the picture box.
-                    g.DrawImage(WireframeRenderer.Render(ServerWireframe, new Size(250, 410)), 0, 0, image.Width, image.Height);
+                    using (var wireframeImage = WireframeRenderer.Render(ServerWireframe, new Size(250, 410)))
+                        g.DrawImage(wireframeImage, 0, 0, image.Width, image.Height);
                 }
                 else {
-                    g.FillRectangle(new SolidBrush(Constants.ColorBlankWireframe), 0, 0, image.Width, image.Height);
-                    g.DrawRectangle(new Pen(Color.Gray) {
+                    using (var brush = new SolidBrush(Constants.ColorBlankWireframe))
+                        g.FillRectangle(brush, 0, 0, image.Width, image.Height);
+                    using (var pen = new Pen(Color.Gray) {
                         DashStyle = System.Drawing.Drawing2D.DashStyle.Dash
-                    }, 1, 1, image.Width - 2, image.Height - 2);
+                    })
+                        g.DrawRectangle(pen, 1, 1, image.Width - 2, image.Height - 2);
                 }
             }
             return image;
