@@ -355,7 +355,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			// MouseWheel is not offered in the designer, so it is attached here.
 			pictureBoxServer.MouseWheel += pictureBoxServer_MouseScroll;
 			InitializeWizardPages();
-			pictureBoxServer.Image = GetWireframeImage();
+			RenderWireframeImage();
 		}
 
 		private void InitializeWizardPages()
@@ -417,7 +417,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 
 		public void RenderWireframeImage()
 		{
+			// Frees the image it replaces, which nothing else shows.
+			Image previousImage = pictureBoxServer.Image;
 			pictureBoxServer.Image = GetWireframeImage();
+			if (previousImage != null) previousImage.Dispose();
 		}
 
 		private Image GetWireframeImage()
@@ -447,7 +450,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			float zoom = ServerWireframe.Zoom;
 			// Delta is an int, so Delta / 5 is integer division: one notch of 120 adds 24 to Zoom.
 			ServerWireframe.Zoom = zoom + e.Delta / 5;
-			pictureBoxServer.Image = GetWireframeImage();
+			RenderWireframeImage();
 		}
 
 		private void pictureBoxServer_MouseDown(object sender, MouseEventArgs e)
@@ -500,7 +503,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			// Stops the periodic redraw; the final image is rendered once below.
 			wireframeMouseMovementTimer.Enabled = false;
 			base.Cursor = (base.Cursor = Cursors.Default);
-			pictureBoxServer.Image = GetWireframeImage();
+			RenderWireframeImage();
 		}
 
 		private void pictureBoxServer_MouseMove(object sender, MouseEventArgs e)
@@ -565,7 +568,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			// The timer runs on a worker thread; the picture is set on the form's thread.
 			if (IsHandleCreated)
 			{
-				BeginInvoke(new MethodInvoker(delegate { pictureBoxServer.Image = GetWireframeImage(); }));
+				BeginInvoke(new MethodInvoker(RenderWireframeImage));
 			}
 		}
 
