@@ -261,6 +261,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
                 this.components.Dispose();
             }
 
+            if (disposing)
+            {
+                // The page not shown is not among Controls, so base.Dispose would miss it.
+                stepControls[1 - numberStep].Dispose();
+            }
+
             base.Dispose(disposing);
         }
         #endregion
