@@ -67,9 +67,14 @@ namespace Console.Tests
             Get<ComboBox>(wizard, 1, "driveBayTypeComboBox").SelectedIndex = type;
             Get<CheckBox>(wizard, 1, "checkBoxIsExternal").Checked = target != null ? target.IsExternal : position != DRIVE_BAY_OPERATION.ADD_NEW;
             Next(wizard);
-            if (type == 2) Get<TextBox>(wizard, 2, "numberOfDrivesTextBox").Text = (bays.Length / 2).ToString();
             if (target != null) target.IsSelected = true;
             Get<ComboBox>(wizard, 2, "positionComboBox").SelectedItem = Enum<DRIVE_BAY_OPERATION>.GetDescription(position);
+            if (type == 2)
+            {
+                Get<TextBox>(wizard, 2, "numberOfDrivesTextBox").Text = "0";
+                Assert.False(Get<Control>(wizard, 2, "nextButton").Enabled);
+                Get<TextBox>(wizard, 2, "numberOfDrivesTextBox").Text = (bays.Length / 2).ToString();
+            }
             Next(wizard);
             for (int i = 0; i < bays.Length; i += 2)
             {

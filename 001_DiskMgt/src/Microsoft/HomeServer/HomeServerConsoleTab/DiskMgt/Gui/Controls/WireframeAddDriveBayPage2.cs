@@ -315,12 +315,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                 return;
             }
 
-            // A stack needs a whole-number count in the text box. Single bays hide the box, so its
-            // text is ignored for them.
+            // A stack needs a positive whole-number count in the text box. Single bays hide the
+            // box, so its text is ignored for them.
             if (((WireframeWizardForm)this.ParentForm).NewDriveBaySize == DRIVE_BAY_SIZE.SIZE_MULTI)
             {
                 int driveCount;
-                if (!int.TryParse(this.numberOfDrivesTextBox.Text, out driveCount))
+                if (!int.TryParse(this.numberOfDrivesTextBox.Text, out driveCount) || driveCount < 1)
                 {
                     this.nextButton.Enabled = false;
                     this.hasValidInput = false;
@@ -798,8 +798,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <param name="b">The instance containing the event data.</param>
         private void NumberOfDrivesTextBox_TextChanged(object a, EventArgs b)
         {
-            // Each edit is checked again. Text that does not parse disables Next and leaves the
-            // last preview in place.
+            // Each edit is checked again. Text that is not a positive count disables Next and
+            // leaves the last preview in place.
             this.UpdateFormState();
         }
 
