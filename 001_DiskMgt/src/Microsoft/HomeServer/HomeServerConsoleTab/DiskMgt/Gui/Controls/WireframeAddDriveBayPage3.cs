@@ -253,10 +253,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 				((WireframeWizardForm)ParentForm).ServerWireframe.ClearSelection();
 
-				// The counter is reset only when it exceeds the bay count by more than one, so a
-				// counter left at the last bay (or one past it) is kept and the page reopens on
-				// that bay; reset when the bay list shrank while this page was away.
-				if (this._driveBayCounter - 1 > ((WireframeWizardForm)ParentForm).WorkingDriveBays.Count) //either moving up or we initialized to the max
+				// A counter left at a bay is kept, so the page reopens on that bay; it is reset
+				// when the bay list shrank while this page was away.
+				if (this._driveBayCounter >= ((WireframeWizardForm)ParentForm).WorkingDriveBays.Count) //either moving up or we initialized to the max
 				{
 					this._driveBayCounter = 0;
 				}
