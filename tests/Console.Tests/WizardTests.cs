@@ -229,16 +229,19 @@ namespace Console.Tests
                 SettingsHost.Click(arrows, "x_plus");
                 SettingsHost.Click(arrows, "x_plus");
                 Assert.Equal(x + 10, added.Box.Translation.X);
-                Point3d corner = added.Box.FrontTopLeft;
+                Point3d corner = added.Box.FrontTopRight;
                 SettingsHost.Click(arrows, "rotate_y_plus");
-                Assert.NotEqual(corner.Z, added.Box.FrontTopLeft.Z);
+                Assert.NotEqual(corner.Z, added.Box.FrontTopRight.Z);
+                Assert.Equal(new Point3d(), added.Box.FrontTopLeft); // the moved bay turns about itself
                 Next(wizard);
 
                 // Page 3 offers only the disk no bay uses, unless all paths are shown.
                 ComboBox paths = Get<ComboBox>(wizard, 3, "drivePathContentsComboBox");
                 Assert.Equal(new[] { Disks[0].IDiskPath }, paths.Items.Cast<IDiskPath>());
+                paths.SelectedIndex = 0;
                 Get<CheckBox>(wizard, 3, "checkBoxShowAllDrivePaths").Checked = true;
                 Assert.Equal(2, paths.Items.Count);
+                Assert.False(Get<Control>(wizard, 3, "nextButton").Enabled);
                 Get<CheckBox>(wizard, 3, "checkBoxIsEmpty").Checked = true;
                 Next(wizard);
                 WireframeAdvancedNumeric numeric = (WireframeAdvancedNumeric)wizard.AdvancedControls[0];

@@ -391,7 +391,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             {
                 if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == STACK_TYPE.NONE)
                 {
-                    ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Rotate(r, myRotationPoint);
+                    ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Rotate(r, ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Center);
                 }
                 else
                 {
