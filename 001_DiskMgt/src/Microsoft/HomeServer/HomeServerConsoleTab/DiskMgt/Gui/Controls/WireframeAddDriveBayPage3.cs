@@ -435,12 +435,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 
 		/// <summary>
-		/// Changing the filter clears the selection and disk field; the next button is not updated
-		/// here.
+		/// Changing the filter clears the selection and disk field, so the next button is updated.
 		/// </summary>
 		private void checkBoxShowAllDrivePaths_CheckedChanged(object sender, EventArgs e)
 		{
 			this.ReInitializeComboBox();
+			this.UpdateCommandButtons();
 		}
 
 		/// <summary> 
