@@ -167,10 +167,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			if (((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].DrivePath != null)
 			{
-				// The bay's saved path is added back by hand so it can be reselected even though
-				// the filter hid it.
-				this.drivePathContentsComboBox.Items.Add(((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].DrivePath);
-				this.drivePathContentsComboBox.SelectedItem = ((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].DrivePath;
+				// The bay's saved path is added back by hand when the filter hid it, so it can be
+				// reselected.
+				IDiskPath drivePath = ((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].DrivePath;
+				foreach (IDiskPath listed in this.drivePathContentsComboBox.Items)
+					if (listed.Name == drivePath.Name)
+						drivePath = listed;
+				if (drivePath == ((WireframeWizardForm)ParentForm).WorkingDriveBays[this._driveBayCounter].DrivePath)
+					this.drivePathContentsComboBox.Items.Add(drivePath);
+				this.drivePathContentsComboBox.SelectedItem = drivePath;
 			}
 
 			// Setting these check boxes raises their CheckedChanged handlers, which enable or
@@ -388,9 +393,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// other.
 			if (this.checkBoxIsEmpty.Checked == true)
 			{
-				this.drivePathContentsComboBox.Enabled = false;
-
+				// Clearing the non-disk box raises its handler, which enables the path list, so
+				// the list is disabled after it.
 				this.checkBoxNonDisk.Checked = false;
+				this.drivePathContentsComboBox.Enabled = false;
 				this.checkBoxNonDisk.Enabled = false;
 				this.checkBoxShowAllDrivePaths.Enabled = false;
 				this.diskNameTextLabel.Text = Resources.Empty;
