@@ -433,11 +433,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                     result.Y = source.Translation.Y;
                     result.X = source.Translation.X;
                     break;
-                // ADD_NEW moves the target box itself to the starting point and returns the origin
-                // (0,0,0). Callers that assign the result to Translation therefore overwrite that
-                // placement with the origin.
+                // ADD_NEW moves the target box itself to the starting point and returns it.
                 case DRIVE_BAY_OPERATION.ADD_NEW:
                     target.Translation = startingPoint;
+                    result = startingPoint;
                     break;
             }
             return result;
@@ -704,7 +703,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                     translation.Z = translation.Z + (serverBox.Depth + fiveInchDepth / 8);
                     break;
                 case DRIVE_BAY_OPERATION.ADD_RIGHT:
-                    translation.X = translation.X - (fiveInchWidth + fiveInchHeight / 2);
+                    translation.X = translation.X - (x + fiveInchHeight / 2);
                     translation.Y = translation.Y + (serverBox.Height);
                     translation.Z = translation.Z + (serverBox.Depth + fiveInchDepth / 8);
                     break;
@@ -931,9 +930,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
 
         /// <summary>
-        /// Tests the point against each visible face's flat outline and returns the first bay whose
-        /// hit face is nearer than 99999 to (point, camera Z). This is a first hit, not the
-        /// nearest, so overlapping bays resolve by list order. Returns null when nothing is hit.
+        /// Tests the point against each visible face's flat outline and returns the bay whose hit
+        /// face is nearest to (point, camera Z), within 99999. Returns null when nothing is hit.
         /// </summary>
         public DriveBay GetDriveBayAtPoint(PointF point)
         {
@@ -944,7 +942,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
             List<DriveBay> driveBayList = new List<DriveBay>();
 
             double minDistance = 99999;
-            DriveBay closest = new DriveBay();
+            DriveBay closest = null;
 
             foreach (DriveBay driveBay in this.DriveBays)
             {
@@ -961,14 +959,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                         if (distance < minDistance)
                         {
                             closest = driveBay;
-                            DriveBay temp = closest;
-                            return temp;
+                            minDistance = distance;
                         }
-                        minDistance = distance;
                     }
                 }
             }
-            return null;
+            return closest;
         }
         #endregion
 
