@@ -40,8 +40,12 @@ internal static class WireframeRenderer
             {
                 // Each face is filled and then outlined before the next one, so a later face
                 // covers both the fill and the edge of faces drawn earlier.
-                graphics.FillPolygon(new SolidBrush(face.DrawColor), face.Flat);
-                graphics.DrawPolygon(new Pen(Color.WhiteSmoke, 1f), face.Flat);
+                using (SolidBrush brush = new SolidBrush(face.DrawColor))
+                using (Pen pen = new Pen(Color.WhiteSmoke, 1f))
+                {
+                    graphics.FillPolygon(brush, face.Flat);
+                    graphics.DrawPolygon(pen, face.Flat);
+                }
             }
         }
         return image;
