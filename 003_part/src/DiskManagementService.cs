@@ -72,10 +72,10 @@ public sealed class DiskManagementService : ServiceBase
         {
             DiskLogger.WriteEventLog(EventLogEntryType.Error, LogComponent.Service, String.Format("JalraNo Disk Management Service failed to initialize. {0}", x));
             DiskLogger.WriteTrace(TraceLevel.Error, LogComponent.Service, String.Format("JalraNo Disk Management Service failed to initialize. {0}", x));
-            // Setup failures are rethrown on the worker thread, not in OnStart, so the controller
-            // may already report the service as running.
+            // Setup runs on the worker thread, not in OnStart, so the controller may already
+            // report the service as running; a failure stops it.
             this.ExitCode = 500;
-            throw;
+            this.Stop();
         }
     }
 

@@ -94,6 +94,16 @@ namespace Service.Tests
                     IDiskManagementService remote = (IDiskManagementService)Activator.GetObject(typeof(IDiskManagementService), "ipc://JalraNo.DiskManagement/DiskManager");
                     ServiceFixture.WaitUntil(() => remote.GetDisks().Count == 4);
                     Assert.Equal(4, remote.GetDisks().Select(d => d.PnpDeviceId).Distinct().Count());
+
+                    // A second start finds the port taken and fails its setup; it still stops on SIGTERM.
+                    string second = Path.Combine(root, "second");
+                    start.Arguments = string.Format("-l:{0}.lock -d:{1} {2}", second, root, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"));
+                    start.EnvironmentVariables["DISKMGT_APPFOLDER_ROOT"] = second;
+                    Process.Start(start).WaitForExit();
+                    ServiceFixture.WaitUntil(() => File.ReadAllText(Directory.GetFiles(second, "Service.*.log", SearchOption.AllDirectories).Single()).Contains("failed to initialize"));
+                    Process.Start("kill", "-TERM " + File.ReadAllText(second + ".lock").Trim()).WaitForExit();
+                    ServiceFixture.WaitUntil(() => !File.Exists(second + ".lock"));
+                    Assert.Equal(4, remote.GetDisks().Count);
                 }
                 finally
                 {
