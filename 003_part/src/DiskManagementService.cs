@@ -100,8 +100,8 @@ public sealed class DiskManagementService : ServiceBase
     }
 
     /// <summary>
-    /// Assumes ServiceMain finished; if setup failed or is still running, diskMgr or ipcChan may be
-    /// null and the catch below sets exit code 500.
+    /// Waits for ServiceMain to finish unless it is the caller. If setup failed, diskMgr or ipcChan
+    /// may be null, and the exit code stays 500.
     /// </summary>
     protected override void OnStop()
     {
@@ -109,11 +109,16 @@ public sealed class DiskManagementService : ServiceBase
         {
             DiskLogger.WriteTrace(TraceLevel.Info, LogComponent.Service, "JalraNo Disk Management Service is stopping.");
 
+            if (Thread.CurrentThread != svcThread)
+                svcThread.Join();
+
             //Signal the service to stop
-            diskMgr.Shutdown();
+            if (diskMgr != null)
+                diskMgr.Shutdown();
 
             //Shutdown IPC Listener
-            IpcChannelHelper.DestroyIpcChannel(ipcChan);
+            if (ipcChan != null)
+                IpcChannelHelper.DestroyIpcChannel(ipcChan);
 
             // The event source is removed on every stop, so any event log write after this point
             // depends on the logger recreating it.
@@ -121,7 +126,8 @@ public sealed class DiskManagementService : ServiceBase
                 EventLog.DeleteEventSource("JalraNo Disk Management");
 
             DiskLogger.WriteTrace(TraceLevel.Info, LogComponent.Service, "JalraNo Disk Management Service stopped successfully.");
-            this.ExitCode = 0;
+            if (diskMgr != null)
+                this.ExitCode = 0;
         }
         catch (Exception x)
         {
