@@ -18,7 +18,8 @@ using System.Management;
 /// <summary>
 /// Long-lived service object shared over remoting. It owns the list of disks, refreshes it on
 /// several timers and a WMI drive-letter watcher, and pushes every Add, Remove and Update to the
-/// subscribed observers.
+/// subscribed observers. Timers, the watcher, the WHS notifications and remote calls work on the
+/// list under a lock on this object, one at a time.
 /// </summary>
 public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementService, IDiskManagementServiceSettings, IDiskManager, IDiskPublisher
 {
@@ -484,54 +485,60 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// </summary>
     public void ChangeDiskDisplayName(IDisk a, string b)
     {
-        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
-
-        if (dd != null)
+        lock (this)
         {
-            lock (dd)
+            DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
+
+            if (dd != null)
             {
-                DiskName diskName = DiskManager.FindDiskNameByPnpDeviceId(dd.PnpDeviceId, _diskNames);
-                if (diskName != null)
+                lock (dd)
                 {
-                    // Any old entry is dropped. A new entry is stored only when the name differs
-                    // from dd.Name, so setting it back to dd.Name removes the custom name.
-                    _diskNames.Remove(diskName);
-
-                    if (b != dd.Name)
+                    DiskName diskName = DiskManager.FindDiskNameByPnpDeviceId(dd.PnpDeviceId, _diskNames);
+                    if (diskName != null)
                     {
-                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        // Any old entry is dropped. A new entry is stored only when the name differs
+                        // from dd.Name, so setting it back to dd.Name removes the custom name.
+                        _diskNames.Remove(diskName);
+
+                        if (b != dd.Name)
+                        {
+                            _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        }
                     }
-                }
-                else
-                {
-                    if (b != dd.Name)
+                    else
                     {
-                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        if (b != dd.Name)
+                        {
+                            _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        }
                     }
+
+                    // Names are saved before the display name is recomputed and pushed.
+                    DiskManager.SaveDiskNames(_diskNames);
+
+                    DiskManager.UpdateDiskDisplayName(dd);
+
+                    NotifyObservers(dd, NotificationType.Updated);
                 }
 
-                // Names are saved before the display name is recomputed and pushed.
-                DiskManager.SaveDiskNames(_diskNames);
-
-                DiskManager.UpdateDiskDisplayName(dd);
-
-                NotifyObservers(dd, NotificationType.Updated);
             }
-
         }
     }
 
     public void ChangeDiskOperation(IDisk a, DiskOperation b)
     {
-        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
-
-        if (dd != null)
+        lock (this)
         {
-            lock (dd)
-            {
-                dd.Operation = b;
+            DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
 
-                NotifyObservers(dd, NotificationType.Updated);
+            if (dd != null)
+            {
+                lock (dd)
+                {
+                    dd.Operation = b;
+
+                    NotifyObservers(dd, NotificationType.Updated);
+                }
             }
         }
     }
@@ -544,9 +551,12 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         List<IDisk> lstD = new List<IDisk>();
 
-        foreach (DiskDrive dd in _diskDrives)
+        lock (this)
         {
-            lstD.Add(dd);
+            foreach (DiskDrive dd in _diskDrives)
+            {
+                lstD.Add(dd);
+            }
         }
 
         return lstD;
@@ -558,29 +568,32 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// </summary>
     public void ForceRefresh()
     {
-        DisableTimers();
-
-        _whsInfoClass.UnRegisterForNotifications();
-
-        // Viewers get a Remove for every disk before the list is emptied; the list is then filled
-        // again from the server's disks, and viewers get an Add for each.
-        foreach (DiskDrive dd in _diskDrives)
+        lock (this)
         {
-            NotifyObservers(dd, NotificationType.Removed);
+            DisableTimers();
+
+            _whsInfoClass.UnRegisterForNotifications();
+
+            // Viewers get a Remove for every disk before the list is emptied; the list is then filled
+            // again from the server's disks, and viewers get an Add for each.
+            foreach (DiskDrive dd in _diskDrives)
+            {
+                NotifyObservers(dd, NotificationType.Removed);
+            }
+
+            _serviceSettings = ReadSettings();
+            _diskNames = DiskManager.LoadDiskNames();
+
+            _diskDrives.Clear();
+
+            FillDiskDrives();
+
+            SetupTimers();
+
+            _whsInfoClass.RegisterForNotifications(_whsNotificationCallback);
+
+            EnableTimers();
         }
-
-        _serviceSettings = ReadSettings();
-        _diskNames = DiskManager.LoadDiskNames();
-
-        _diskDrives.Clear();
-
-        FillDiskDrives();
-
-        SetupTimers();
-
-        _whsInfoClass.RegisterForNotifications(_whsNotificationCallback);
-
-        EnableTimers();
     }
 
     #endregion IDiskManager Methods
@@ -593,53 +606,56 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// </summary>
     public void AddObserver(IDiskObserver a)
     {
-        ObserverConnection existing = _observers.Find(k => k.GetObserverId() == a.ObserverId);
-
-        // A new observer is sent an Add for every current disk before it joins _observers, so it
-        // knows each disk before any broadcast Update.
-        if (existing == null)
+        lock (this)
         {
-            ObserverConnection o = new ObserverConnection(a);
+            ObserverConnection existing = _observers.Find(k => k.GetObserverId() == a.ObserverId);
 
-            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Successfully added Observer {0}.", o.GetObserverId().ToString()));
-
-            foreach (DiskDrive dd in _diskDrives)
+            // A new observer is sent an Add for every current disk before it joins _observers, so it
+            // knows each disk before any broadcast Update.
+            if (existing == null)
             {
-                Notification n = new Notification();
-                n.Attempts = 0;
-                n.Disk = dd;
-                n.Type = NotificationType.Added;
+                ObserverConnection o = new ObserverConnection(a);
 
-                o.NotifyObserver(n);
+                DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Successfully added Observer {0}.", o.GetObserverId().ToString()));
+
+                foreach (DiskDrive dd in _diskDrives)
+                {
+                    Notification n = new Notification();
+                    n.Attempts = 0;
+                    n.Disk = dd;
+                    n.Type = NotificationType.Added;
+
+                    o.NotifyObserver(n);
+                }
+
+                _observers.Add(o);
             }
-
-            _observers.Add(o);
-        }
-        else
-        {
-
-            // A known observer is sent Remove for every disk and then Add for every disk, so it
-            // rebuilds its view from scratch. Its existing connection is reused.
-            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", a.ObserverId));
-
-            foreach (DiskDrive dd in _diskDrives)
+            else
             {
-                Notification n = new Notification();
-                n.Attempts = 0;
-                n.Disk = dd;
-                n.Type = NotificationType.Removed;
 
-                existing.NotifyObserver(n);
-            }
+                // A known observer is sent Remove for every disk and then Add for every disk, so it
+                // rebuilds its view from scratch. Its existing connection is reused.
+                DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", a.ObserverId));
 
-            foreach (DiskDrive dd in _diskDrives)
-            {
-                Notification n = new Notification();
-                n.Attempts = 0;
-                n.Disk = dd;
-                n.Type = NotificationType.Added;
+                foreach (DiskDrive dd in _diskDrives)
+                {
+                    Notification n = new Notification();
+                    n.Attempts = 0;
+                    n.Disk = dd;
+                    n.Type = NotificationType.Removed;
 
-                existing.NotifyObserver(n);
+                    existing.NotifyObserver(n);
+                }
+
+                foreach (DiskDrive dd in _diskDrives)
+                {
+                    Notification n = new Notification();
+                    n.Attempts = 0;
+                    n.Disk = dd;
+                    n.Type = NotificationType.Added;
+
+                    existing.NotifyObserver(n);
+                }
             }
         }
     }
@@ -888,23 +904,26 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// </summary>
     private void ServiceSettingsChanged()
     {
-        DiskLogger.WriteTrace(TraceLevel.Info, Component.Settings, "Settings changed.");
+        lock (this)
+        {
+            DiskLogger.WriteTrace(TraceLevel.Info, Component.Settings, "Settings changed.");
 
-        //write settings
-        WriteSettings();
+            //write settings
+            WriteSettings();
 
-        //stop timers
-        DisableTimers();
+            //stop timers
+            DisableTimers();
 
-        // Intervals and the watcher window are fixed when the objects are created, so the objects
-        // are rebuilt rather than changed. Clearing runs while everything is stopped, so no tick
-        // overlaps it.
-        ClearDisksActivity(!_serviceSettings.EnableTimerActivity);
-        ClearDisksTemperature(!_serviceSettings.EnableTimerSmart);
+            // Intervals and the watcher window are fixed when the objects are created, so the objects
+            // are rebuilt rather than changed. Clearing runs while everything is stopped, so no tick
+            // overlaps it.
+            ClearDisksActivity(!_serviceSettings.EnableTimerActivity);
+            ClearDisksTemperature(!_serviceSettings.EnableTimerSmart);
 
-        SetupTimers();
+            SetupTimers();
 
-        EnableTimers();
+            EnableTimers();
+        }
     }
 
     /// <summary>
@@ -996,8 +1015,8 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         }
 
         _timerDiskQSM = new Timer();
-        // System.Timers.Timer raises Elapsed on thread-pool threads, which is why each disk is
-        // locked while it is refreshed.
+        // System.Timers.Timer raises Elapsed on thread-pool threads, which is why each pass holds
+        // the service's lock and each disk is locked while it is refreshed.
         _timerDiskQSM.AutoReset = true;
         // Settings are in seconds and Timer.Interval is in milliseconds, so 5 becomes 5000.
         _timerDiskQSM.Interval = _serviceSettings.RefreshIntervalQsm * 1000;
@@ -1057,18 +1076,21 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
         if (!string.IsNullOrEmpty(eventClass) && !string.IsNullOrEmpty(deviceID))
         {
-            switch (eventClass)
+            lock (this)
             {
-                case "__InstanceCreationEvent":
-                    WatcherEventHandled(NotificationType.Added, deviceID);
-                    break;
-                case "__InstanceDeletionEvent":
-                    WatcherEventHandled(NotificationType.Removed, deviceID);
-                    break;
-                // Modification events are received but ignored. Only creation and deletion are
-                // acted on.
-                case "__InstanceModificationEvent":
-                    break;
+                switch (eventClass)
+                {
+                    case "__InstanceCreationEvent":
+                        WatcherEventHandled(NotificationType.Added, deviceID);
+                        break;
+                    case "__InstanceDeletionEvent":
+                        WatcherEventHandled(NotificationType.Removed, deviceID);
+                        break;
+                    // Modification events are received but ignored. Only creation and deletion are
+                    // acted on.
+                    case "__InstanceModificationEvent":
+                        break;
+                }
             }
         }
     }
@@ -1133,7 +1155,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         while (true)
         {
-            UpdateDisksQsm();
+            lock (this)
+            {
+                UpdateDisksQsm();
+            }
 
             break;
         }
@@ -1143,7 +1168,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         while (true)
         {
-            UpdateDisksTemperature();
+            lock (this)
+            {
+                UpdateDisksTemperature();
+            }
 
             break;
         }
@@ -1153,7 +1181,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         while (true)
         {
-            UpdateDisksActivity();
+            lock (this)
+            {
+                UpdateDisksActivity();
+            }
 
             break;
         }
@@ -1163,7 +1194,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         while (true)
         {
-            UpdateDisks();
+            lock (this)
+            {
+                UpdateDisks();
+            }
 
             break;
         }
@@ -1172,9 +1206,12 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     private void _timerDiskLog_Elapsed(Object sender, ElapsedEventArgs e)
     {
         // Writes one log record per disk with the current usage, activity and temperature flags.
-        foreach (DiskDrive dd in _diskDrives)
+        lock (this)
         {
-            JalraNo.DiskMgt.Common.Log.Support.LogDisk(dd, _serviceSettings.LogDiskUsage, _serviceSettings.LogDiskActivity, _serviceSettings.LogDiskTemperature);
+            foreach (DiskDrive dd in _diskDrives)
+            {
+                JalraNo.DiskMgt.Common.Log.Support.LogDisk(dd, _serviceSettings.LogDiskUsage, _serviceSettings.LogDiskActivity, _serviceSettings.LogDiskTemperature);
+            }
         }
     }
 

@@ -57,32 +57,35 @@ public sealed class DiskNotificationSink : INotificationCallback
       // An empty id means the disk has no matching QsmId, so it is ignored rather than tracked.
       if (id != Guid.Empty)
       {
-        var disk = _diskMonitorService.FindDiskDrive(diskInfo);
-
-        if (disk != null)
+        lock (_diskMonitorService)
         {
-          Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} is {diskInfo.Status}.");
+          var disk = _diskMonitorService.FindDiskDrive(diskInfo);
 
-          // Only a REMOVED status drops the tracked drive; any other status is treated as an
-          // update.
-          if (diskInfo.Status == WHSDiskStatus.REMOVED)
+          if (disk != null)
           {
-            _diskMonitorService.RemoveDiskDrive(disk);
-            Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} removed.");
+            Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} is {diskInfo.Status}.");
+
+            // Only a REMOVED status drops the tracked drive; any other status is treated as an
+            // update.
+            if (diskInfo.Status == WHSDiskStatus.REMOVED)
+            {
+              _diskMonitorService.RemoveDiskDrive(disk);
+              Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} removed.");
+            }
+            else
+            {
+              _diskMonitorService.OnDiskDriveChanged(disk);
+              Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} updated.");
+            }
           }
           else
           {
-            _diskMonitorService.OnDiskDriveChanged(disk);
-            Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} updated.");
+            // A matched QsmId with no tracked drive is added regardless of its reported status, even
+            // REMOVED.
+            Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} was {diskInfo.Status} and not found, adding DiskDrive.");
+            _diskMonitorService.AddDiskDrive(DiskManager.CreateDiskDriveFromIDiskInfo(diskInfo));
+            Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} added as {id}.");
           }
-        }
-        else
-        {
-          // A matched QsmId with no tracked drive is added regardless of its reported status, even
-          // REMOVED.
-          Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} was {diskInfo.Status} and not found, adding DiskDrive.");
-          _diskMonitorService.AddDiskDrive(DiskManager.CreateDiskDriveFromIDiskInfo(diskInfo));
-          Trace(TraceLevel.Info, $"{diskInfo.SystemName} {diskInfo.DevicePath} added as {id}.");
         }
       }
       else
