@@ -626,9 +626,8 @@ internal static class DiskInventory
 
     private static void Volume(DiskDrive diskDrive, ManagementObject volumeManager)
     {
-        // Recalculates space only when the disk status is MISSING; in any other status every space
-        // field keeps its earlier value.
-        if (diskDrive.Status != QSM_OBJECT_STATUS.QSM_OBJECT_STATUS_MISSING) return;
+        // A MISSING disk keeps its earlier space fields; in any other status they are recalculated.
+        if (diskDrive.Status == QSM_OBJECT_STATUS.QSM_OBJECT_STATUS_MISSING) return;
 
         diskDrive.VolumeMountPoints.Clear();
 

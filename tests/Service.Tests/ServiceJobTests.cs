@@ -146,11 +146,11 @@ namespace Service.Tests
             WaitUntil(() =>
             {
                 Dictionary<string, IDisk> d = service.Remote.GetDisks().ToDictionary(x => x.Name);
-                return d["Disk 1"].Used == 130000000000 && d["Disk 2"].QsmId == replaced && d["Disk 3"].Status == QSM_OBJECT_STATUS.NOT_PRESENT && d["Disk 3"].Free == 1000;
+                return d["Disk 1"].Used == 130000000000 && d["Disk 2"].QsmId == replaced && d["Disk 3"].Status == QSM_OBJECT_STATUS.NOT_PRESENT;
             });
             Dictionary<string, IDisk> disks = service.Remote.GetDisks().ToDictionary(x => x.Name);
-            // A missing disk's space is counted from its volumes; a new disk has its SMART values.
-            Assert.Equal((1000202039296L, 1000202039296L - 1000, 41), (disks["Disk 3"].Capacity, disks["Disk 3"].Used, disks["Disk 2"].Temperature));
+            // A missing disk keeps the pool's space, not its volumes'; a new disk has its SMART values.
+            Assert.Equal((1000204886016L, 750153664512L, 41), (disks["Disk 3"].Capacity, disks["Disk 3"].Free, disks["Disk 2"].Temperature));
             List<Notification> seen = o.Take();
             Assert.Contains(seen, n => n.Type == NotificationType.Removed && n.Disk.QsmId == Pool);
             Assert.Contains(seen, n => n.Type == NotificationType.Added && n.Disk.QsmId == replaced);
@@ -170,8 +170,8 @@ namespace Service.Tests
         {
             service.Reset(s => s.RefreshIntervalSize = 1);
             Observer o = service.Subscribe();
-            service.Edit(s => { Disk(s, 1).SetAttributeValue("used", 200000000000); Disk(s, 1).SetAttributeValue("free", 300107862016); }, true);
-            WaitFor(o, n => n.Disk.Name == "Disk 1" && n.Disk.Used == 200000000000 && n.Disk.Free == 300107862016);
+            service.Edit(s => Disk(s, 1).Elements("volume").Last().SetAttributeValue("free", 270410061824), true);
+            WaitFor(o, n => n.Disk.Name == "Disk 1" && n.Disk.Used == 220034123776 && n.Disk.Free == 280073738240);
         }
 
         [Fact]
@@ -205,7 +205,7 @@ namespace Service.Tests
             WaitUntil(() => File.ReadAllLines(csv).Length > 4);
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("Time,UsedSpace,BytesPerSecond,TemperatureCelcius", lines[3]);
-            Assert.EndsWith(",400081954406,,41", lines[4]);
+            Assert.EndsWith(",400079107686,,41", lines[4]);
             Assert.Contains("Tracing started", TraceLog());
         }
 

@@ -43,7 +43,7 @@ namespace Service.Tests
 
             IDisk pool = disks["Disk 2"];
             Assert.Equal((DiskRole.REDUNDANCY, "SCSI", 1, "1:0:1:0 (Intel(R) ICH9R SATA AHCI Controller)", "9VP00002"), (pool.Role, pool.Interface, pool.PhysicalDiskId, pool.IDiskPath.Name, pool.SerialNumber));
-            Assert.Equal((1000204886016L, 400081954406L, 600122931610L, 41), (pool.Capacity, pool.Used, pool.Free, pool.Temperature));
+            Assert.Equal((1000202039296L, 400079107686L, 600122931610L, 41), (pool.Capacity, pool.Used, pool.Free, pool.Temperature));
             Assert.Equal(new[] { @"E:\" }, pool.VolumeMountPoints);
 
             IDisk backup = disks["Disk 3"];
@@ -53,6 +53,8 @@ namespace Service.Tests
             Assert.Equal((DiskRole.UNKNOWN, "USB", 3, true, "External"), (usb.Role, usb.Interface, usb.PhysicalDiskId, usb.IsExternal, usb.IDiskPath.Path));
             Assert.Equal(("Standard Enhanced PCI to USB Host Controller (6f1c2a10)", @"G:\"), (usb.IDiskPath.Name, usb.VolumeMountPoints.Single()));
             Assert.Equal(@"USBSTOR\DISK&VEN_WD&PROD_ELEMENTS_1023&REV_1043\57442D575841303030303034&0", usb.PnpDeviceId);
+            // Space comes from the volumes of a present disk, also of one outside the pool.
+            Assert.Equal((320070483968L, 320070483968L - 210453397504L, 210453397504L), (usb.Capacity, usb.Used, usb.Free));
         }
 
         [Fact]
