@@ -186,7 +186,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     {
         UpdateDiskStorage(a);
 
-        NotifyObservers(a, NotificationType.Updated);
+        if (_diskDrives.Contains(a))
+        {
+            NotifyObservers(a, NotificationType.Updated);
+        }
     }
 
     internal DiskDrive FindDiskDrive(IDiskInfo a)
@@ -261,6 +264,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. Removing DiskDrive.", dd.NameDisplay, dd.DiskPath.Path));
 
                     RemoveDiskDrive(dd);
+                    i--;
                     // The Remove has already been sent, so the Update is skipped. Any other
                     // exception still sends an Update with the old values.
                     continue;
@@ -304,6 +308,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. Removing DiskDrive.", dd.NameDisplay, dd.DiskPath.Path));
 
                     RemoveDiskDrive(dd);
+                    i--;
                     continue;
                 }
                 catch (Exception e)
@@ -362,7 +367,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     {
                         UpdateDiskStorage(dd);
 
-                        NotifyObservers(dd, NotificationType.Updated);
+                        if (_diskDrives.Contains(dd))
+                        {
+                            NotifyObservers(dd, NotificationType.Updated);
+                        }
                     }
                     else
                     {
