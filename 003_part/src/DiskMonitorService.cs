@@ -636,7 +636,10 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     o.NotifyObserver(n);
                 }
 
-                _observers.Add(o);
+                lock (_observers)
+                {
+                    _observers.Add(o);
+                }
             }
             else
             {
@@ -696,29 +699,32 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     public void NotifyObservers(IDisk a, NotificationType b)
     {
         // Each observer gets its own Notification with Attempts at 0.
-        for (int i = _observers.Count - 1; i >= 0; i--)
+        lock (_observers)
         {
-            try
+            for (int i = _observers.Count - 1; i >= 0; i--)
             {
-                if (_observers[i].ObserverClientExists())
+                try
                 {
-                    _observers[i].NotifyObserver(
-                        new Notification()
-                        {
-                            Disk = a,
-                            Type = b,
-                            Attempts = 0
-                        });
-                }
-                else
-                {
-                    DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} not connected, removing.", _observers[i].GetObserverId()));
+                    if (_observers[i].ObserverClientExists())
+                    {
+                        _observers[i].NotifyObserver(
+                            new Notification()
+                            {
+                                Disk = a,
+                                Type = b,
+                                Attempts = 0
+                            });
+                    }
+                    else
+                    {
+                        DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} not connected, removing.", _observers[i].GetObserverId()));
 
-                    _observers.RemoveAt(i);
+                        _observers.RemoveAt(i);
+                    }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
         }
     }
