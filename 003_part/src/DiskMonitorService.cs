@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Timers;
+using System.Runtime.CompilerServices;
 using Microsoft.HomeServer.SDK.Interop.v1;
 using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Interface;
@@ -19,7 +20,7 @@ using System.Management;
 /// Long-lived service object shared over remoting. It owns the list of disks, refreshes it on
 /// several timers and a WMI drive-letter watcher, and pushes every Add, Remove and Update to the
 /// subscribed observers. Timers, the watcher, the WHS notifications and remote calls work on the
-/// list under a lock on this object, one at a time.
+/// list one at a time (methods marked Synchronized lock this object).
 /// </summary>
 public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementService, IDiskManagementServiceSettings, IDiskManager, IDiskPublisher
 {
@@ -491,62 +492,58 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// <summary>
     /// Custom names are keyed by PnpDeviceId. An unknown QsmId is ignored.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void ChangeDiskDisplayName(IDisk a, string b)
     {
-        lock (this)
+        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
+
+        if (dd != null)
         {
-            DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
-
-            if (dd != null)
+            lock (dd)
             {
-                lock (dd)
+                DiskName diskName = DiskManager.FindDiskNameByPnpDeviceId(dd.PnpDeviceId, _diskNames);
+                if (diskName != null)
                 {
-                    DiskName diskName = DiskManager.FindDiskNameByPnpDeviceId(dd.PnpDeviceId, _diskNames);
-                    if (diskName != null)
+                    // Any old entry is dropped. A new entry is stored only when the name differs
+                    // from dd.Name, so setting it back to dd.Name removes the custom name.
+                    _diskNames.Remove(diskName);
+
+                    if (b != dd.Name)
                     {
-                        // Any old entry is dropped. A new entry is stored only when the name differs
-                        // from dd.Name, so setting it back to dd.Name removes the custom name.
-                        _diskNames.Remove(diskName);
-
-                        if (b != dd.Name)
-                        {
-                            _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
-                        }
+                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
                     }
-                    else
+                }
+                else
+                {
+                    if (b != dd.Name)
                     {
-                        if (b != dd.Name)
-                        {
-                            _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
-                        }
+                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
                     }
-
-                    // Names are saved before the display name is recomputed and pushed.
-                    DiskManager.SaveDiskNames(_diskNames);
-
-                    DiskManager.UpdateDiskDisplayName(dd);
-
-                    NotifyObservers(dd, NotificationType.Updated);
                 }
 
+                // Names are saved before the display name is recomputed and pushed.
+                DiskManager.SaveDiskNames(_diskNames);
+
+                DiskManager.UpdateDiskDisplayName(dd);
+
+                NotifyObservers(dd, NotificationType.Updated);
             }
+
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void ChangeDiskOperation(IDisk a, DiskOperation b)
     {
-        lock (this)
+        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
+
+        if (dd != null)
         {
-            DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
-
-            if (dd != null)
+            lock (dd)
             {
-                lock (dd)
-                {
-                    dd.Operation = b;
+                dd.Operation = b;
 
-                    NotifyObservers(dd, NotificationType.Updated);
-                }
+                NotifyObservers(dd, NotificationType.Updated);
             }
         }
     }
@@ -555,16 +552,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Returns a new list, so callers cannot change _diskDrives through it. The disk objects
     /// themselves are shared.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public List<IDisk> GetDisks()
     {
         List<IDisk> lstD = new List<IDisk>();
 
-        lock (this)
+        foreach (DiskDrive dd in _diskDrives)
         {
-            foreach (DiskDrive dd in _diskDrives)
-            {
-                lstD.Add(dd);
-            }
+            lstD.Add(dd);
         }
 
         return lstD;
@@ -574,34 +569,32 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Timers, the watcher and notifications stop first so no tick or callback touches the list
     /// during the rebuild.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void ForceRefresh()
     {
-        lock (this)
+        DisableTimers();
+
+        _whsInfoClass.UnRegisterForNotifications();
+
+        // Viewers get a Remove for every disk before the list is emptied; the list is then filled
+        // again from the server's disks, and viewers get an Add for each.
+        foreach (DiskDrive dd in _diskDrives)
         {
-            DisableTimers();
-
-            _whsInfoClass.UnRegisterForNotifications();
-
-            // Viewers get a Remove for every disk before the list is emptied; the list is then filled
-            // again from the server's disks, and viewers get an Add for each.
-            foreach (DiskDrive dd in _diskDrives)
-            {
-                NotifyObservers(dd, NotificationType.Removed);
-            }
-
-            _serviceSettings = ReadSettings();
-            _diskNames = DiskManager.LoadDiskNames();
-
-            _diskDrives.Clear();
-
-            FillDiskDrives();
-
-            SetupTimers();
-
-            _whsInfoClass.RegisterForNotifications(_whsNotificationCallback);
-
-            EnableTimers();
+            NotifyObservers(dd, NotificationType.Removed);
         }
+
+        _serviceSettings = ReadSettings();
+        _diskNames = DiskManager.LoadDiskNames();
+
+        _diskDrives.Clear();
+
+        FillDiskDrives();
+
+        SetupTimers();
+
+        _whsInfoClass.RegisterForNotifications(_whsNotificationCallback);
+
+        EnableTimers();
     }
 
     #endregion IDiskManager Methods
@@ -612,61 +605,59 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Observers are matched by ObserverId here, but by reference in RemoveObserver and
     /// ObserverSubscribed.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void AddObserver(IDiskObserver a)
     {
-        lock (this)
+        ObserverConnection existing = _observers.Find(k => k.GetObserverId() == a.ObserverId);
+
+        // A new observer is sent an Add for every current disk before it joins _observers, so it
+        // knows each disk before any broadcast Update.
+        if (existing == null)
         {
-            ObserverConnection existing = _observers.Find(k => k.GetObserverId() == a.ObserverId);
+            ObserverConnection o = new ObserverConnection(a);
 
-            // A new observer is sent an Add for every current disk before it joins _observers, so it
-            // knows each disk before any broadcast Update.
-            if (existing == null)
+            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Successfully added Observer {0}.", o.GetObserverId().ToString()));
+
+            foreach (DiskDrive dd in _diskDrives)
             {
-                ObserverConnection o = new ObserverConnection(a);
+                Notification n = new Notification();
+                n.Attempts = 0;
+                n.Disk = dd;
+                n.Type = NotificationType.Added;
 
-                DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Successfully added Observer {0}.", o.GetObserverId().ToString()));
-
-                foreach (DiskDrive dd in _diskDrives)
-                {
-                    Notification n = new Notification();
-                    n.Attempts = 0;
-                    n.Disk = dd;
-                    n.Type = NotificationType.Added;
-
-                    o.NotifyObserver(n);
-                }
-
-                lock (_observers)
-                {
-                    _observers.Add(o);
-                }
+                o.NotifyObserver(n);
             }
-            else
+
+            lock (_observers)
             {
+                _observers.Add(o);
+            }
+        }
+        else
+        {
 
-                // A known observer is sent Remove for every disk and then Add for every disk, so it
-                // rebuilds its view from scratch. Its existing connection is reused.
-                DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", a.ObserverId));
+            // A known observer is sent Remove for every disk and then Add for every disk, so it
+            // rebuilds its view from scratch. Its existing connection is reused.
+            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", a.ObserverId));
 
-                foreach (DiskDrive dd in _diskDrives)
-                {
-                    Notification n = new Notification();
-                    n.Attempts = 0;
-                    n.Disk = dd;
-                    n.Type = NotificationType.Removed;
+            foreach (DiskDrive dd in _diskDrives)
+            {
+                Notification n = new Notification();
+                n.Attempts = 0;
+                n.Disk = dd;
+                n.Type = NotificationType.Removed;
 
-                    existing.NotifyObserver(n);
-                }
+                existing.NotifyObserver(n);
+            }
 
-                foreach (DiskDrive dd in _diskDrives)
-                {
-                    Notification n = new Notification();
-                    n.Attempts = 0;
-                    n.Disk = dd;
-                    n.Type = NotificationType.Added;
+            foreach (DiskDrive dd in _diskDrives)
+            {
+                Notification n = new Notification();
+                n.Attempts = 0;
+                n.Disk = dd;
+                n.Type = NotificationType.Added;
 
-                    existing.NotifyObserver(n);
-                }
+                existing.NotifyObserver(n);
             }
         }
     }
@@ -916,28 +907,26 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// <summary>
     /// Settings changed, restart timers
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void ServiceSettingsChanged()
     {
-        lock (this)
-        {
-            DiskLogger.WriteTrace(TraceLevel.Info, Component.Settings, "Settings changed.");
+        DiskLogger.WriteTrace(TraceLevel.Info, Component.Settings, "Settings changed.");
 
-            //write settings
-            WriteSettings();
+        //write settings
+        WriteSettings();
 
-            //stop timers
-            DisableTimers();
+        //stop timers
+        DisableTimers();
 
-            // Intervals and the watcher window are fixed when the objects are created, so the objects
-            // are rebuilt rather than changed. Clearing runs while everything is stopped, so no tick
-            // overlaps it.
-            ClearDisksActivity(!_serviceSettings.EnableTimerActivity);
-            ClearDisksTemperature(!_serviceSettings.EnableTimerSmart);
+        // Intervals and the watcher window are fixed when the objects are created, so the objects
+        // are rebuilt rather than changed. Clearing runs while everything is stopped, so no tick
+        // overlaps it.
+        ClearDisksActivity(!_serviceSettings.EnableTimerActivity);
+        ClearDisksTemperature(!_serviceSettings.EnableTimerSmart);
 
-            SetupTimers();
+        SetupTimers();
 
-            EnableTimers();
-        }
+        EnableTimers();
     }
 
     /// <summary>
@@ -1072,6 +1061,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
     #region WatcherWin32LogicalDisk Methods
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _watcher_EventArrived(Object sender, EventArrivedEventArgs e)
     {
         string eventClass = string.Empty;
@@ -1090,21 +1080,18 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
         if (!string.IsNullOrEmpty(eventClass) && !string.IsNullOrEmpty(deviceID))
         {
-            lock (this)
+            switch (eventClass)
             {
-                switch (eventClass)
-                {
-                    case "__InstanceCreationEvent":
-                        WatcherEventHandled(NotificationType.Added, deviceID);
-                        break;
-                    case "__InstanceDeletionEvent":
-                        WatcherEventHandled(NotificationType.Removed, deviceID);
-                        break;
-                    // Modification events are received but ignored. Only creation and deletion are
-                    // acted on.
-                    case "__InstanceModificationEvent":
-                        break;
-                }
+                case "__InstanceCreationEvent":
+                    WatcherEventHandled(NotificationType.Added, deviceID);
+                    break;
+                case "__InstanceDeletionEvent":
+                    WatcherEventHandled(NotificationType.Removed, deviceID);
+                    break;
+                // Modification events are received but ignored. Only creation and deletion are
+                // acted on.
+                case "__InstanceModificationEvent":
+                    break;
             }
         }
     }
@@ -1165,67 +1152,57 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// <summary>
     /// Each tick runs exactly one QSM pass.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskQSM_Elapsed(Object sender, ElapsedEventArgs e)
     {
         while (true)
         {
-            lock (this)
-            {
-                UpdateDisksQsm();
-            }
+            UpdateDisksQsm();
 
             break;
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskSmart_Elapsed(Object sender, ElapsedEventArgs e)
     {
         while (true)
         {
-            lock (this)
-            {
-                UpdateDisksTemperature();
-            }
+            UpdateDisksTemperature();
 
             break;
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskActivity_Elapsed(Object sender, ElapsedEventArgs e)
     {
         while (true)
         {
-            lock (this)
-            {
-                UpdateDisksActivity();
-            }
+            UpdateDisksActivity();
 
             break;
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskStorage_Elapsed(Object sender, ElapsedEventArgs e)
     {
         while (true)
         {
-            lock (this)
-            {
-                UpdateDisks();
-            }
+            UpdateDisks();
 
             break;
         }
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskLog_Elapsed(Object sender, ElapsedEventArgs e)
     {
         // Writes one log record per disk with the current usage, activity and temperature flags.
-        lock (this)
+        foreach (DiskDrive dd in _diskDrives)
         {
-            foreach (DiskDrive dd in _diskDrives)
-            {
-                JalraNo.DiskMgt.Common.Log.Support.LogDisk(dd, _serviceSettings.LogDiskUsage, _serviceSettings.LogDiskActivity, _serviceSettings.LogDiskTemperature);
-            }
+            JalraNo.DiskMgt.Common.Log.Support.LogDisk(dd, _serviceSettings.LogDiskUsage, _serviceSettings.LogDiskActivity, _serviceSettings.LogDiskTemperature);
         }
     }
 
