@@ -543,7 +543,7 @@ internal static class DiskHelper
 
         foreach (IDiskInfo2 info in diskInfo)
         {
-            // Returns null when no SystemName matches. The callers below do not check for that.
+            // Returns null when no SystemName matches.
             if (disk.SystemId.ToString() == info.SystemName)
             {
                 return info;
@@ -557,12 +557,12 @@ internal static class DiskHelper
     {
         IDiskInfo2 info = GetIDiskInfo2(disk);
 
-        Logger.Write(TraceLevel.Info, Component.CoreUI, string.Format("ChangeDiskOperation(IDiskInfo2) changing Disk Operation of {0} to {1}", info.DevicePath, operation));
+        Logger.Write(TraceLevel.Info, Component.CoreUI, string.Format("ChangeDiskOperation(IDiskInfo2) changing Disk Operation of {0} to {1}", info != null ? info.DevicePath : disk.QsmId.ToString(), operation));
 
         // Any earlier "<operation> (Disk Management)" prefix is removed before a new one is added,
         // so the labels do not stack. The " - " form is removed first. Otherwise removing the bare
         // form would leave a stray " - " in front of the rest of the name.
-        if (!string.IsNullOrEmpty(info.LocationDisplayName) && disk.Operation != DiskOperation.None)
+        if (info != null && !string.IsNullOrEmpty(info.LocationDisplayName) && disk.Operation != DiskOperation.None)
         {
             info.LocationDisplayName = info.LocationDisplayName.Replace(string.Format("{0} ({1}) - ", Enum<DISK_OPERATION>.GetDescription(DISK_OPERATION.ADD), Resources.DiskManagement), string.Empty);
             info.LocationDisplayName = info.LocationDisplayName.Replace(string.Format("{0} ({1}) - ", Enum<DISK_OPERATION>.GetDescription(DISK_OPERATION.REMOVE), Resources.DiskManagement), string.Empty);
@@ -574,8 +574,9 @@ internal static class DiskHelper
         }
 
         // NONE only strips the prefix. Other operations put their label in front of the existing
-        // name, or use the label alone when the name is empty.
-        if (operation != DISK_OPERATION.NONE)
+        // name, or use the label alone when the name is empty. A disk without server disk
+        // information keeps no label; the service still gets the operation.
+        if (info != null && operation != DISK_OPERATION.NONE)
         {
             if (!string.IsNullOrEmpty(info.LocationDisplayName))
             {

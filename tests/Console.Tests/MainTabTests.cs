@@ -101,7 +101,7 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void RemoveIsRefusedWhileABackupRunsAndRepairWithoutTheWizardMarksAtOnce()
+        public void RemoveIsRefusedWhileABackupRunsAndRepairOrAddWithoutTheWizardMarksAtOnce()
         {
             f.Reset(s => s.ShowDiskOperationWizard = false);
             f.Edit(0, "backupOrRestoreInProgress", "true", true);
@@ -122,6 +122,12 @@ namespace Console.Tests
             f.Ui(() => f.Item("ButtonRepair").PerformClick());
             ServiceFixture.WaitUntil(() => f.LocationDisplayName(3) == "Repair (Disk Management)" && f.Disk(3).Operation == DiskOperation.Repair);
             Assert.True(f.Called(StorageTab));
+
+            // A disk the server's disk information no longer lists still gets its operation.
+            f.Edit(4, "systemId", Guid.NewGuid().ToString(), true);
+            f.Select(4);
+            f.Ui(() => f.Item("ButtonAdd").PerformClick());
+            ServiceFixture.WaitUntil(() => f.Disk(4).Operation == DiskOperation.Add);
         }
 
         [Fact]
