@@ -44,6 +44,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		// Set by Subscribe, cleared by Unsubscribe: a reconnect subscribes only a tab that had
 		// subscribed, so a refused licence never lists the disks.
 		private bool subscribed;
+		// Set on a thread while it retries a remote call after a reconnect: a retry that fails
+		// again does not reconnect and retry once more.
+		[ThreadStatic] private static bool retrying;
 		private readonly IConsoleServices consoleServices;
 		public ConsoleTabSettings ConsoleTabSettings;
 		public WHSInfoClass Interop;
@@ -556,18 +559,20 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
 				// After a successful reconnect a subscribed tab resubscribes, and this calls itself
-				// again. It recurses as long as the reconnect succeeds and the remote call keeps failing.
-				if (ServiceClient.EnsureServiceAvailable())
+				// once more.
+				if (!retrying && ServiceClient.EnsureServiceAvailable())
 				{
 					if (subscribed)
 					{
 						Subscribe();
 					}
+					retrying = true;
 					UpdateMonitoringButton();
+					retrying = false;
 				}
 				else
 				{
-					// The button is disabled only when no reconnect was possible.
+					// The button is disabled when no reconnect was possible or the retry failed.
 					InvokeOnTab(delegate { buttonMonitor.Enabled = false; });
 				}
 			}
@@ -742,13 +747,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException e)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, e.Message);
-				if (ServiceClient.EnsureServiceAvailable())
+				if (!retrying && ServiceClient.EnsureServiceAvailable())
 				{
 					if (subscribed)
 					{
 						Subscribe();
 					}
+					retrying = true;
 					InvokeEnableService(action);
+					retrying = false;
 				}
 			}
 		}
@@ -862,13 +869,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException remotingException)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
-				if (ServiceClient.EnsureServiceAvailable())
+				if (!retrying && ServiceClient.EnsureServiceAvailable())
 				{
 					if (subscribed)
 					{
 						Subscribe();
 					}
+					retrying = true;
 					RefreshButtonClickHandler(sender, e);
+					retrying = false;
 				}
 			}
 		}
@@ -1076,13 +1085,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			catch (RemotingException remotingException)
 			{
 				Logger.Write(TraceLevel.Error, Component.ServiceConnection, remotingException.Message);
-				if (ServiceClient.EnsureServiceAvailable())
+				if (!retrying && ServiceClient.EnsureServiceAvailable())
 				{
 					if (subscribed)
 					{
 						Subscribe();
 					}
+					retrying = true;
 					EnableButtonClickHandler(sender, e);
+					retrying = false;
 				}
 			}
 
