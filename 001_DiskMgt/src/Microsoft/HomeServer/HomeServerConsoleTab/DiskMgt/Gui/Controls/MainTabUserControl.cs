@@ -1904,14 +1904,19 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		#region Component Designer generated code
 
 		/// <summary>
-		/// Only designer components are disposed here. The timers and the service subscription are
-		/// handled elsewhere.
+		/// The designer components and the two timers are disposed here. The service subscription
+		/// is handled elsewhere.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
 				components.Dispose();
 			base.Dispose(disposing);
+			if (disposing)
+			{
+				serviceCheckTimer.Dispose();
+				redrawTimer.Dispose();
+			}
 		}
 
 		private void InitializeComponent()
