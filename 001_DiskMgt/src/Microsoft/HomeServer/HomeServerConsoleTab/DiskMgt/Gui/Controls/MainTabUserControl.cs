@@ -1573,11 +1573,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// Clearing the flag lets the wireframe and statistics read DiskHelper again.
 			dataLoading = false;
 
-			// With no saved selection the buttons are reset now. Otherwise the reset waits until
-			// ActionOnDiskAdded sees the saved disk.
+			// With no saved selection the buttons are reset now, on the tab's thread (reconnects
+			// subscribe from worker threads). Otherwise the reset waits until ActionOnDiskAdded
+			// sees the saved disk.
 			if (previouslySelectedDisk == Guid.Empty)
 			{
-				UpdateSelection();
+				InvokeOnTab(UpdateSelection);
 			}
 		}
 		public void Subscribe(IDiskPublisher publisher)
