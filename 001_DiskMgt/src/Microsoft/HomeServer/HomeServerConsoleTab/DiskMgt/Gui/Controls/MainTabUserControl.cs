@@ -366,6 +366,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			{
 				g.DrawImage(Resources.lock_open_alpha_70, EnableButtonLocation);
 			}
+			g.Dispose();
 
 			// With no bays in the wireframe, the prompt label linking to Settings is shown over
 			// the picture.
@@ -699,7 +700,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			try
 			{
+				// The picture box shows only the new image, so the one it showed before is released.
+				Image previous = pictureBoxServer.Image;
 				pictureBoxServer.Image = CreateServerImage();
+				if (previous != null)
+					previous.Dispose();
 			}
 			catch (Exception error)
 			{
