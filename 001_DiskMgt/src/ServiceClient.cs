@@ -125,10 +125,17 @@ internal static class ServiceClient
     /// </summary>
     private static bool StartService()
     {
-
-        serviceController.Refresh();
-        if (serviceController.Status == ServiceControllerStatus.Running)
-            return true;
+        try
+        {
+            serviceController.Refresh();
+            if (serviceController.Status == ServiceControllerStatus.Running)
+                return true;
+        }
+        catch (InvalidOperationException e)
+        {
+            Logger.Write(TraceLevel.Error, Component.ServiceControl, e.Message);
+            return false;
+        }
 
         if (serviceController.Status == ServiceControllerStatus.StartPending)
         {
