@@ -46,10 +46,10 @@ internal static class DiskHelper
         // replaces it instead of duplicating it.
         RemoveFromDisks(disk);
 
-        // A disk that arrives already marked with an operation has that mark cleared. This runs
-        // before the Add, so the lookup inside ChangeDiskOperation finds the old entry (if any)
-        // and not this one. For a disk that was not yet in the list, the lookup finds nothing and
-        // no change is made.
+        // A disk that arrives already marked with an operation would have that mark cleared, but
+        // its entry was removed above (or never listed), so the lookup inside ChangeDiskOperation
+        // finds nothing and no change is made: an operation set from this tab stays marked until
+        // it is cancelled.
         if (disk.Operation != DiskOperation.None)
         {
             ChangeDiskOperation(disk.QsmId, DISK_OPERATION.NONE);
