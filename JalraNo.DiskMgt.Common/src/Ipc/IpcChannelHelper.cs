@@ -20,7 +20,7 @@ namespace JalraNo.DiskMgt.Common.Ipc
 
         public static IpcChannel CreateServerIpcChannel()
         {
-            IpcChannel fooBarChannel;
+            IpcChannel channel;
             try
             {
                 // Serializer
@@ -47,8 +47,8 @@ namespace JalraNo.DiskMgt.Common.Ipc
 
                 transportProperties["secure"] = "True";
 
-                fooBarChannel = new IpcChannel(transportProperties, deserializationProvider, serializationProvider);
-                ChannelServices.RegisterChannel(fooBarChannel, false);
+                channel = new IpcChannel(transportProperties, deserializationProvider, serializationProvider);
+                ChannelServices.RegisterChannel(channel, false);
             }
             catch (Exception ex)
             {
@@ -63,12 +63,12 @@ namespace JalraNo.DiskMgt.Common.Ipc
                 throw;
             }
 
-            return fooBarChannel;
+            return channel;
         }
 
         public static IpcChannel CreateClientIpcChannel()
         {
-            IpcChannel fooBarChannel;
+            IpcChannel channel;
             try
             {
                 // Serializer
@@ -96,8 +96,8 @@ namespace JalraNo.DiskMgt.Common.Ipc
                 transportProperties["typeFilterLevel"] = TypeFilterLevel.Full;
                 transportProperties["secure"] = "True";
 
-                fooBarChannel = new IpcChannel(transportProperties, serializationProvider, deserializationProvider);
-                ChannelServices.RegisterChannel(fooBarChannel, false);
+                channel = new IpcChannel(transportProperties, serializationProvider, deserializationProvider);
+                ChannelServices.RegisterChannel(channel, false);
             }
             catch (Exception ex)
             {
@@ -109,7 +109,7 @@ namespace JalraNo.DiskMgt.Common.Ipc
                 throw;
             }
 
-            return fooBarChannel;
+            return channel;
         }
 
         public static void DestroyIpcChannel(IpcChannel channel)
