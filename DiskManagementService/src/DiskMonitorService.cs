@@ -42,9 +42,9 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Settings are read before SetupTimers because every interval comes from them. The timers are
     /// created first but only enabled after the notification sink is registered.
     /// </summary>
-    public DiskMonitorService(WHSInfoClass a)
+    public DiskMonitorService(WHSInfoClass whsInfo)
     {
-        _whsInfoClass = a;
+        _whsInfoClass = whsInfo;
         _serviceSettings = ReadSettings();
         _diskNames = DiskManager.LoadDiskNames();
 
@@ -80,9 +80,9 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Any disk already held with the same PnpDeviceId is removed first, so one physical device
     /// appears only once. Observers receive that Remove before the Add.
     /// </summary>
-    internal void AddDiskDrive(DiskDrive a)
+    internal void AddDiskDrive(DiskDrive diskDrive)
     {
-        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Adding DiskDrive {0}", a.QsmId));
+        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Adding DiskDrive {0}", diskDrive.QsmId));
 
         // The property dump runs only at trace level Info or higher. A getter that throws ends the
         // dump but not the add.
@@ -92,7 +92,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             {
                 foreach (PropertyInfo pi in typeof(DiskDrive).GetProperties())
                 {
-                    DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("{0}: {1}", pi.Name, pi.GetValue(a, null)));
+                    DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("{0}: {1}", pi.Name, pi.GetValue(diskDrive, null)));
                 }
             }
             catch (Exception e)
@@ -115,7 +115,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 {
                     try
                     {
-                        if (dd.PnpDeviceId == a.PnpDeviceId)
+                        if (dd.PnpDeviceId == diskDrive.PnpDeviceId)
                         {
                             lstDuplicateDrives.Add(dd);
                         }
@@ -135,11 +135,11 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                 {
                     if (dd != null)
                     {
-                        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Duplicate DiskDrive with PhysicalDiskId {0} found for {1}", a.PhysicalDiskId, a.QsmId));
+                        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Duplicate DiskDrive with PhysicalDiskId {0} found for {1}", diskDrive.PhysicalDiskId, diskDrive.QsmId));
 
                         RemoveDiskDrive(dd);
 
-                        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Duplicate DiskDrive removed for {0}", a.QsmId));
+                        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("Duplicate DiskDrive removed for {0}", diskDrive.QsmId));
                     }
                 }
                 catch (Exception e)
@@ -153,65 +153,65 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
             DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Duplicate DiskDrive check failed. {0}", e.ToString()));
         }
 
-        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("DiskDrive {0} current operation is {1}.", a.QsmId, a.Operation));
+        DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("DiskDrive {0} current operation is {1}.", diskDrive.QsmId, diskDrive.Operation));
         // A pending operation is cleared, so a re-added disk starts with DiskOperation.None.
-        if (a.Operation != DiskOperation.None)
+        if (diskDrive.Operation != DiskOperation.None)
         {
-            DiskManager.ClearDiskOperation(a);
+            DiskManager.ClearDiskOperation(diskDrive);
 
-            DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("DiskDrive {0} operation removed.", a.QsmId));
+            DiskLogger.WriteTrace(TraceLevel.Info, Component.Service, string.Format("DiskDrive {0} operation removed.", diskDrive.QsmId));
         }
 
-        _diskDrives.Add(a);
+        _diskDrives.Add(diskDrive);
 
-        NotifyObservers(a, NotificationType.Added);
+        NotifyObservers(diskDrive, NotificationType.Added);
     }
 
     /// <summary>
     /// The operation is cleared before removal. Observers get a Remove even if the disk was not in
     /// the list.
     /// </summary>
-    internal void RemoveDiskDrive(DiskDrive a)
+    internal void RemoveDiskDrive(DiskDrive diskDrive)
     {
-        if (a.Operation != DiskOperation.None)
+        if (diskDrive.Operation != DiskOperation.None)
         {
-            DiskManager.ClearDiskOperation(a);
+            DiskManager.ClearDiskOperation(diskDrive);
         }
 
-        _diskDrives.Remove(a);
+        _diskDrives.Remove(diskDrive);
 
-        NotifyObservers(a, NotificationType.Removed);
+        NotifyObservers(diskDrive, NotificationType.Removed);
     }
 
-    internal void OnDiskDriveChanged(DiskDrive a)
+    internal void OnDiskDriveChanged(DiskDrive diskDrive)
     {
-        UpdateDiskStorage(a);
+        UpdateDiskStorage(diskDrive);
 
-        if (_diskDrives.Contains(a))
+        if (_diskDrives.Contains(diskDrive))
         {
-            NotifyObservers(a, NotificationType.Updated);
+            NotifyObservers(diskDrive, NotificationType.Updated);
         }
     }
 
-    internal DiskDrive FindDiskDrive(IDiskInfo a)
+    internal DiskDrive FindDiskDrive(IDiskInfo diskInfo)
     {
-        return DiskManager.MatchIDiskInfoToDiskDrive(a, _diskDrives);
+        return DiskManager.MatchIDiskInfoToDiskDrive(diskInfo, _diskDrives);
     }
 
     /// <summary>
     /// Only a DiskManagerException drops the disk. Any other exception reaches the caller.
     /// </summary>
-    private void UpdateDiskStorage(DiskDrive a)
+    private void UpdateDiskStorage(DiskDrive diskDrive)
     {
         try
         {
-            DiskManager.UpdateDiskDrive(a);
+            DiskManager.UpdateDiskDrive(diskDrive);
         }
         catch (DiskManagerException)
         {
-            DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. Removing DiskDrive.", a.NameDisplay, a.DiskPath.Path));
+            DiskLogger.WriteTrace(TraceLevel.Error, Component.Service, string.Format("Unable to UpdateDiskStorage for {0} {1}. Removing DiskDrive.", diskDrive.NameDisplay, diskDrive.DiskPath.Path));
 
-            RemoveDiskDrive(a);
+            RemoveDiskDrive(diskDrive);
         }
     }
 
@@ -493,9 +493,9 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// Custom names are keyed by PnpDeviceId. An unknown QsmId is ignored.
     /// </summary>
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void ChangeDiskDisplayName(IDisk a, string b)
+    public void ChangeDiskDisplayName(IDisk diskDrive, string displayName)
     {
-        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
+        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(diskDrive.QsmId, _diskDrives);
 
         if (dd != null)
         {
@@ -508,16 +508,16 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                     // from dd.Name, so setting it back to dd.Name removes the custom name.
                     _diskNames.Remove(diskName);
 
-                    if (b != dd.Name)
+                    if (displayName != dd.Name)
                     {
-                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        _diskNames.Add(new DiskName(displayName, dd.PnpDeviceId));
                     }
                 }
                 else
                 {
-                    if (b != dd.Name)
+                    if (displayName != dd.Name)
                     {
-                        _diskNames.Add(new DiskName(b, dd.PnpDeviceId));
+                        _diskNames.Add(new DiskName(displayName, dd.PnpDeviceId));
                     }
                 }
 
@@ -533,15 +533,15 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void ChangeDiskOperation(IDisk a, DiskOperation b)
+    public void ChangeDiskOperation(IDisk diskDrive, DiskOperation operation)
     {
-        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(a.QsmId, _diskDrives);
+        DiskDrive dd = DiskManager.FindDiskDriveByQsmId(diskDrive.QsmId, _diskDrives);
 
         if (dd != null)
         {
             lock (dd)
             {
-                dd.Operation = b;
+                dd.Operation = operation;
 
                 NotifyObservers(dd, NotificationType.Updated);
             }
@@ -606,15 +606,15 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// ObserverSubscribed.
     /// </summary>
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddObserver(IDiskObserver a)
+    public void AddObserver(IDiskObserver observer)
     {
-        ObserverConnection existing = _observers.Find(k => k.GetObserverId() == a.ObserverId);
+        ObserverConnection existing = _observers.Find(k => k.GetObserverId() == observer.ObserverId);
 
         // A new observer is sent an Add for every current disk before it joins _observers, so it
         // knows each disk before any broadcast Update.
         if (existing == null)
         {
-            ObserverConnection o = new ObserverConnection(a);
+            ObserverConnection o = new ObserverConnection(observer);
 
             DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Successfully added Observer {0}.", o.GetObserverId().ToString()));
 
@@ -638,7 +638,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
 
             // A known observer is sent Remove for every disk and then Add for every disk, so it
             // rebuilds its view from scratch. Its existing connection is reused.
-            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", a.ObserverId));
+            DiskLogger.WriteTrace(TraceLevel.Info, Component.Observer, string.Format("Observer {0} already added, notifying to refresh all disks.", observer.ObserverId));
 
             foreach (DiskDrive dd in _diskDrives)
             {
@@ -662,11 +662,11 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         }
     }
 
-    public void RemoveObserver(IDiskObserver a)
+    public void RemoveObserver(IDiskObserver observer)
     {
         lock (_observers)
         {
-            ObserverConnection o = _observers.Find(k => k.GetObserver() == a);
+            ObserverConnection o = _observers.Find(k => k.GetObserver() == observer);
             if (o != null)
             {
                 o.Dispose();
@@ -687,7 +687,7 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     /// throwing observer is ignored, so the rest still get the notification and the timer or caller
     /// never sees the error.
     /// </summary>
-    public void NotifyObservers(IDisk a, NotificationType b)
+    public void NotifyObservers(IDisk disk, NotificationType type)
     {
         // Each observer gets its own Notification with Attempts at 0.
         lock (_observers)
@@ -701,8 +701,8 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
                         _observers[i].NotifyObserver(
                             new Notification()
                             {
-                                Disk = a,
-                                Type = b,
+                                Disk = disk,
+                                Type = type,
                                 Attempts = 0
                             });
                     }
@@ -720,11 +720,11 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         }
     }
 
-    public bool ObserverSubscribed(IDiskObserver a)
+    public bool ObserverSubscribed(IDiskObserver observer)
     {
         lock (_observers)
         {
-            if (_observers.Find(k => k.GetObserver() == a) != null)
+            if (_observers.Find(k => k.GetObserver() == observer) != null)
             {
                 return true;
             }
