@@ -745,14 +745,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         // floor changes nothing.
         set
         {
-            if (value >= 5 && value != RefreshIntervalStatus)
+            if (value >= Constants.MinimumRefreshIntervalQsm && value != RefreshIntervalStatus)
             {
                 _serviceSettings.RefreshIntervalQsm = value;
                 ServiceSettingsChanged();
             }
-            else if (value < 5)
+            else if (value < Constants.MinimumRefreshIntervalQsm)
             {
-                _serviceSettings.RefreshIntervalQsm = 5;
+                _serviceSettings.RefreshIntervalQsm = Constants.MinimumRefreshIntervalQsm;
                 ServiceSettingsChanged();
             }
         }
@@ -764,14 +764,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         // Floor of 10 seconds, with the same rules as RefreshIntervalStatus.
         set
         {
-            if (value >= 10 && value != RefreshIntervalSmart)
+            if (value >= Constants.MinimumRefreshIntervalSmart && value != RefreshIntervalSmart)
             {
                 _serviceSettings.RefreshIntervalSmart = value;
                 ServiceSettingsChanged();
             }
-            else if (value < 10)
+            else if (value < Constants.MinimumRefreshIntervalSmart)
             {
-                _serviceSettings.RefreshIntervalSmart = 10;
+                _serviceSettings.RefreshIntervalSmart = Constants.MinimumRefreshIntervalSmart;
                 ServiceSettingsChanged();
             }
         }
@@ -783,14 +783,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         // Floor of 1 second, with the same rules as RefreshIntervalStatus.
         set
         {
-            if (value >= 1 && value != RefreshIntervalActivity)
+            if (value >= Constants.MinimumRefreshIntervalActivity && value != RefreshIntervalActivity)
             {
                 _serviceSettings.RefreshIntervalActivity = value;
                 ServiceSettingsChanged();
             }
-            else if (value < 1)
+            else if (value < Constants.MinimumRefreshIntervalActivity)
             {
-                _serviceSettings.RefreshIntervalActivity = 1;
+                _serviceSettings.RefreshIntervalActivity = Constants.MinimumRefreshIntervalActivity;
                 ServiceSettingsChanged();
             }
         }
@@ -802,14 +802,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         // Floor of 20 seconds, with the same rules as RefreshIntervalStatus.
         set
         {
-            if (value >= 20 && value != RefreshIntervalSize)
+            if (value >= Constants.MinimumRefreshIntervalSize && value != RefreshIntervalSize)
             {
                 _serviceSettings.RefreshIntervalSize = value;
                 ServiceSettingsChanged();
             }
-            else if (value < 20)
+            else if (value < Constants.MinimumRefreshIntervalSize)
             {
-                _serviceSettings.RefreshIntervalSize = 20;
+                _serviceSettings.RefreshIntervalSize = Constants.MinimumRefreshIntervalSize;
                 ServiceSettingsChanged();
             }
         }
@@ -821,14 +821,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
         // Floor of 5 seconds. It sets the WMI polling window of the drive-letter watcher.
         set
         {
-            if (value >= 5 && value != RefreshIntervalDriveLetter)
+            if (value >= Constants.MinimumLogicalDiskWatcherInterval && value != RefreshIntervalDriveLetter)
             {
                 _serviceSettings.RefreshIntervalDriveLetter = value;
                 ServiceSettingsChanged();
             }
-            else if (value < 5)
+            else if (value < Constants.MinimumLogicalDiskWatcherInterval)
             {
-                _serviceSettings.RefreshIntervalDriveLetter = 5;
+                _serviceSettings.RefreshIntervalDriveLetter = Constants.MinimumLogicalDiskWatcherInterval;
                 ServiceSettingsChanged();
             }
         }
