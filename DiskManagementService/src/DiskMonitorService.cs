@@ -1155,45 +1155,25 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskQSM_Elapsed(Object sender, ElapsedEventArgs e)
     {
-        while (true)
-        {
-            UpdateDisksQsm();
-
-            break;
-        }
+        UpdateDisksQsm();
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskSmart_Elapsed(Object sender, ElapsedEventArgs e)
     {
-        while (true)
-        {
-            UpdateDisksTemperature();
-
-            break;
-        }
+        UpdateDisksTemperature();
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskActivity_Elapsed(Object sender, ElapsedEventArgs e)
     {
-        while (true)
-        {
-            UpdateDisksActivity();
-
-            break;
-        }
+        UpdateDisksActivity();
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
     private void _timerDiskStorage_Elapsed(Object sender, ElapsedEventArgs e)
     {
-        while (true)
-        {
-            UpdateDisks();
-
-            break;
-        }
+        UpdateDisks();
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
