@@ -555,14 +555,14 @@ public sealed class DiskMonitorService : MarshalByRefObject, IDiskManagementServ
     [MethodImpl(MethodImplOptions.Synchronized)]
     public List<IDisk> GetDisks()
     {
-        List<IDisk> lstD = new List<IDisk>();
+        List<IDisk> disks = new List<IDisk>();
 
         foreach (DiskDrive dd in _diskDrives)
         {
-            lstD.Add(dd);
+            disks.Add(dd);
         }
 
-        return lstD;
+        return disks;
     }
 
     /// <summary>
