@@ -65,7 +65,7 @@ static class DiskManager
             dd.SystemId = new Guid(idiskinfo.SystemName);
             // Must run right after SystemId is set: it locates the pool disk by that id and fills
             // QsmId and Name, which the naming and logging below depend on.
-            SetWhsFields(dd);
+            SetQsmFields(dd);
             dd.DeviceId = NormalizeDevicePath(idiskinfo.DevicePath);
             dd.PhysicalDiskId = ParsePhysicalDiskId(idiskinfo.DevicePath);
             DiskLogger.WriteTrace(TraceLevel.Info, Component.Disk,
@@ -83,7 +83,7 @@ static class DiskManager
                 DiskInventory.LoadDiskDetails(dd, true);
                 DiskInventory.ReadSmartStatus(dd, true);
                 // Runs last because the fallback display name is the pool Name set by
-                // SetWhsFields.
+                // SetQsmFields.
                 SetDiskDriveName(dd);
             }
             catch (Exception ex)
@@ -124,7 +124,7 @@ static class DiskManager
         // With no saved name for this PnP device id, the pool name is shown.
         if (!b) diskdrive.NameDisplay = diskdrive.Name;
     }
-    static void SetWhsFields(DiskDrive diskdrive)
+    static void SetQsmFields(DiskDrive diskdrive)
     {
         Microsoft.HomeServer.Controls.QSM.Disk[] qsmdisks = QSMMgr.GetDisks();
         for (int i = 0; i < qsmdisks.Length; i++)
@@ -198,7 +198,7 @@ static class DiskManager
     {
         try
         {
-            SetWhsFields(diskdrive);
+            SetQsmFields(diskdrive);
             DiskInventory.ReadShadowCopySize(diskdrive, true);
             DiskInventory.ReadSmartStatus(diskdrive, true);
             DiskInventory.LoadDiskDetails(diskdrive, true);
@@ -242,7 +242,7 @@ static class DiskManager
     {
         try
         {
-            SetWhsFields(diskdrive);
+            SetQsmFields(diskdrive);
             DiskInventory.LoadDiskDetails(diskdrive, forcedupdate);
         }
         catch (Exception ex)
@@ -269,7 +269,7 @@ static class DiskManager
     {
         try
         {
-            SetWhsFields(diskdrive);
+            SetQsmFields(diskdrive);
         }
         catch (Exception ex)
         {
