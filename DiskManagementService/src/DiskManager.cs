@@ -23,29 +23,29 @@ static class DiskManager
     }
     internal static List<DiskDrive> CreateDisks()
     {
-        List<DiskDrive> nl = new List<DiskDrive>();
+        List<DiskDrive> disks = new List<DiskDrive>();
         try
         {
-            foreach (IDiskInfo i in WhsInfo.GetDiskInfo())
-                nl.Add(CreateDiskDriveFromIDiskInfo(i));
+            foreach (IDiskInfo diskInfo in WhsInfo.GetDiskInfo())
+                disks.Add(CreateDiskDriveFromIDiskInfo(diskInfo));
             // The list is returned sorted by name ascending; any failure in building it is logged
             // and rethrown, so callers get all disks or an exception.
-            nl.Sort(new DiskDriveComparer(SortField.Name, SortDirection.Ascending));
+            disks.Sort(new DiskDriveComparer(SortField.Name, SortDirection.Ascending));
         }
         catch (Exception ex)
         {
             DiskLogger.WriteTrace(TraceLevel.Error, Component.Core, string.Format("CreateDisks failed. {0}", ex));
             throw;
         }
-        return nl;
+        return disks;
     }
     internal static DiskDrive CreateDiskFromQsmDisk(Microsoft.HomeServer.Controls.QSM.Disk qsmdisk)
     {
         try
         {
-            foreach (IDiskInfo i in WhsInfo.GetDiskInfo())
-                if (i.SystemName == qsmdisk.SystemId.ToString())
-                    return CreateDiskDriveFromIDiskInfo(i);
+            foreach (IDiskInfo diskInfo in WhsInfo.GetDiskInfo())
+                if (diskInfo.SystemName == qsmdisk.SystemId.ToString())
+                    return CreateDiskDriveFromIDiskInfo(diskInfo);
         }
         catch (Exception ex)
         {
@@ -111,18 +111,18 @@ static class DiskManager
     }
     static void SetDiskDriveName(DiskDrive diskdrive)
     {
-        bool b = false;
+        bool found = false;
         foreach (DiskName n in DiskNameList)
         {
             if (diskdrive.PnpDeviceId == n.PNPDeviceID)
             {
                 diskdrive.NameDisplay = n.Name;
-                b = true;
+                found = true;
                 break;
             }
         }
         // With no saved name for this PnP device id, the pool name is shown.
-        if (!b) diskdrive.NameDisplay = diskdrive.Name;
+        if (!found) diskdrive.NameDisplay = diskdrive.Name;
     }
     static void SetQsmFields(DiskDrive diskdrive)
     {
@@ -347,7 +347,7 @@ static class DiskManager
     internal static string UnscrambleSerial(string serial)
     {
         char[] stringarray = serial.ToCharArray();
-        string pass1 = "";
+        string unscrambled = "";
         int x = 0;
         int y = 1;
         try
@@ -358,7 +358,7 @@ static class DiskManager
                 // visits 1,0,3,2,... Example: "BADC" becomes "ABDC"→ reads indices 1,0,3,2 giving
                 // "ABCD". An odd-length input runs past the end on its last character, and the
                 // catch then returns the input unchanged.
-                pass1 += stringarray[x + y];
+                unscrambled += stringarray[x + y];
                 if (y == -1)
                     y = 1;
                 else
@@ -372,7 +372,7 @@ static class DiskManager
                 string.Format("UnscrambleSerial on {0} failed. {1}", serial, ex));
             return serial;
         }
-        return pass1;
+        return unscrambled;
     }
     internal static DiskName FindDiskNameByPnpDeviceId(string pnpdeviceid, List<DiskName> disknames)
     {
@@ -380,15 +380,15 @@ static class DiskManager
             if (n.PNPDeviceID == pnpdeviceid) return n;
         return null;
     }
-    internal static DiskDrive FindDiskDriveByQsmId(Guid systemid, List<DiskDrive> diskdrives)
+    internal static DiskDrive FindDiskDriveByQsmId(Guid qsmid, List<DiskDrive> diskdrives)
     {
         foreach (DiskDrive dd in diskdrives)
-            if (systemid == dd.QsmId) return dd;
+            if (qsmid == dd.QsmId) return dd;
         return null;
     }
-    internal static DiskDrive FindDiskDriveByQsmIdText(string systemid, List<DiskDrive> diskdrives)
+    internal static DiskDrive FindDiskDriveByQsmIdText(string qsmid, List<DiskDrive> diskdrives)
     {
-        Guid g = new Guid(systemid);
+        Guid g = new Guid(qsmid);
         return FindDiskDriveByQsmId(g, diskdrives);
     }
     internal static IDiskInfo2 FindDiskInfo2(DiskDrive diskdrive)
