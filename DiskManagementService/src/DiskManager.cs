@@ -388,8 +388,7 @@ static class DiskManager
     }
     internal static DiskDrive FindDiskDriveByQsmIdText(string qsmid, List<DiskDrive> diskdrives)
     {
-        Guid g = new Guid(qsmid);
-        return FindDiskDriveByQsmId(g, diskdrives);
+        return FindDiskDriveByQsmId(new Guid(qsmid), diskdrives);
     }
     internal static IDiskInfo2 FindDiskInfo2(DiskDrive diskdrive)
     {
