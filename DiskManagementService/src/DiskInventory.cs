@@ -290,13 +290,13 @@ internal static class DiskInventory
             DeviceStatus();
         }
 
-        foreach (ManagementObject volumeManager in diskDrives)
+        foreach (ManagementObject win32DiskDrive in diskDrives)
         {
             // Device IDs are compared case-sensitively here, unlike the lowercased path
             // comparisons elsewhere.
-            if (volumeManager["DeviceID"].ToString() != diskDrive.DeviceId) continue;
+            if (win32DiskDrive["DeviceID"].ToString() != diskDrive.DeviceId) continue;
 
-            Volume(diskDrive, volumeManager);
+            Volume(diskDrive, win32DiskDrive);
 
             break;
         }
@@ -315,14 +315,14 @@ internal static class DiskInventory
             PnpStatus();
         }
 
-        foreach (ManagementObject volumeManager in diskDrives)
+        foreach (ManagementObject win32DiskDrive in diskDrives)
         {
-            if (volumeManager["DeviceID"].ToString() != diskDrive.DeviceId) continue;
+            if (win32DiskDrive["DeviceID"].ToString() != diskDrive.DeviceId) continue;
 
-            PnpDevice(diskDrive, volumeManager);
-            Controller(diskDrive, volumeManager);
-            Serial(diskDrive, volumeManager);
-            Volume(diskDrive, volumeManager);
+            PnpDevice(diskDrive, win32DiskDrive);
+            Controller(diskDrive, win32DiskDrive);
+            Serial(diskDrive, win32DiskDrive);
+            Volume(diskDrive, win32DiskDrive);
         }
 
         // Runs after Volume so the mount points it scans are the ones just collected.
@@ -546,13 +546,13 @@ internal static class DiskInventory
         }
     }
 
-    private static void Controller(DiskDrive diskDrive, ManagementBaseObject volumeManager)
+    private static void Controller(DiskDrive diskDrive, ManagementBaseObject win32DiskDrive)
     {
         foreach (ManagementObject pnpEntityProperty in pnpEntities)
         {
             // Doubled backslashes are collapsed on both sides so escaped and unescaped forms of
             // the ID compare equal.
-            if (volumeManager["PNPDeviceID"].ToString().ToLower().Replace(@"\\", @"\") !=
+            if (win32DiskDrive["PNPDeviceID"].ToString().ToLower().Replace(@"\\", @"\") !=
                 pnpEntityProperty["PNPDeviceID"].ToString().ToLower().Replace(@"\\", @"\")) continue;
 
             foreach (var deviceProperty in controllerDevices)
@@ -590,12 +590,12 @@ internal static class DiskInventory
         }
     }
 
-    private static void Serial(DiskDrive diskDrive, ManagementBaseObject volumeManager)
+    private static void Serial(DiskDrive diskDrive, ManagementBaseObject win32DiskDrive)
     {
         foreach (ManagementObject physicalDiskProperty in physicalMedia)
         {
             if (
-                volumeManager["DeviceID"].ToString().ToLower() ==
+                win32DiskDrive["DeviceID"].ToString().ToLower() ==
                 physicalDiskProperty["Tag"].ToString().ToLower() &&
                 physicalDiskProperty["SerialNumber"] != null)
             {
@@ -614,7 +614,7 @@ internal static class DiskInventory
                 }
             }
 
-            else if (volumeManager["DeviceID"].ToString().ToLower() ==
+            else if (win32DiskDrive["DeviceID"].ToString().ToLower() ==
                      physicalDiskProperty["Tag"].ToString().ToLower() &&
                      physicalDiskProperty["SerialNumber"] == null)
             {
@@ -624,7 +624,7 @@ internal static class DiskInventory
         }
     }
 
-    private static void Volume(DiskDrive diskDrive, ManagementObject volumeManager)
+    private static void Volume(DiskDrive diskDrive, ManagementObject win32DiskDrive)
     {
         // A MISSING disk keeps its earlier space fields; in any other status they are recalculated.
         if (diskDrive.Status == QSM_OBJECT_STATUS.QSM_OBJECT_STATUS_MISSING) return;
@@ -637,18 +637,18 @@ internal static class DiskInventory
 
         foreach (ManagementObject diskDriveToPartition in
             from ManagementObject diskDriveToPartition in diskDriveToPartitions
-            where volumeManager.Path.ToString().ToLower() ==
+            where win32DiskDrive.Path.ToString().ToLower() ==
                   diskDriveToPartition["Antecedent"].ToString().ToLower()
             select diskDriveToPartition)
         {
-            foreach (ManagementObject diskDriveToPartitionProperty in diskPartitions)
+            foreach (ManagementObject diskPartition in diskPartitions)
             {
-                if (diskDriveToPartitionProperty.Path.ToString().ToLower() !=
+                if (diskPartition.Path.ToString().ToLower() !=
                     diskDriveToPartition["Dependent"].ToString().ToLower()) continue;
 
                 foreach (ManagementObject logicalDiskPartitionProperty in logicalDiskToPartitions)
                 {
-                    if (diskDriveToPartitionProperty.Path.ToString().ToLower() !=
+                    if (diskPartition.Path.ToString().ToLower() !=
                         logicalDiskPartitionProperty["Antecedent"].ToString().ToLower()) continue;
 
                     foreach (ManagementObject logicalDiskProperty in logicalDisks)
@@ -696,8 +696,8 @@ internal static class DiskInventory
 
         else
         {
-            diskDrive.Capacity = long.Parse(volumeManager["Size"].ToString());
-            diskDrive.Free = long.Parse(volumeManager["Size"].ToString());
+            diskDrive.Capacity = long.Parse(win32DiskDrive["Size"].ToString());
+            diskDrive.Free = long.Parse(win32DiskDrive["Size"].ToString());
             diskDrive.Used = 0;
         }
     }
