@@ -361,22 +361,22 @@ internal static class DiskInventory
     internal static List<string> FindUnmappedDrives(List<DiskDrive> disks)
     {
         var mountPoints = Directory.GetLogicalDrives();
-        var counter = new List<string>();
+        var diskMountPoints = new List<string>();
         var volumes = new List<string>();
 
         foreach (var disk in disks)
         {
-            counter.AddRange(disk.VolumeMountPoints);
+            diskMountPoints.AddRange(disk.VolumeMountPoints);
         }
 
         foreach (var mountPoint in mountPoints)
         {
             var exists = false;
 
-            foreach (var t in counter)
+            foreach (var diskMountPoint in diskMountPoints)
             {
                 // Remove(1) keeps the first character; an empty string here would throw.
-                if (mountPoint.Remove(1).ToLower() == t.Remove(1).ToLower())
+                if (mountPoint.Remove(1).ToLower() == diskMountPoint.Remove(1).ToLower())
                 {
                     exists = true;
                     break;
@@ -387,13 +387,13 @@ internal static class DiskInventory
                 volumes.Add(mountPoint);
         }
 
-        foreach (var t in counter)
+        foreach (var diskMountPoint in diskMountPoints)
         {
             var exists = false;
 
             foreach (var mountPoint in mountPoints)
             {
-                if (mountPoint.Remove(1).ToLower() == t.Remove(1).ToLower())
+                if (mountPoint.Remove(1).ToLower() == diskMountPoint.Remove(1).ToLower())
                 {
                     exists = true;
                     break;
@@ -401,7 +401,7 @@ internal static class DiskInventory
             }
 
             if (!exists)
-                volumes.Add(t);
+                volumes.Add(diskMountPoint);
         }
 
         return volumes;
