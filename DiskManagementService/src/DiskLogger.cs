@@ -50,20 +50,20 @@ internal static class DiskLogger
 
     #region Internal methods
 
-    internal static void WriteTrace(TraceLevel traceLevel, Component component, string format)
+    internal static void WriteTrace(TraceLevel traceLevel, Component component, string message)
     {
         // Settings messages are always written, whatever the current level.
         if (traceLevel > currentTraceLevel && component != Component.Settings)
             return;
 
         // Newlines are stripped so each message stays on one trace line.
-        tracing.WriteLine(string.Format("{0} {1}: {2}", traceLevel, component, format.Replace(Environment.NewLine, string.Empty)));
+        tracing.WriteLine(string.Format("{0} {1}: {2}", traceLevel, component, message.Replace(Environment.NewLine, string.Empty)));
     }
 
-    internal static void WriteEventLog(EventLogEntryType eventLogEntryType, Component component, string format)
+    internal static void WriteEventLog(EventLogEntryType eventLogEntryType, Component component, string message)
     {
         // If the Application log does not exist, eventLog stays null and this call throws.
-        eventLog.WriteEntry(string.Format("{0}", format), eventLogEntryType, (int) component);
+        eventLog.WriteEntry(string.Format("{0}", message), eventLogEntryType, (int) component);
     }
 
     internal static void SetTraceLevel(TraceLevel level)
