@@ -10,8 +10,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
     public struct Stack
     {
         private Guid id;
-        private int first;
-        private int second;
+        private int count;
+        private int position;
         private STACK_TYPE type;
 
         public Guid GUID
@@ -28,14 +28,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 
         public int StackCount
         {
-            get { return first; }
-            set { first = value; }
+            get { return count; }
+            set { count = value; }
         }
 
         public int StackPosition
         {
-            get { return second; }
-            set { second = value; }
+            get { return position; }
+            set { position = value; }
         }
     }
 }
