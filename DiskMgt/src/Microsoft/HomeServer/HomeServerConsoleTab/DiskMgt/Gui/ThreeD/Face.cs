@@ -28,26 +28,26 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
             // Edge midpoints and points halfway from each corner to the center, nine points in all
             // with the center first, used to sample the face when measuring distance.
             Point3d t_average = Vertices[0].Average(Vertices[1]);
-            Point3d l_average = Vertices[1].Average(Vertices[2]);
+            Point3d r_average = Vertices[1].Average(Vertices[2]);
             Point3d b_average = Vertices[2].Average(Vertices[3]);
-            Point3d r_average = Vertices[3].Average(Vertices[0]);
+            Point3d l_average = Vertices[3].Average(Vertices[0]);
 
-            Point3d center_l = Vertices[0].Average(Center);
-            Point3d center_t = Vertices[1].Average(Center);
-            Point3d center_r = Vertices[2].Average(Center);
-            Point3d center_b = Vertices[3].Average(Center);
+            Point3d center_tl = Vertices[0].Average(Center);
+            Point3d center_tr = Vertices[1].Average(Center);
+            Point3d center_br = Vertices[2].Average(Center);
+            Point3d center_bl = Vertices[3].Average(Center);
 
             List<Point3d> points = new List<Point3d>();
             points.Add(Center);
             points.Add(t_average);
-            points.Add(l_average);
-            points.Add(b_average);
             points.Add(r_average);
+            points.Add(b_average);
+            points.Add(l_average);
 
-            points.Add(center_l);
-            points.Add(center_t);
-            points.Add(center_r);
-            points.Add(center_b);
+            points.Add(center_tl);
+            points.Add(center_tr);
+            points.Add(center_br);
+            points.Add(center_bl);
             return points;
         }
 
