@@ -60,8 +60,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                 double y = (_vertices[0].Y + _vertices[1].Y + _vertices[2].Y + _vertices[3].Y) / 4;
                 double z = (_vertices[0].Z + _vertices[1].Z + _vertices[2].Z + _vertices[3].Z) / 4;
 
-                Point3d center = new Point3d(x, y, z);
-                return center;
+                return new Point3d(x, y, z);
             }
         }
 
@@ -138,7 +137,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         {
             // Uses the nearest of the nine sample points, so a large face close to the camera is
             // not judged by its center alone.
-            double distance = PlainPoints()[0].GetDistanceFrom(camera.Position); ;
+            double distance = PlainPoints()[0].GetDistanceFrom(camera.Position);
             foreach (Point3d point in PlainPoints())
             {
                 distance = Math.Min(distance, point.GetDistanceFrom(camera.Position));
@@ -149,8 +148,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
 
         public int CompareTo(Face other)
         {
-            double result = DistanceToCamera;
-            return result.CompareTo(other.DistanceToCamera);
+            return DistanceToCamera.CompareTo(other.DistanceToCamera);
         }
     }
 }
