@@ -313,8 +313,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                 }
             }
 
-            Point3d result = new Point3d(x, y, z);
-            return result;
+            return new Point3d(x, y, z);
         }
 
         /// <summary>
@@ -336,8 +335,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
                 }
             }
 
-            Point3d result = new Point3d(x, y, z);
-            return result;
+            return new Point3d(x, y, z);
         }
 
         /// <summary>
@@ -939,7 +937,6 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
             double mouseY = point.Y;
 
             Point3d compareTo = new Point3d(mouseX, mouseY, this.camera.Position.Z);
-            List<DriveBay> driveBayList = new List<DriveBay>();
 
             double minDistance = 99999;
             DriveBay closest = null;
