@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Reflection;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
 
+using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Interface;
 #endregion
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
@@ -36,15 +37,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
 
         #region ¾Drive Bay Variables
         private List<DriveBay> driveBays = new List<DriveBay>();
-        private double threeInchWidth = 70;
-        private double threeInchHeight = 35;
-        private double threeInchDepth = -100;
-        private double fiveInchWidth = 100;
-        private double fiveInchHeight = 50;
-        private double fiveInchDepth = -150;
-        private double marginX = 40;
-        private double marginY = 40;
-        private double marginZ = 40;
+        private double threeInchWidth = Constants.ThreeInchWidth;
+        private double threeInchHeight = Constants.ThreeInchHeight;
+        private double threeInchDepth = Constants.ThreeInchDepth;
+        private double fiveInchWidth = Constants.FiveInchWidth;
+        private double fiveInchHeight = Constants.FiveInchHeight;
+        private double fiveInchDepth = Constants.FiveInchDepth;
+        private double marginX = Constants.MarginX;
+        private double marginY = Constants.MarginY;
+        private double marginZ = Constants.MarginZ;
         #endregion
 
         #region ¾Constructor
