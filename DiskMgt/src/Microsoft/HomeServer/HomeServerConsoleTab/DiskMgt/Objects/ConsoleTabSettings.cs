@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using JalraNo.DiskMgt.Common;
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 {
 	/// <summary>
@@ -32,10 +33,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 			this.IsDegreesCelcius = true;
 			// Thresholds are plain integers with no range or ordering check; the defaults keep
 			// warning (75) below critical (90).
-			this.DiskWarningThreshold = 75;
-			this.DiskCriticalThreshold = 90;
-			this.StoragePoolWarningThreshold = 75;
-			this.StoragePoolCriticalThreshold = 90;
+			this.DiskWarningThreshold = Constants.DiskWarningThreshold;
+			this.DiskCriticalThreshold = Constants.DiskCriticalThreshold;
+			this.StoragePoolWarningThreshold = Constants.StoragePoolWarningThreshold;
+			this.StoragePoolCriticalThreshold = Constants.StoragePoolCriticalThreshold;
 			// Logs only errors unless the user raises the level.
 			this.TraceLevel = TraceLevel.Error;
 			this.ShowDiskOperationWizard = true;
