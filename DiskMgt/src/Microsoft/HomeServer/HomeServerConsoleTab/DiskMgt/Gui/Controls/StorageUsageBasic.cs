@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Helper;
 using JalraNo.DiskMgt.Common.Interface;
 
@@ -39,11 +40,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// </summary>
         public StorageUsageBasic()
         {
-            this.WarningThresholdPercentagePool = 75;
-            this.CriticalThresholdPercentagePool = 90;
+            this.WarningThresholdPercentagePool = Constants.StoragePoolWarningThreshold;
+            this.CriticalThresholdPercentagePool = Constants.StoragePoolCriticalThreshold;
 
-            this.WarningThresholdPercentageDisk = 75;
-            this.CriticalThresholdPercentageDisk = 90;
+            this.WarningThresholdPercentageDisk = Constants.DiskWarningThreshold;
+            this.CriticalThresholdPercentageDisk = Constants.DiskCriticalThreshold;
 
             this.InitializeComponent();
 
