@@ -13,7 +13,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
 	/// </summary>
 	public class Backups : StorageUsagePieSlice {
 		public Backups(long value) : base(value) {
-			this.Title = Properties.Resources.Backups + Environment.NewLine + ByteFormatter.GetFormattedString((float)value);
+			this.Title = Properties.Resources.Backups + Environment.NewLine + ByteFormatter.GetFormattedString(value);
 			this.Color=Constants.ColorBackup;
 			this.ColorHighlight=Constants.ColorBackupHighlight;
 			this.ColorBorder=Constants.ColorBackupBorder;

@@ -50,9 +50,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.labelStatus.Text = Resources.StatusLabel;
             this.labelDiskName.Text = selectedDiskDrive.NameDisplay;
             this.labelDiskStatus.Text = selectedDiskQsm.StatusText;
-            // Capacity is cast to float before formatting, so very large byte counts lose
+            // Capacity is converted to float before formatting, so very large byte counts lose
             // precision in the displayed text.
-            this.labelDiskCapacity.Text = ByteFormatter.GetFormattedString((float)selectedDiskDrive.Capacity);
+            this.labelDiskCapacity.Text = ByteFormatter.GetFormattedString(selectedDiskDrive.Capacity);
 
             if (!selectedDiskDrive.IsExternal) {
                 this.labelDiskLocation.Text = string.Format("{0} ({1})", Resources.Internal, selectedDiskDrive.Interface);

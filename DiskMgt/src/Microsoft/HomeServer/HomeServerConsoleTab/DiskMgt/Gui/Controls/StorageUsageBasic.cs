@@ -328,10 +328,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                 this.StorageUsageBar.Used = used;
                 this.StorageUsageBar.Vss = vss;
 
-                this.LabelCapacity.Text = ByteFormatter.GetFormattedString((float)capacity);
+                this.LabelCapacity.Text = ByteFormatter.GetFormattedString(capacity);
                 // Free adds Vss back onto used, so it equals capacity minus the original used.
                 // Example: capacity 1000, used 500, Vss 100 gives free 400.
-                this.LabelFree.Text = ByteFormatter.GetFormattedString((float)(capacity - (used + vss)));
+                this.LabelFree.Text = ByteFormatter.GetFormattedString(capacity - (used + vss));
 
 
 

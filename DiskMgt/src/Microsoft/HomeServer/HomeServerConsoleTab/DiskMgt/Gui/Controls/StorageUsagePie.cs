@@ -29,7 +29,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                     totalValue += s.Value;
                 }
 
-                return ByteFormatter.GetPercentage((float)slice.Value, (float)totalValue);
+                return ByteFormatter.GetPercentage(slice.Value, totalValue);
             }
 
             return 0;

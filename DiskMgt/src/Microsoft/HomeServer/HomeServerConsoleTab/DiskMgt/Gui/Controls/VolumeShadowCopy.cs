@@ -6,9 +6,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
     public class VolumeShadowCopy : StorageUsagePieSlice {
 
         public VolumeShadowCopy(Int64 value) : base(value) {
-            // The title puts the size on a second line under the label. The value is cast to float
-            // before formatting.
-            this.Title = Resources.Vss + Environment.NewLine + ByteFormatter.GetFormattedString((float)value);
+            // The title puts the size on a second line under the label. The value is converted to
+            // float before formatting.
+            this.Title = Resources.Vss + Environment.NewLine + ByteFormatter.GetFormattedString(value);
             this.Color = Constants.ColorVss;
             this.ColorHighlight = Constants.ColorVssHighlight;
             this.ColorBorder = Constants.ColorVssBorder;
