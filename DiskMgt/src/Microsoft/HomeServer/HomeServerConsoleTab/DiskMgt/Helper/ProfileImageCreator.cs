@@ -153,14 +153,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Helper {
             ZedGraph.GraphPane pane;
             ZedGraph.Chart chart;
 
-            pane = new ZedGraph.GraphPane(new RectangleF(locf, new SizeF((float)Width, (float)Height)), String.Empty, String.Empty, string.Empty);
+            pane = new ZedGraph.GraphPane(new RectangleF(locf, new SizeF(Width, Height)), String.Empty, String.Empty, string.Empty);
 
             chart = pane.Chart;
 
             // The chart rectangle spills 10 pixels past each edge, so for a 200 by 150 image it
             // covers (-10,-10) to (210,160). This trims the default margin and lets the pie fill
             // the whole bitmap.
-            chart.Rect = new RectangleF(new PointF(-10, -10), new SizeF((float)(Width + 20), (float)(Height + 20)));
+            chart.Rect = new RectangleF(new PointF(-10, -10), new SizeF(Width + 20, Height + 20));
 
             pane.IsFontsScaled = false;
             pane.IsPenWidthScaled = false;
@@ -203,14 +203,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Helper {
         /// shares one Y scale and one unit name.
         /// </summary>
         internal static Image GetHistoryImage(Dictionary<string, Dictionary<DateTime, long>> DataList, int Width, int Height) {
-            JalraNo.DiskMgt.Common.Helper.Byte formatter = ByteFormatter.GetByteFormatter((float)MaximumValue(DataList));
+            JalraNo.DiskMgt.Common.Helper.Byte formatter = ByteFormatter.GetByteFormatter(MaximumValue(DataList));
 
             System.Drawing.PointF locf = new System.Drawing.PointF(0F, 0F);
 
             ZedGraph.GraphPane pane;
             ZedGraph.Chart chart;
 
-            pane = new ZedGraph.GraphPane(new RectangleF(locf, new SizeF((float)Width, (float)Height)), String.Empty, String.Empty, string.Empty);
+            pane = new ZedGraph.GraphPane(new RectangleF(locf, new SizeF(Width, Height)), String.Empty, String.Empty, string.Empty);
 
             chart = pane.Chart;
 
@@ -284,7 +284,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Helper {
                     if (keyvalue.Key > DateTime.Now.Subtract(new TimeSpan(15, 0, 0, 0)) && keyvalue.Key <= DateTime.Now) {
                         // Each value is multiplied by formatter.Divisor so that it plots in the
                         // unit named on the Y axis.
-                        plist.Add((double)new ZedGraph.XDate(keyvalue.Key.ToOADate()), ((double)(keyvalue.Value * formatter.Divisor)));
+                        plist.Add((double)new ZedGraph.XDate(keyvalue.Key.ToOADate()), keyvalue.Value * formatter.Divisor);
                     }
                 }
 
