@@ -160,7 +160,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                     e.Graphics.Clip = clip;
                 }
 
-                using (Pen p = new Pen(ColorBorder, (float)BorderWidth))
+                using (Pen p = new Pen(ColorBorder, BorderWidth))
                 {
                     e.Graphics.DrawPath(p, path);
                 }
