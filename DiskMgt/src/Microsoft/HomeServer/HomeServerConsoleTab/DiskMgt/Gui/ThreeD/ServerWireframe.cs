@@ -1032,11 +1032,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         /// Adds the stack's bays to the selection without clearing others. Every bay needs a
         /// non-null Stack.
         /// </summary>
-        public void SelectStack(Guid stack)
+        public void SelectStack(Guid stackGUID)
         {
             foreach (DriveBay driveBay in this.DriveBays)
             {
-                if (driveBay.Stack.GUID == stack)
+                if (driveBay.Stack.GUID == stackGUID)
                 {
                     driveBay.IsSelected = true;
                 }
