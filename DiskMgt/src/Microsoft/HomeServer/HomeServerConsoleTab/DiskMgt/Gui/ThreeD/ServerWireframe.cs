@@ -1,4 +1,4 @@
-#region ¾Using
+#region Using
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,11 +10,11 @@ using JalraNo.DiskMgt.Common.Interface;
 #endregion
 namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
 {
-    #region ¾Class
+    #region Class
     [Serializable]
     public class ServerWireframe
     {
-        #region ¾Variables
+        #region Variables
         private String schema = Assembly.GetExecutingAssembly().GetName().Version.ToString();
         private float zoom;
         private Camera camera = new Camera();
@@ -35,7 +35,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         private Color colorServerCase;
         #endregion
 
-        #region ¾Drive Bay Variables
+        #region Drive Bay Variables
         private List<DriveBay> driveBays = new List<DriveBay>();
         private double threeInchWidth = Constants.ThreeInchWidth;
         private double threeInchHeight = Constants.ThreeInchHeight;
@@ -48,7 +48,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         private double marginZ = Constants.MarginZ;
         #endregion
 
-        #region ¾Constructor
+        #region Constructor
         public ServerWireframe()
         {
             driveBays = new List<DriveBay>();
@@ -68,7 +68,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
         #endregion
 
-        #region ¾Properties
+        #region Properties
         public String Schema
         {
             get { return schema; }
@@ -166,7 +166,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
         #endregion
 
-        #region ¾Drive Bay Properties
+        #region Drive Bay Properties
         public List<DriveBay> DriveBays
         {
             get { return driveBays; }
@@ -179,8 +179,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
         #endregion
 
-        #region ¾Drive Bay Methods
-        #region ¾Generic
+        #region Drive Bay Methods
+        #region Generic
         public List<Box> GetBoxesToRender()
         {
             List<Box> boxlist = new List<Box>();
@@ -914,7 +914,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
         #endregion
 
-        #region ¾Find Methods
+        #region Find Methods
         public List<DriveBay> GetDriveBaysInStack(Guid stackGUID)
         {
             List<DriveBay> result = new List<DriveBay>();
@@ -966,7 +966,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD
         }
         #endregion
 
-        #region ¾Selection Methods
+        #region Selection Methods
         public void ClearSelection()
         {
             foreach (DriveBay driveBay in this.DriveBays)
