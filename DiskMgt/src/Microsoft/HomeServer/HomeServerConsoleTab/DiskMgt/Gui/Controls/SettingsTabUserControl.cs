@@ -34,7 +34,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         public Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects.ConsoleTabSettings AppSettings;
         public System.Collections.Generic.List<IDisk> DiskList;
         public bool IsApplyPending;
-        private bool midDown;
+        private bool mouseButtonDown;
         private bool shiftDown;
         private bool ctrlDown;
         private float xRotStart;
@@ -231,7 +231,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             RenderServerWireframe();
         }
         private void Pic3dMouseDown(object sender, MouseEventArgs e) {
-            midDown = true;
+            mouseButtonDown = true;
             mouseMoveStartPos = PointToScreen(e.Location);
             mouseMoveMovePos = PointToScreen(e.Location);
             xRotStart = ServerWireframe.RotationObject.X.Rotation;
@@ -240,10 +240,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         }
         private void Pic3dMouseUp(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
-                var porg = e.Location;
+                var clickLocation = e.Location;
                 // The hit test uses doubled control coordinates; a click at (10, 20) tests (20,
                 // 40).
-                var coord = new PointF(porg.X * 2, porg.Y * 2);
+                var coord = new PointF(clickLocation.X * 2, clickLocation.Y * 2);
                 var driveBay = ServerWireframe.GetDriveBayAtPoint(coord);
                 // Clicking a selected bay deselects it. Clicking another bay clears the old
                 // selection first, so at most one bay stays selected. Clicking empty space clears
@@ -257,7 +257,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                 else
                     ServerWireframe.ClearSelection();
             }
-            midDown = false;
+            mouseButtonDown = false;
             // The timer runs only during a drag, which changed the wireframe that Commit saves.
             if (refreshTimer.Enabled) EnableApply();
             refreshTimer.Enabled = false;
@@ -275,9 +275,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                 shiftDown = true;
             else
                 shiftDown = false;
-            // midDown is set by any button press, but every drag branch requires the right button,
-            // so left drags do nothing until release.
-            if (midDown && e.Button == MouseButtons.Right && (!ctrlDown) && (!shiftDown)) {
+            // mouseButtonDown is set by any button press, but every drag branch requires the right
+            // button, so left drags do nothing until release.
+            if (mouseButtonDown && e.Button == MouseButtons.Right && (!ctrlDown) && (!shiftDown)) {
                 this.Cursor = Cursors.NoMove2D;
                 // While a drag is active the timer re-renders every 100 ms; Pic3dMouseUp turns it
                 // off again.
@@ -289,7 +289,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                 ServerWireframe.RotationObject.X.Rotation = xRotStart + ((mouseMoveCurr.Y - mouseMoveStartPos.Y) / 4f);
                 ServerWireframe.RotationObject.Y.Rotation = yRotStart - ((mouseMoveCurr.X - mouseMoveStartPos.X) / 3f);
             }
-            else if (midDown && e.Button == MouseButtons.Right && ctrlDown && (!shiftDown)) {
+            else if (mouseButtonDown && e.Button == MouseButtons.Right && ctrlDown && (!shiftDown)) {
                 this.Cursor = Cursors.NoMove2D;
                 refreshTimer.Enabled = true;
                 var mouseMoveCurr = PointToScreen(e.Location);
@@ -302,7 +302,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
                 ServerWireframe.MoveWireframe(new Point3d(mouseDiffX * -1, mouseDiffY, 0));
                 mouseMoveMovePos = mouseMoveCurr;
             }
-            else if (midDown && e.Button == MouseButtons.Right && (!ctrlDown) && shiftDown) {
+            else if (mouseButtonDown && e.Button == MouseButtons.Right && (!ctrlDown) && shiftDown) {
                 this.Cursor = Cursors.NoMove2D;
                 refreshTimer.Enabled = true;
                 var mouseMoveCurr = PointToScreen(e.Location);
