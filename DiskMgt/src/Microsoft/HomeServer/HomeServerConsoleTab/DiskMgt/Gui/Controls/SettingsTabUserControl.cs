@@ -267,11 +267,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private void Pic3dMouseMove(object sender, MouseEventArgs e) {
             // Compared with ==, so Ctrl+Shift together sets neither flag and the drag rotates,
             // like a plain right drag.
-            if (((Keys)Control.ModifierKeys) == Keys.Control)
+            if (Control.ModifierKeys == Keys.Control)
                 ctrlDown = true;
             else
                 ctrlDown = false;
-            if (((Keys)Control.ModifierKeys) == Keys.Shift)
+            if (Control.ModifierKeys == Keys.Shift)
                 shiftDown = true;
             else
                 shiftDown = false;
