@@ -54,7 +54,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private ToolTip toolTip1;
         private CustomTabControl settingsTabControl;
         private TabPage tabPageServerWireframe;
-        private TabPage tabPageDataCollection;
+        private TabPage tabPageConfiguration;
         private InvisiblePanel invisiblePanel1;
         private QPanel panelTabBackground;
         private PictureBox icon3;
@@ -91,7 +91,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
         private PictureBox icon1;
         private PictureBox icon4;
         private PictureBox icon8;
-        private WizardPageFieldLabel currentVersionTextBox;
+        private WizardPageFieldLabel labelCurrentVersion;
         private SaveFileDialog settingsSaveFileDialog;
         private OpenFileDialog settingsOpenFileDialog;
         private NormalText TextAlertingThresholds;
@@ -147,7 +147,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             buttonImport.Text = Resources.Import;
             radioTempC.Text = Resources.Celcius;
             radioTempF.Text = Resources.Fahrenheit;
-            tabPageDataCollection.Text = Resources.Configuration;
+            tabPageConfiguration.Text = Resources.Configuration;
             tabPageServerWireframe.Text = Resources.ServerWireframe;
             toolTip1.SetToolTip(buttonCreateNewWireframe, Resources.CreateNewWireframeTooltip);
             toolTip1.SetToolTip(buttonEditCurrentWireframe, Resources.EditCurrentWireframeTooltip);
@@ -170,7 +170,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             refreshTimer.Interval = 100;
             refreshTimer.AutoReset = true;
             // Shows the executing assembly version with a "v" prefix.
-            currentVersionTextBox.Text = "v" + Assembly.GetExecutingAssembly().GetName().Version;
+            labelCurrentVersion.Text = "v" + Assembly.GetExecutingAssembly().GetName().Version;
             // MouseWheel is not set in the designer, so it is subscribed here.
             pictureBoxServer.MouseWheel += Pic3dMouseWheel;
             // While a critical value is typed, the warning is kept below it only once the box is
@@ -660,7 +660,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.line6 = new global::Microsoft.HomeServer.Controls.Line();
             this.propertyPageSectionLabel14 = new global::Microsoft.HomeServer.Controls.PropertyPageSectionLabel();
             this.line7 = new global::Microsoft.HomeServer.Controls.Line();
-            this.tabPageDataCollection = new global::System.Windows.Forms.TabPage();
+            this.tabPageConfiguration = new global::System.Windows.Forms.TabPage();
             this.qPanel2 = new global::Microsoft.HomeServer.Controls.QPanel();
             this.TextShowWizards = new global::Microsoft.HomeServer.Common.Client.NormalText();
             this.TextTemperatureDisplay = new global::Microsoft.HomeServer.Common.Client.NormalText();
@@ -680,7 +680,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.icon8 = new System.Windows.Forms.PictureBox();
             this.invisiblePanel1 = new global::Microsoft.HomeServer.Common.Client.InvisiblePanel();
             this.linkDocumentation = new System.Windows.Forms.LinkLabel();
-            this.currentVersionTextBox = new global::Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            this.labelCurrentVersion = new global::Microsoft.HomeServer.Controls.WizardPageFieldLabel();
             this.icon4 = new System.Windows.Forms.PictureBox();
             this.settingsSaveFileDialog = new global::System.Windows.Forms.SaveFileDialog();
             this.settingsOpenFileDialog = new global::System.Windows.Forms.OpenFileDialog();
@@ -693,7 +693,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             ((global::System.ComponentModel.ISupportInitialize)(this.icon2)).BeginInit();
             ((global::System.ComponentModel.ISupportInitialize)(this.icon1)).BeginInit();
             this.line6.SuspendLayout();
-            this.tabPageDataCollection.SuspendLayout();
+            this.tabPageConfiguration.SuspendLayout();
             this.qPanel2.SuspendLayout();
             ((global::System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             ((global::System.ComponentModel.ISupportInitialize)(this.icon9)).BeginInit();
@@ -950,7 +950,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             resources.ApplyResources(this.settingsTabControl, "settingsTabControl");
             this.settingsTabControl.BackgroundImage = null;
             this.settingsTabControl.Controls.Add(this.tabPageServerWireframe);
-            this.settingsTabControl.Controls.Add(this.tabPageDataCollection);
+            this.settingsTabControl.Controls.Add(this.tabPageConfiguration);
             this.settingsTabControl.DrawMode = global::System.Windows.Forms.TabDrawMode.OwnerDrawFixed;
             this.settingsTabControl.Font = null;
             this.settingsTabControl.HeaderColor = global::System.Drawing.Color.White;
@@ -1151,16 +1151,16 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.line7.Name = "line7";
             this.toolTip1.SetToolTip(this.line7, resources.GetString("line7.ToolTip"));
             // 
-            // tabPageDataCollection
+            // tabPageConfiguration
             // 
-            resources.ApplyResources(this.tabPageDataCollection, "tabPageDataCollection");
-            this.tabPageDataCollection.BackColor = global::System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(243)))), ((int)(((byte)(247)))));
-            this.tabPageDataCollection.BackgroundImage = null;
-            this.tabPageDataCollection.Controls.Add(this.qPanel2);
-            this.tabPageDataCollection.Font = null;
-            this.tabPageDataCollection.Name = "tabPageDataCollection";
-            this.toolTip1.SetToolTip(this.tabPageDataCollection, resources.GetString("tabPageDataCollection.ToolTip"));
-            this.tabPageDataCollection.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.tabPageConfiguration, "tabPageDataCollection");
+            this.tabPageConfiguration.BackColor = global::System.Drawing.Color.FromArgb(((int)(((byte)(247)))), ((int)(((byte)(243)))), ((int)(((byte)(247)))));
+            this.tabPageConfiguration.BackgroundImage = null;
+            this.tabPageConfiguration.Controls.Add(this.qPanel2);
+            this.tabPageConfiguration.Font = null;
+            this.tabPageConfiguration.Name = "tabPageDataCollection";
+            this.toolTip1.SetToolTip(this.tabPageConfiguration, resources.GetString("tabPageDataCollection.ToolTip"));
+            this.tabPageConfiguration.UseVisualStyleBackColor = true;
             // 
             // qPanel2
             // 
@@ -1355,7 +1355,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.invisiblePanel1.BackColor = global::System.Drawing.Color.White;
             this.invisiblePanel1.BackgroundImage = null;
             this.invisiblePanel1.Controls.Add(this.linkDocumentation);
-            this.invisiblePanel1.Controls.Add(this.currentVersionTextBox);
+            this.invisiblePanel1.Controls.Add(this.labelCurrentVersion);
             this.invisiblePanel1.Controls.Add(this.icon4);
             this.invisiblePanel1.Font = null;
             this.invisiblePanel1.Name = "invisiblePanel1";
@@ -1375,14 +1375,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.toolTip1.SetToolTip(this.linkDocumentation, resources.GetString("linkDocumentation.ToolTip"));
             this.linkDocumentation.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkUrl_LinkClicked);
             // 
-            // currentVersionTextBox
+            // labelCurrentVersion
             // 
-            resources.ApplyResources(this.currentVersionTextBox, "currentVersionTextBox");
-            this.currentVersionTextBox.BackColor = global::System.Drawing.Color.Transparent;
-            this.currentVersionTextBox.ForeColor = global::System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(42)))), ((int)(((byte)(74)))));
-            this.currentVersionTextBox.Name = "currentVersionTextBox";
-            this.toolTip1.SetToolTip(this.currentVersionTextBox, resources.GetString("currentVersionTextBox.ToolTip"));
-            this.currentVersionTextBox.UseMnemonic = false;
+            resources.ApplyResources(this.labelCurrentVersion, "currentVersionTextBox");
+            this.labelCurrentVersion.BackColor = global::System.Drawing.Color.Transparent;
+            this.labelCurrentVersion.ForeColor = global::System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(42)))), ((int)(((byte)(74)))));
+            this.labelCurrentVersion.Name = "currentVersionTextBox";
+            this.toolTip1.SetToolTip(this.labelCurrentVersion, resources.GetString("currentVersionTextBox.ToolTip"));
+            this.labelCurrentVersion.UseMnemonic = false;
             // 
             // icon4
             // 
@@ -1435,7 +1435,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             ((global::System.ComponentModel.ISupportInitialize)(this.icon2)).EndInit();
             ((global::System.ComponentModel.ISupportInitialize)(this.icon1)).EndInit();
             this.line6.ResumeLayout(false);
-            this.tabPageDataCollection.ResumeLayout(false);
+            this.tabPageConfiguration.ResumeLayout(false);
             this.qPanel2.ResumeLayout(false);
             this.qPanel2.PerformLayout();
             ((global::System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
