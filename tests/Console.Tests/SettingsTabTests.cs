@@ -314,7 +314,7 @@ namespace Console.Tests
                 Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "touch");
                 try
                 {
-                    SettingsHost.Call(host.Tab, "linkUrl_LinkClicked", null, null);
+                    SettingsHost.Call(host.Tab, "linkDocumentation_LinkClicked", null, null);
                     Service.Tests.ServiceFixture.WaitUntil(() => File.Exists(help));
                     File.Delete(help);
                     Assert.True(host.Extender.GetHelp());

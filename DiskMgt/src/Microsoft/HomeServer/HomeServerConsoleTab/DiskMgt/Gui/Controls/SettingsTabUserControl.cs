@@ -596,7 +596,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             if (IsHandleCreated) BeginInvoke(new MethodInvoker(RenderServerWireframe));
             else RenderServerWireframe();
         }
-        private void linkUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
+        private void linkDocumentation_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
                 // The help file is expected next to the application executable. Any failure to
                 // open it is ignored.
@@ -1373,7 +1373,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
             this.linkDocumentation.Name = "linkDocumentation";
             this.linkDocumentation.TabStop = true;
             this.toolTip1.SetToolTip(this.linkDocumentation, resources.GetString("linkDocumentation.ToolTip"));
-            this.linkDocumentation.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkUrl_LinkClicked);
+            this.linkDocumentation.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkDocumentation_LinkClicked);
             // 
             // labelCurrentVersion
             // 
