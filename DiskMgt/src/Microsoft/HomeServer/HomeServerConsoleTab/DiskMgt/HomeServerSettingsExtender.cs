@@ -85,8 +85,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt
 				string xmlConsoleTabSettingsPath = string.Format("{0}\\{1}", ApplicationFolders.AppFolder(this.whsInfo).Path, Resources.XMLFileAppSettings);
 				Serialize<Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects.ConsoleTabSettings>.ToXml(this.settingsControl.AppSettings, xmlConsoleTabSettingsPath);
 
-				string xmlConsoleTabWirefameGraphics = string.Format("{0}\\{1}", ApplicationFolders.AppFolder(this.whsInfo).Path, Resources.XMLServerWireframe);
-				Serialize<Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD.ServerWireframe>.ToXml(this.settingsControl.ServerWireframe, xmlConsoleTabWirefameGraphics);
+				string xmlServerWireframePath = string.Format("{0}\\{1}", ApplicationFolders.AppFolder(this.whsInfo).Path, Resources.XMLServerWireframe);
+				Serialize<Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.ThreeD.ServerWireframe>.ToXml(this.settingsControl.ServerWireframe, xmlServerWireframePath);
 
                 Logger.Write(TraceLevel.Info, Component.WHSInfo_Console_Settings, "Settings committed.");
                 // The user must refresh the console before saved settings take effect, hence the
