@@ -502,7 +502,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			isMouseMoving = false;
 			// Stops the periodic redraw; the final image is rendered once below.
 			wireframeMouseMovementTimer.Enabled = false;
-			base.Cursor = (base.Cursor = Cursors.Default);
+			base.Cursor = Cursors.Default;
 			RenderWireframeImage();
 		}
 
@@ -529,7 +529,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && !isCtrlDown && !isShiftDown)
 			{
-				base.Cursor = (base.Cursor = Cursors.NoMove2D);
+				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
 				Point point = PointToScreen(e.Location);
 				// Vertical motion tilts about X at 4 px per unit, horizontal turns about Y at 3 px
@@ -540,7 +540,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && isCtrlDown && !isShiftDown)
 			{
-				base.Cursor = (base.Cursor = Cursors.NoMove2D);
+				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
 				Point point2 = PointToScreen(e.Location);
 				double x = point2.X - lastMouseScreenPoint.X;
@@ -553,7 +553,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && !isCtrlDown && isShiftDown)
 			{
-				base.Cursor = (base.Cursor = Cursors.NoMove2D);
+				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
 				Point point3 = PointToScreen(e.Location);
 				float num = point3.Y - lastMouseScreenPoint.Y;
