@@ -534,8 +534,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 				Point point = PointToScreen(e.Location);
 				// Vertical motion tilts about X at 4 px per unit, horizontal turns about Y at 3 px
 				// per unit; e.g. a 12 px rightward drag lowers the Y rotation by 4.
-				ServerWireframe.RotationObject.X.Rotation = startXRotation + (float)(point.Y - mouseDownScreenPoint.Y) / 4f;
-				ServerWireframe.RotationObject.Y.Rotation = startYRotation - (float)(point.X - mouseDownScreenPoint.X) / 3f;
+				ServerWireframe.RotationObject.X.Rotation = startXRotation + (point.Y - mouseDownScreenPoint.Y) / 4f;
+				ServerWireframe.RotationObject.Y.Rotation = startYRotation - (point.X - mouseDownScreenPoint.X) / 3f;
 				return;
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && isCtrlDown && !isShiftDown)
