@@ -531,35 +531,35 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 			{
 				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
-				Point point = PointToScreen(e.Location);
+				Point mouseScreenPoint = PointToScreen(e.Location);
 				// Vertical motion tilts about X at 4 px per unit, horizontal turns about Y at 3 px
 				// per unit; e.g. a 12 px rightward drag lowers the Y rotation by 4.
-				ServerWireframe.RotationObject.X.Rotation = startXRotation + (point.Y - mouseDownScreenPoint.Y) / 4f;
-				ServerWireframe.RotationObject.Y.Rotation = startYRotation - (point.X - mouseDownScreenPoint.X) / 3f;
+				ServerWireframe.RotationObject.X.Rotation = startXRotation + (mouseScreenPoint.Y - mouseDownScreenPoint.Y) / 4f;
+				ServerWireframe.RotationObject.Y.Rotation = startYRotation - (mouseScreenPoint.X - mouseDownScreenPoint.X) / 3f;
 				return;
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && isCtrlDown && !isShiftDown)
 			{
 				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
-				Point point2 = PointToScreen(e.Location);
-				double x = point2.X - lastMouseScreenPoint.X;
-				double y = point2.Y - lastMouseScreenPoint.Y;
+				Point mouseScreenPoint = PointToScreen(e.Location);
+				double x = mouseScreenPoint.X - lastMouseScreenPoint.X;
+				double y = mouseScreenPoint.Y - lastMouseScreenPoint.Y;
 				// X is negated so the model follows the pointer; the image is redrawn by the
 				// timer, not here.
 				ServerWireframe.MoveWireframe(new Point3d(-x, y, 0.0));
-				lastMouseScreenPoint = point2;
+				lastMouseScreenPoint = mouseScreenPoint;
 				return;
 			}
 			if (isMouseMoving && e.Button == MouseButtons.Right && !isCtrlDown && isShiftDown)
 			{
 				base.Cursor = Cursors.NoMove2D;
 				wireframeMouseMovementTimer.Enabled = true;
-				Point point3 = PointToScreen(e.Location);
-				float num = point3.Y - lastMouseScreenPoint.Y;
+				Point mouseScreenPoint = PointToScreen(e.Location);
+				float deltaY = mouseScreenPoint.Y - lastMouseScreenPoint.Y;
 				// Dragging upward (negative delta) increases Zoom.
-				ServerWireframe.Zoom -= num;
-				lastMouseScreenPoint = point3;
+				ServerWireframe.Zoom -= deltaY;
+				lastMouseScreenPoint = mouseScreenPoint;
 			}
 		}
 
