@@ -259,8 +259,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms
 		{
 			if (DriveBaySelectedEvent != null)
 			{
-				EventArgs e = new EventArgs();
-				DriveBaySelectedEvent(this, e);
+				DriveBaySelectedEvent(this, new EventArgs());
 			}
 		}
 
