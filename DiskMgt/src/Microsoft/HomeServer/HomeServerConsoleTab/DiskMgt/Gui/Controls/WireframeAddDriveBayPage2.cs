@@ -242,9 +242,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Handles the Click event of the previousButton control.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void PreviousButton_Click(object a, System.EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void PreviousButton_Click(object sender, System.EventArgs e)
         {
             // The preview bays this page added are removed from the wireframe before going back.
             // Otherwise they would stay in the model after the user leaves the page.
@@ -262,9 +262,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Handles the Click event of the nextButton control.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void NextButton_Click(object a, System.EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void NextButton_Click(object sender, System.EventArgs e)
         {
             // The chosen operation and bay are remembered here so that ParentChanged can select
             // them again when the user comes back from the next page.
@@ -292,9 +292,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Disables and hides the previousButton control.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void PreviousButton_EnabledChanged(object a, EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void PreviousButton_EnabledChanged(object sender, EventArgs e)
         {
             this.previousButton.Enabled = false;
             this.previousButton.Visible = false;
@@ -675,9 +675,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Updates state when Parent is changed.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void WireframeAddDriveBayPage2_ParentChanged(object a, System.EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void WireframeAddDriveBayPage2_ParentChanged(object sender, System.EventArgs e)
         {
             // ParentChanged also fires when the page is removed from its container. Setup is done
             // only while the page is attached and ParentForm can be cast to the wizard.
@@ -782,9 +782,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Handles the SelectedIndexChanged event of the positionComboBox control.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void PositionComboBox_SelectedIndexChanged(object a, EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void PositionComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Each position change rebuilds the preview, because the Add methods place the bays
             // relative to the selected bay using this operation.
@@ -794,9 +794,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// <summary>
         /// Handles the TextChanged event of the numberOfDrivesTextBox control.
         /// </summary>
-        /// <param name="a">The source of the event.</param>
-        /// <param name="b">The instance containing the event data.</param>
-        private void NumberOfDrivesTextBox_TextChanged(object a, EventArgs b)
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private void NumberOfDrivesTextBox_TextChanged(object sender, EventArgs e)
         {
             // Each edit is checked again. Text that is not a positive count disables Next and
             // leaves the last preview in place.
