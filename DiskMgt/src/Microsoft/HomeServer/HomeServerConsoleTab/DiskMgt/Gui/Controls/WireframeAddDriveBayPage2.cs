@@ -509,13 +509,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                         if (((WireframeWizardForm)this.ParentForm).NewDriveBaySize == DRIVE_BAY_SIZE.SIZE_MULTI)
                         {
                             // adding internal stack
-                            Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                            Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                             ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddInternalStack(
                                 int.Parse(this.numberOfDrivesTextBox.Text),
                                 STACK_TYPE.STACKED_ROW,
-                                p.X,
-                                p.Y,
-                                p.Z);
+                                size.X,
+                                size.Y,
+                                size.Z);
                             ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(
                                     int.Parse(this.numberOfDrivesTextBox.Text));
@@ -523,11 +523,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                         else
                         {
                             // adding internal drivebay
-                            Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                            Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                             ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddInternalDriveBay(
-                                p.X,
-                                p.Y,
-                                p.Z);
+                                size.X,
+                                size.Y,
+                                size.Z);
                             ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(1);
                         }
@@ -544,13 +544,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                             if (((WireframeWizardForm)this.ParentForm).NewDriveBaySize == DRIVE_BAY_SIZE.SIZE_MULTI)
                             {
                                 // adding external stack
-                                Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                                Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddExternalStack(
                                     int.Parse(this.numberOfDrivesTextBox.Text),
                                     STACK_TYPE.STACKED_ROW,
                                     Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()),
                                     ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetSelectedDriveBay(),
-                                    p.X, p.Y, p.Z);
+                                    size.X, size.Y, size.Z);
                                 ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                     ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(
                                         int.Parse(this.numberOfDrivesTextBox.Text));
@@ -558,11 +558,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                             else
                             {
                                 // adding external drivebay
-                                Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                                Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddExternalDriveBay(
-                                    p.X,
-                                    p.Y,
-                                    p.Z,
+                                    size.X,
+                                    size.Y,
+                                    size.Z,
                                     Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()),
                                     ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetSelectedDriveBay());
                                 ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
@@ -574,12 +574,12 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                             if (((WireframeWizardForm)this.ParentForm).NewDriveBaySize == DRIVE_BAY_SIZE.SIZE_MULTI)
                             {
                                 // adding external stack
-                                Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                                Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddExternalStack(
                                     int.Parse(this.numberOfDrivesTextBox.Text),
                                     STACK_TYPE.STACKED_ROW,
                                     Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()),
-                                    p.X, p.Y, p.Z);
+                                    size.X, size.Y, size.Z);
                                 ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                     ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(
                                         int.Parse(this.numberOfDrivesTextBox.Text));
@@ -587,11 +587,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                             else
                             {
                                 // adding external drivebay
-                                Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                                Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddExternalDriveBay(
-                                    p.X,
-                                    p.Y,
-                                    p.Z,
+                                    size.X,
+                                    size.Y,
+                                    size.Z,
                                     Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()));
                                 ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                     ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(1);
@@ -603,13 +603,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                         if (((WireframeWizardForm)this.ParentForm).NewDriveBaySize == DRIVE_BAY_SIZE.SIZE_MULTI)
                         {
                             // adding internal stack
-                            Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                            Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                             ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddInternalStack(
                                 int.Parse(this.numberOfDrivesTextBox.Text),
                                 STACK_TYPE.STACKED_ROW,
                                 Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()),
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetSelectedDriveBay(),
-                                p.X, p.Y, p.Z);
+                                size.X, size.Y, size.Z);
                             ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetLastDriveBays(
                                     int.Parse(this.numberOfDrivesTextBox.Text));
@@ -617,11 +617,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                         else
                         {
                             // adding internal drivebay
-                            Point3d p = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
+                            Point3d size = ((WireframeWizardForm)this.ParentForm).NewDriveBaySizeAdv;
                             ((WireframeWizardForm)this.ParentForm).ServerWireframe.AddInternalDriveBay(
-                                p.X,
-                                p.Y,
-                                p.Z,
+                                size.X,
+                                size.Y,
+                                size.Z,
                                 Enum<DRIVE_BAY_OPERATION>.GetEnum(this.positionComboBox.SelectedItem.ToString()),
                                 ((WireframeWizardForm)this.ParentForm).ServerWireframe.GetSelectedDriveBay());
                             ((WireframeWizardForm)this.ParentForm).WorkingDriveBays =
@@ -685,11 +685,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             {
                 ((WireframeWizardForm)this.ParentForm).SetAdvancedControl(1);
 
-                WireframeWizardForm f = (WireframeWizardForm)this.ParentForm;
+                WireframeWizardForm wizardForm = (WireframeWizardForm)this.ParentForm;
 
                 // This subscription is removed by both navigation buttons before they leave. That
                 // keeps a page that is not showing from reacting to bay selection.
-                f.DriveBaySelectedEvent += this.HandleDriveBaySelectedEvent;
+                wizardForm.DriveBaySelectedEvent += this.HandleDriveBaySelectedEvent;
 
                 // The list is rebuilt every time the page is attached, which also replaces the
                 // items loaded by the designer. UpdateFormState then sees no selection, so Next
