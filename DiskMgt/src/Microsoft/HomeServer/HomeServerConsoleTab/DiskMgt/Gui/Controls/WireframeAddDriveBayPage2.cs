@@ -647,7 +647,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             // needs at least one working bay, which every advanced path above provides.
             if (((WireframeWizardForm)this.ParentForm).checkBoxAdvancedMode.Checked)
             {
-                ((WireframeAdvancedArrows)((WireframeWizardForm)this.ParentForm).AdvancedControls[1]).SetRotationPoint(((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Center);
+                ((WireframeAdvancedArrows)((WireframeWizardForm)this.ParentForm).AdvancedControls[(int)WizardAdvControl.ADVARROWS]).SetRotationPoint(((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Center);
             }
         }
 
@@ -683,7 +683,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             // only while the page is attached and ParentForm can be cast to the wizard.
             if (this.Parent != null)
             {
-                ((WireframeWizardForm)this.ParentForm).SetAdvancedControl(1);
+                ((WireframeWizardForm)this.ParentForm).SetAdvancedControl((int)WizardAdvControl.ADVARROWS);
 
                 WireframeWizardForm wizardForm = (WireframeWizardForm)this.ParentForm;
 

@@ -249,11 +249,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				}
 				else if (((WireframeWizardForm)ParentForm).Operation == WizardOperation.EDIT) //always reset the rotation point off the center for bays
 				{
-					((WireframeWizardForm)ParentForm).SetAdvancedControl(1);
+					((WireframeWizardForm)ParentForm).SetAdvancedControl((int)WizardAdvControl.ADVARROWS);
 					// The edit wizard's rotation point is set to the centre of the first bay
 					// whenever advanced mode is on.
 					if (((WireframeWizardForm)ParentForm).checkBoxAdvancedMode.Checked)
-						((WireframeAdvancedArrows)((WireframeWizardForm)ParentForm).AdvancedControls[1]).SetRotationPoint(((WireframeWizardForm)ParentForm).WorkingDriveBays[0].Box.Center);
+						((WireframeAdvancedArrows)((WireframeWizardForm)ParentForm).AdvancedControls[(int)WizardAdvControl.ADVARROWS]).SetRotationPoint(((WireframeWizardForm)ParentForm).WorkingDriveBays[0].Box.Center);
 				}
 
 				((WireframeWizardForm)ParentForm).ServerWireframe.ClearSelection();

@@ -67,7 +67,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             }
             if (((WireframeWizardForm)ParentForm).checkBoxAdvancedMode.Checked)
             {
-                ((WireframeAdvancedNumeric)((WireframeWizardForm)ParentForm).AdvancedControls[0]).SetDriveBay(((WireframeWizardForm)ParentForm).WorkingDriveBays[driveBayIndex]);
+                ((WireframeAdvancedNumeric)((WireframeWizardForm)ParentForm).AdvancedControls[(int)WizardAdvControl.ADVNUMERIC]).SetDriveBay(((WireframeWizardForm)ParentForm).WorkingDriveBays[driveBayIndex]);
             }
         }
 
@@ -147,7 +147,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
             if (Parent != null)
             {
-                ((WireframeWizardForm)ParentForm).SetAdvancedControl(0);
+                ((WireframeWizardForm)ParentForm).SetAdvancedControl((int)WizardAdvControl.ADVNUMERIC);
                 // A bay list that has shrunk since this page was last shown would leave the index
                 // out of range, so it restarts at 0.
                 if (driveBayIndex >= ((WireframeWizardForm)ParentForm).WorkingDriveBays.Count)
