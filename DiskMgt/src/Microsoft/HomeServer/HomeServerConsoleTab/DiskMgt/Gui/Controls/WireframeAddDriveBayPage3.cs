@@ -290,10 +290,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				// any bay is left out, so one path is not given to two bays.
 				if (!this.checkBoxShowAllDrivePaths.Checked)
 				{
-					foreach (DriveBay bays in ((WireframeWizardForm)ParentForm).ServerWireframe.DriveBays)
+					foreach (DriveBay bay in ((WireframeWizardForm)ParentForm).ServerWireframe.DriveBays)
 					{
 						//override the match for the disk paths  if it is already in the drive bay list
-						if (bays.DrivePath != null && cur.IDiskPath.Name == bays.DrivePath.Name)
+						if (bay.DrivePath != null && cur.IDiskPath.Name == bay.DrivePath.Name)
 							foundMatch = true;
 					}
 				}
