@@ -364,16 +364,16 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         /// </summary>
         private void RotateDriveBays(Point3d rotation)
         {
-            Rotation3d r = new Rotation3d();
-            r.X.Rotation = (float)rotation.X;
-            r.Y.Rotation = (float)rotation.Y;
-            r.Z.Rotation = (float)rotation.Z;
+            Rotation3d bayRotation = new Rotation3d();
+            bayRotation.X.Rotation = (float)rotation.X;
+            bayRotation.Y.Rotation = (float)rotation.Y;
+            bayRotation.Z.Rotation = (float)rotation.Z;
 
             // The model's own rotation is saved and zeroed while the bays turn, then put back
             // before the redraw; the restore must stay ahead of RenderWireframeImage.
-            float xtmp = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.X.Rotation;
-            float ytmp = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Y.Rotation;
-            float ztmp = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Z.Rotation;
+            float savedXRotation = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.X.Rotation;
+            float savedYRotation = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Y.Rotation;
+            float savedZRotation = ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Z.Rotation;
             ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.X.Rotation = 0;
             ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Y.Rotation = 0;
             ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Z.Rotation = 0;
@@ -384,14 +384,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             {
                 foreach (DriveBay bay in ((WireframeWizardForm)this.ParentForm).WorkingDriveBays)
                 {
-                    bay.Box.Rotate(r, myRotationPoint);
+                    bay.Box.Rotate(bayRotation, myRotationPoint);
                 }
             }
             else if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays.Count == 1)
             {
                 if (((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Stack.Type == STACK_TYPE.NONE)
                 {
-                    ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Rotate(r, ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Center);
+                    ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Rotate(bayRotation, ((WireframeWizardForm)this.ParentForm).WorkingDriveBays[0].Box.Center);
                 }
                 else
                 {
@@ -410,14 +410,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                     }
                     foreach (DriveBay bay in bays)
                     {
-                        bay.Box.Rotate(r, center);
+                        bay.Box.Rotate(bayRotation, center);
                     }
                 }
             }
 
-            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.X.Rotation = xtmp;
-            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Y.Rotation = ytmp;
-            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Z.Rotation = ztmp;
+            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.X.Rotation = savedXRotation;
+            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Y.Rotation = savedYRotation;
+            ((WireframeWizardForm)this.ParentForm).ServerWireframe.RotationObject.Z.Rotation = savedZRotation;
             ((WireframeWizardForm)this.ParentForm).RenderWireframeImage();
         }
 
