@@ -48,11 +48,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             ComponentResourceManager resources = new ComponentResourceManager(typeof(WireframeAdvancedSize));
             labelSize = new Microsoft.HomeServer.Controls.PropertyPageSectionLabel();
             line1 = new Microsoft.HomeServer.Controls.Line();
-            wizardPageFieldLabel6 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            labelX = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
             X = new Microsoft.HomeServer.Controls.WizardPageTextBox();
-            wizardPageFieldLabel7 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            labelY = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
             Y = new Microsoft.HomeServer.Controls.WizardPageTextBox();
-            wizardPageFieldLabel8 = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
+            labelZ = new Microsoft.HomeServer.Controls.WizardPageFieldLabel();
             Z = new Microsoft.HomeServer.Controls.WizardPageTextBox();
             labelDesc = new Microsoft.HomeServer.Common.Client.NormalText();
             SuspendLayout();
@@ -77,15 +77,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             line1.Font = null;
             line1.Name = "line1";
             // 
-            // wizardPageFieldLabel6
+            // labelX
             // 
-            wizardPageFieldLabel6.AccessibleDescription = null;
-            wizardPageFieldLabel6.AccessibleName = null;
-            resources.ApplyResources(wizardPageFieldLabel6, "wizardPageFieldLabel6");
-            wizardPageFieldLabel6.BackColor = Color.Transparent;
-            wizardPageFieldLabel6.ForeColor = Color.FromArgb(17, 42, 74);
-            wizardPageFieldLabel6.Name = "wizardPageFieldLabel6";
-            wizardPageFieldLabel6.UseMnemonic = false;
+            labelX.AccessibleDescription = null;
+            labelX.AccessibleName = null;
+            resources.ApplyResources(labelX, "wizardPageFieldLabel6");
+            labelX.BackColor = Color.Transparent;
+            labelX.ForeColor = Color.FromArgb(17, 42, 74);
+            labelX.Name = "wizardPageFieldLabel6";
+            labelX.UseMnemonic = false;
             // 
             // X
             // 
@@ -99,15 +99,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             X.TextChanged += new EventHandler(Sizes_Changed);
             X.KeyPress += new KeyPressEventHandler(OnlyNumbersKeyPressed);
             // 
-            // wizardPageFieldLabel7
+            // labelY
             // 
-            wizardPageFieldLabel7.AccessibleDescription = null;
-            wizardPageFieldLabel7.AccessibleName = null;
-            resources.ApplyResources(wizardPageFieldLabel7, "wizardPageFieldLabel7");
-            wizardPageFieldLabel7.BackColor = Color.Transparent;
-            wizardPageFieldLabel7.ForeColor = Color.FromArgb(17, 42, 74);
-            wizardPageFieldLabel7.Name = "wizardPageFieldLabel7";
-            wizardPageFieldLabel7.UseMnemonic = false;
+            labelY.AccessibleDescription = null;
+            labelY.AccessibleName = null;
+            resources.ApplyResources(labelY, "wizardPageFieldLabel7");
+            labelY.BackColor = Color.Transparent;
+            labelY.ForeColor = Color.FromArgb(17, 42, 74);
+            labelY.Name = "wizardPageFieldLabel7";
+            labelY.UseMnemonic = false;
             // 
             // Y
             // 
@@ -121,15 +121,15 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             Y.TextChanged += new EventHandler(Sizes_Changed);
             Y.KeyPress += new KeyPressEventHandler(OnlyNumbersKeyPressed);
             // 
-            // wizardPageFieldLabel8
+            // labelZ
             // 
-            wizardPageFieldLabel8.AccessibleDescription = null;
-            wizardPageFieldLabel8.AccessibleName = null;
-            resources.ApplyResources(wizardPageFieldLabel8, "wizardPageFieldLabel8");
-            wizardPageFieldLabel8.BackColor = Color.Transparent;
-            wizardPageFieldLabel8.ForeColor = Color.FromArgb(17, 42, 74);
-            wizardPageFieldLabel8.Name = "wizardPageFieldLabel8";
-            wizardPageFieldLabel8.UseMnemonic = false;
+            labelZ.AccessibleDescription = null;
+            labelZ.AccessibleName = null;
+            resources.ApplyResources(labelZ, "wizardPageFieldLabel8");
+            labelZ.BackColor = Color.Transparent;
+            labelZ.ForeColor = Color.FromArgb(17, 42, 74);
+            labelZ.Name = "wizardPageFieldLabel8";
+            labelZ.UseMnemonic = false;
             // 
             // Z
             // 
@@ -161,11 +161,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             BackColor = Color.Transparent;
             BackgroundImage = null;
             Controls.Add(labelDesc);
-            Controls.Add(wizardPageFieldLabel8);
+            Controls.Add(labelZ);
             Controls.Add(Z);
-            Controls.Add(wizardPageFieldLabel7);
+            Controls.Add(labelY);
             Controls.Add(Y);
-            Controls.Add(wizardPageFieldLabel6);
+            Controls.Add(labelX);
             Controls.Add(X);
             Controls.Add(labelSize);
             Controls.Add(line1);
@@ -181,9 +181,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
         private PropertyPageSectionLabel labelSize;
         private Line line1;
-        private WizardPageFieldLabel wizardPageFieldLabel6;
-        private WizardPageFieldLabel wizardPageFieldLabel7;
-        private WizardPageFieldLabel wizardPageFieldLabel8;
+        private WizardPageFieldLabel labelX;
+        private WizardPageFieldLabel labelY;
+        private WizardPageFieldLabel labelZ;
         private WizardPageTextBox X;
         private WizardPageTextBox Y;
         private WizardPageTextBox Z;
