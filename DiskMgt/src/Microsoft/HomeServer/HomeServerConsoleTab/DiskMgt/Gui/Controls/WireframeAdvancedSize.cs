@@ -1,3 +1,4 @@
+using JalraNo.DiskMgt.Common;
 using Microsoft.HomeServer.Controls;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Forms;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
@@ -23,11 +24,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             labelDesc.Text = Resources.WireframeWizardAdvancedDesc
                 + Environment.NewLine
                 + Environment.NewLine
-                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_3_5) + " (" + 70.0 + ", " + 35.0 + ", " + -100.0 + ")"
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_3_5) + " (" + Constants.ThreeInchWidth + ", " + Constants.ThreeInchHeight + ", " + Constants.ThreeInchDepth + ")"
                 + Environment.NewLine
-                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_5_25) + " (" + 100.0 + ", " + 50.0 + ", " + -150.0 + ")"
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_5_25) + " (" + Constants.FiveInchWidth + ", " + Constants.FiveInchHeight + ", " + Constants.FiveInchDepth + ")"
                 + Environment.NewLine
-                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_MULTI) + " (" + 100.0 + ", " + 70.0 + ", " + -100.0 + ")";
+                + " • " + Enum<DRIVE_BAY_SIZE>.GetDescription(DRIVE_BAY_SIZE.SIZE_MULTI) + " (" + Constants.FiveInchWidth + ", " + Constants.ThreeInchWidth + ", " + Constants.ThreeInchDepth + ")";
         }
 
         protected override void Dispose(bool disposing)
@@ -216,21 +217,21 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             switch (size)
             {
                 case DRIVE_BAY_SIZE.SIZE_3_5:
-                    X.Text = (70.0).ToString();
-                    Y.Text = (35.0).ToString();
-                    Z.Text = (-100.0).ToString();
+                    X.Text = Constants.ThreeInchWidth.ToString();
+                    Y.Text = Constants.ThreeInchHeight.ToString();
+                    Z.Text = Constants.ThreeInchDepth.ToString();
                     break;
 
                 case DRIVE_BAY_SIZE.SIZE_5_25:
-                    X.Text = (100.0).ToString();
-                    Y.Text = (50.0).ToString();
-                    Z.Text = (-150.0).ToString();
+                    X.Text = Constants.FiveInchWidth.ToString();
+                    Y.Text = Constants.FiveInchHeight.ToString();
+                    Z.Text = Constants.FiveInchDepth.ToString();
                     break;
 
                 case DRIVE_BAY_SIZE.SIZE_MULTI:
-                    X.Text = (100.0).ToString();
-                    Y.Text = (70.0).ToString();
-                    Z.Text = (-100.0).ToString();
+                    X.Text = Constants.FiveInchWidth.ToString();
+                    Y.Text = Constants.ThreeInchWidth.ToString();
+                    Z.Text = Constants.ThreeInchDepth.ToString();
                     break;
             }
         }
