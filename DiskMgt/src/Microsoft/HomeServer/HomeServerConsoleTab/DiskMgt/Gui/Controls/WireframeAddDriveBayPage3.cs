@@ -360,7 +360,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 
 		/// <summary>
-		/// Finds the drive based off the mount point stored in the mountComboBox
+		/// Finds the drive based off the drive path selected in the drivePathContentsComboBox
 		/// </summary>
 		/// <returns></returns>
 		private IDisk GetSelectedDrive()
