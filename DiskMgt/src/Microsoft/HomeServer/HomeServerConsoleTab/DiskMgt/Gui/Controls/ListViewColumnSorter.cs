@@ -3,8 +3,7 @@ using System.Windows.Forms;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects;
 using Microsoft.HomeServer.Controls.FancyListView;
 
-namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.
-        Controls{
+namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls {
     public class ListViewColumnSorter : 
             Microsoft.HomeServer.Controls.ListViewColumnSorter {
         

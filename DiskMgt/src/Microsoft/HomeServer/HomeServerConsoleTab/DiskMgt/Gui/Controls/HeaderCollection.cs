@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.
-        Controls 
+namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 {
     /// <summary>
     /// Typed list of Header objects that raises Added and Removed after each Add or Remove call.
