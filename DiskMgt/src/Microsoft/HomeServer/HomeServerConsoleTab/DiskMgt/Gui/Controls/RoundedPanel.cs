@@ -12,7 +12,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
     public class RoundedPanel : Panel
     {
         private int _borderWidth;
-        private int _borderRadius1;
+        private int _borderRadius;
         private Color _borderColor;
         private Color _fillColor;
 
@@ -70,11 +70,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
         [Category("Appearance")]
         public int BorderRadius
         {
-            get { return _borderRadius1; }
+            get { return _borderRadius; }
             set
             {
                 {
-                    _borderRadius1 = value;
+                    _borderRadius = value;
                 }
                 Invalidate();
             }
