@@ -105,7 +105,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
                     e.Graphics.FillPath(b, path);
                 }
 
-                using (Pen p = new Pen(ColorBorder, (float)BorderWidth))
+                using (Pen p = new Pen(ColorBorder, BorderWidth))
                 {
                     e.Graphics.DrawPath(p, path);
                 }
