@@ -71,9 +71,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _headers; }
             set
             {
-                {
-                    _headers = value;
-                }
+                _headers = value;
                 Invalidate();
             }
         }
@@ -86,9 +84,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _vertical; }
             set
             {
-                {
-                    _vertical = value;
-                }
+                _vertical = value;
                 Invalidate();
             }
         }
@@ -100,9 +96,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _titlePosition; }
             set
             {
-                {
-                    _titlePosition = value;
-                }
+                _titlePosition = value;
                 Invalidate();
             }
         }
@@ -114,9 +108,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _selectedColor; }
             set
             {
-                {
-                    _selectedColor = value;
-                }
+                _selectedColor = value;
                 Invalidate();
             }
         }
@@ -128,9 +120,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _unselectedColor; }
             set
             {
-                {
-                    _unselectedColor = value;
-                }
+                _unselectedColor = value;
                 Invalidate();
             }
         }
@@ -142,9 +132,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _unselectedTextColor; }
             set
             {
-                {
-                    _unselectedTextColor = value;
-                }
+                _unselectedTextColor = value;
                 Invalidate();
             }
         }

@@ -43,9 +43,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _borderWidth; }
             set
             {
-                {
-                    _borderWidth = value;
-                }
+                _borderWidth = value;
                 Invalidate();
             }
         }
@@ -58,9 +56,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _borderColor; }
             set
             {
-                {
-                    _borderColor = value;
-                }
+                _borderColor = value;
                 Invalidate();
             }
         }
@@ -73,9 +69,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _borderRadius; }
             set
             {
-                {
-                    _borderRadius = value;
-                }
+                _borderRadius = value;
                 Invalidate();
             }
         }
@@ -88,9 +82,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             get { return _fillColor; }
             set
             {
-                {
-                    _fillColor = value;
-                }
+                _fillColor = value;
                 Invalidate();
             }
         }
