@@ -9,7 +9,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
     /// </summary>
     public class HeaderCollection : CollectionBase {
         private event HeaderAdded _added = null;
-        private event HeaderAdded _removed = null;
+        private event HeaderRemoved _removed = null;
 
         public HeaderCollection() {}
 
@@ -18,7 +18,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
             remove { _added -= value; }
         }
 
-        public event HeaderAdded Removed {
+        public event HeaderRemoved Removed {
             add { _removed += value; }
             remove { _removed -= value; }
         }
