@@ -90,7 +90,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private ColumnHeader columnActivity;
 		private ToolStripButton buttonMonitor;
 		private ToolTip toolTip;
-		private WizardPageFieldLabel wizardPageFieldLabel1;
+		private WizardPageFieldLabel labelClickHere;
 		private SplitContainer spContainerColumns;
 		private RightClickMenuItem tsmCancel;
 		private SplitContainer spContainerRows;
@@ -151,7 +151,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			buttonSettings.ToolTipText = Resources.SettingsTooltip;
 			tsmSettings.Text = Resources.Settings;
 			tsmSettings.ToolTipText = Resources.SettingsTooltip;
-			wizardPageFieldLabel1.Text = Resources.ClickHereToBegin;
+			labelClickHere.Text = Resources.ClickHereToBegin;
 			columnActivity.Text = Resources.Activity;
 			columnCapacity.Text = Resources.Capacity;
 			columnDiskController.Text = Resources.DiskController;
@@ -372,11 +372,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// the picture.
 			if (serverWireframe.DriveBays.Count == 0)
 			{
-				wizardPageFieldLabel1.Visible = true;
+				labelClickHere.Visible = true;
 			}
 			else
 			{
-				wizardPageFieldLabel1.Visible = false;
+				labelClickHere.Visible = false;
 			}
 
 			return bitmap;
@@ -1959,7 +1959,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			imageListDiskIcons = new ImageList(components);
 			suStorageDetails = new StorageUsageAdvanced();
 			suStorageUsage = new StorageUsageBasic();
-			wizardPageFieldLabel1 = new WizardPageFieldLabel();
+			labelClickHere = new WizardPageFieldLabel();
 			pictureBoxServer = new PictureBox();
 			consoleToolBar = new ConsoleToolBar();
 			buttonAdd = new ConsoleToolBarButton();
@@ -2002,7 +2002,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// SplitMainColumns.Panel2
 			// 
 			spContainerColumns.Panel2.Controls.Add(suStorageUsage);
-			spContainerColumns.Panel2.Controls.Add(wizardPageFieldLabel1);
+			spContainerColumns.Panel2.Controls.Add(labelClickHere);
 			spContainerColumns.Panel2.Controls.Add(pictureBoxServer);
 			spContainerColumns.TabStop = false;
 			// 
@@ -2215,13 +2215,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// 
 			// labelClickHere
 			// 
-			wizardPageFieldLabel1.BackColor = Color.Transparent;
-			wizardPageFieldLabel1.Cursor = Cursors.Hand;
-			resources.ApplyResources(wizardPageFieldLabel1, "labelClickHere");
-			wizardPageFieldLabel1.ForeColor = Color.FromArgb(17, 42, 74);
-			wizardPageFieldLabel1.Name = "labelClickHere";
-			wizardPageFieldLabel1.UseMnemonic = false;
-			wizardPageFieldLabel1.Click += labelClickHere_Click;
+			labelClickHere.BackColor = Color.Transparent;
+			labelClickHere.Cursor = Cursors.Hand;
+			resources.ApplyResources(labelClickHere, "labelClickHere");
+			labelClickHere.ForeColor = Color.FromArgb(17, 42, 74);
+			labelClickHere.Name = "labelClickHere";
+			labelClickHere.UseMnemonic = false;
+			labelClickHere.Click += labelClickHere_Click;
 			// 
 			// pictureBoxServer
 			// 
