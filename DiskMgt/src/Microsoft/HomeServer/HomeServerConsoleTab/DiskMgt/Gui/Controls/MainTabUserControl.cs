@@ -171,7 +171,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// This timer drives redraws every 100 ms while a right-button drag is rotating,
 			// panning or zooming. MouseMove enables it and MouseUp disables it.
 			redrawTimer = new Timer();
-			redrawTimer.Elapsed += ConnectionTimerElapsedHandler;
+			redrawTimer.Elapsed += RedrawTimerElapsedHandler;
 			redrawTimer.Interval = 100;
 			redrawTimer.AutoReset = true;
 
@@ -1296,7 +1296,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		#endregion
 		#region Timers
 
-		private void ConnectionTimerElapsedHandler(Object sender, ElapsedEventArgs e)
+		private void RedrawTimerElapsedHandler(Object sender, ElapsedEventArgs e)
 		{
 			InvokeUpdateWireFrameImage();
 		}
