@@ -407,7 +407,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void ClearStatistics()
 		{
-			EnableButtonState(false);
+			EnableAddButtonState(false);
 			EnableRemovalButtonState(false);
 			EnableRepairButtonState(false);
 			EnableCancelButtonState(false);
@@ -427,7 +427,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			switch (DiskHelper.GetLogicalStatus(disk))
 			{
 				case LogicalStatus.SystemDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(false);
@@ -436,7 +436,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.ErrorSystemDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(true);
@@ -445,7 +445,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.UnmanagedDisk:
-					EnableButtonState(true);
+					EnableAddButtonState(true);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(false);
@@ -454,7 +454,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.ErrorUnmanagedDisk:
-					EnableButtonState(true);
+					EnableAddButtonState(true);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(true);
@@ -463,7 +463,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.ArchiveDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(true);
 					EnableRepairButtonState(false);
@@ -472,7 +472,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.ErrorArchiveDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(true);
 					EnableRepairButtonState(true);
@@ -481,7 +481,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.StorageDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(true);
 					EnableRepairButtonState(false);
@@ -490,7 +490,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.ErrorStorageDisk:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(true);
 					EnableRepairButtonState(true);
@@ -499,7 +499,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.Unknown:
-					EnableButtonState(true);
+					EnableAddButtonState(true);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(false);
@@ -508,7 +508,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 					break;
 
 				case LogicalStatus.OperationInProgress:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(false);
@@ -518,7 +518,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 				// Statuses not listed here allow no disk operation.
 				default:
-					EnableButtonState(false);
+					EnableAddButtonState(false);
 
 					EnableRemovalButtonState(false);
 					EnableRepairButtonState(false);
@@ -578,7 +578,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				}
 			}
 		}
-		private void EnableButtonState(bool enabled)
+		private void EnableAddButtonState(bool enabled)
 		{
 			buttonAdd.Enabled = enabled;
 			tsmAdd.Enabled = enabled;
