@@ -109,7 +109,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		private Guid previouslySelectedDisk = Guid.Empty;
 		private ServerWireframe serverWireframe = new ServerWireframe();
 		private bool wireframeLocked = true;
-		private Point EnableButtonLocation = new Point();
+		private Point lockIconLocation = new Point();
 		private Point mouseDownLocation = new Point();
 		private Point lastMouseLocation = new Point();
 		private readonly Timer redrawTimer = new Timer();
@@ -180,7 +180,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// position is taken from the picture box width at construction. For a 300 px box,
 			// clicks with X between 279 and 295 and Y between 5 and 21 (exclusive) toggle the
 			// lock.
-			EnableButtonLocation = new Point(pictureBoxServer.Width - 21, 5);
+			lockIconLocation = new Point(pictureBoxServer.Width - 21, 5);
 
 			serviceCheckTimer = new Timer();
 			serviceCheckTimer.Elapsed += diskManagementServiceCheckTimerHandler;
@@ -360,11 +360,11 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			if (wireframeLocked)
 			{
-				g.DrawImage(Resources.lock_alpha_70, EnableButtonLocation);
+				g.DrawImage(Resources.lock_alpha_70, lockIconLocation);
 			}
 			else if (!wireframeLocked)
 			{
-				g.DrawImage(Resources.lock_open_alpha_70, EnableButtonLocation);
+				g.DrawImage(Resources.lock_open_alpha_70, lockIconLocation);
 			}
 			g.Dispose();
 
@@ -1193,13 +1193,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 				// The lock hit test runs after the drive bay handling. A click on the icon also
 				// clears the selection when no bay lies under it.
-				if (e.Location.X > EnableButtonLocation.X)
+				if (e.Location.X > lockIconLocation.X)
 				{
-					if (e.Location.X < EnableButtonLocation.X + 16)
+					if (e.Location.X < lockIconLocation.X + 16)
 					{
-						if (e.Location.Y > EnableButtonLocation.Y)
+						if (e.Location.Y > lockIconLocation.Y)
 						{
-							if (e.Location.Y < EnableButtonLocation.Y + 16)
+							if (e.Location.Y < lockIconLocation.Y + 16)
 							{
 								// While locked, wheel zoom and right-drag rotate, pan and zoom are
 								// all ignored.
@@ -1218,8 +1218,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		private void pictureBoxServer_MouseMove(object sender, MouseEventArgs e)
 		{
-			if (e.Location.X > EnableButtonLocation.X && e.Location.X < EnableButtonLocation.X + 16 &&
-			    e.Location.Y > EnableButtonLocation.Y && e.Location.Y < EnableButtonLocation.Y + 16)
+			if (e.Location.X > lockIconLocation.X && e.Location.X < lockIconLocation.X + 16 &&
+			    e.Location.Y > lockIconLocation.Y && e.Location.Y < lockIconLocation.Y + 16)
 			{
 				Cursor = Cursors.Hand;
 			}
