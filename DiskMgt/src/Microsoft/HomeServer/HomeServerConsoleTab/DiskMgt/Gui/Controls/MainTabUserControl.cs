@@ -1764,13 +1764,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			if (spContainerColumns.Panel2Collapsed)
 			{
-				MethodInvoker m2 = InvokeExpandColumns;
-				m2.BeginInvoke(null, null);
+				MethodInvoker expandColumns = InvokeExpandColumns;
+				expandColumns.BeginInvoke(null, null);
 			}
 			else
 			{
-				MethodInvoker m3 = InvokeCollapseColumns;
-				m3.BeginInvoke(null, null);
+				MethodInvoker collapseColumns = InvokeCollapseColumns;
+				collapseColumns.BeginInvoke(null, null);
 			}
 		}
 		private void TabsHeaderClickHandler(Header header, HeaderClickedEventArgs e)
@@ -1779,13 +1779,13 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// shown does nothing.
 			if ((e.HeaderIndex == 0) && (spContainerRows.Panel1Collapsed))
 			{
-				MethodInvoker m2 = InvokeShowDiskList;
-				m2.BeginInvoke(null, null);
+				MethodInvoker showDiskList = InvokeShowDiskList;
+				showDiskList.BeginInvoke(null, null);
 			}
 			else if ((e.HeaderIndex == 1) && (spContainerRows.Panel2Collapsed))
 			{
-				MethodInvoker m3 = InvokeShowStorageDetails;
-				m3.BeginInvoke(null, null);
+				MethodInvoker showStorageDetails = InvokeShowStorageDetails;
+				showStorageDetails.BeginInvoke(null, null);
 			}
 		}
 
