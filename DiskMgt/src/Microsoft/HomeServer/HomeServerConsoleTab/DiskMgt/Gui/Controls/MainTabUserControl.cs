@@ -966,11 +966,10 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 			// Removal is refused while a server backup or restore runs.
 			if (CommonState.ServerBackupOrRestoreInProgress)
 			{
-				DialogResult dialogResult =
-					QMessageBox.Show(Resources.MainTabBackupInProgress,
-					                 Resources.UnableToRemoveDisk,
-					                 MessageBoxButtons.OK,
-					                 MessageBoxIcon.Error);
+				QMessageBox.Show(Resources.MainTabBackupInProgress,
+				                 Resources.UnableToRemoveDisk,
+				                 MessageBoxButtons.OK,
+				                 MessageBoxIcon.Error);
 				return;
 			}
 
@@ -1128,14 +1127,14 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			if (!((PictureBox) sender).Focused)
 			{
-				bool focused = ((PictureBox) sender).Focus();
+				((PictureBox) sender).Focus();
 			}
 		}
 		private void pictureBoxServer_MouseLeave(object sender, EventArgs e)
 		{
 			if (((PictureBox) sender).Focused)
 			{
-				bool focused = ListViewDisks.Focus();
+				ListViewDisks.Focus();
 			}
 		}
 		private void pictureBoxServer_MouseWheel(object sender, MouseEventArgs e)
