@@ -1211,7 +1211,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			mouseDown = false;
 			redrawTimer.Enabled = false;
-			Cursor = Cursor = Cursors.Default;
+			Cursor = Cursors.Default;
 
 			InvokeUpdateWireFrameImage();
 		}
@@ -1264,7 +1264,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 				}
 				else if (mouseDown && (e.Button == MouseButtons.Right) && controlPressed && !shiftPressed)
 				{
-					Cursor = Cursor = Cursors.NoMove2D;
+					Cursor = Cursors.NoMove2D;
 					redrawTimer.Enabled = true;
 
 					Point newPoint = PointToScreen(e.Location);
