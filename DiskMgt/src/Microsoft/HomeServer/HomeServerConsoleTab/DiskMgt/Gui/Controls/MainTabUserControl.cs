@@ -1344,7 +1344,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		}
 		#endregion
 
-		#region IDiskScannerObserver Members
+		#region IDiskObserver Members
 
 		/// <summary>
 		/// Rebuilds everything from the settings file and reloads the disk list, then refreshes the
