@@ -5,6 +5,7 @@ using System.Runtime.Remoting.Channels.Ipc;
 using System.ServiceProcess;
 using System.Threading;
 using Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt;
+using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Ipc;
 using JalraNo.DiskMgt.Common.Interface;
 using JalraNo.DiskMgt.Common.Log;
@@ -84,9 +85,9 @@ internal static class ServiceClient
         // up to 15 seconds.
         if (StartService())
         {
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < Constants.IpcClientRetryMaximumCount; i++)
             {
-                Thread.Sleep(1000);
+                Thread.Sleep(Constants.IpcRetryInterval);
                 try
                 {
                     // GetDisks serves only as a reachability probe; its result is discarded.
