@@ -91,7 +91,7 @@ internal static class ServiceClient
                 try
                 {
                     // GetDisks serves only as a reachability probe; its result is discarded.
-                    var disks = GetService().GetDisks();
+                    GetService().GetDisks();
                     return true;
                 }
                 catch (RemotingException e)
