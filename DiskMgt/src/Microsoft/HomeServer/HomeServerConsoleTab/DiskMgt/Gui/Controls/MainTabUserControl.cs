@@ -21,6 +21,7 @@ using VelsaTra.Common.Interfaces;
 using VelsaTra.Common.Licenses;
 using VelsaTra.Common.Types;
 using VelsaTra.Licenses;
+using JalraNo.DiskMgt.Common;
 using JalraNo.DiskMgt.Common.Interface;
 using JalraNo.DiskMgt.Common.Io;
 using JalraNo.DiskMgt.Common.Ipc;
@@ -184,8 +185,8 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 
 			serviceCheckTimer = new Timer();
 			serviceCheckTimer.Elapsed += diskManagementServiceCheckTimerHandler;
-			// 180000 ms is three minutes between service checks.
-			serviceCheckTimer.Interval = 180000;
+			// ServiceCheckInterval is 180000 ms, three minutes between service checks.
+			serviceCheckTimer.Interval = Constants.ServiceCheckInterval;
 			serviceCheckTimer.AutoReset = true;
 
 			imageListDiskIcons.Images.Clear();
