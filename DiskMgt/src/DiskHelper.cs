@@ -362,8 +362,7 @@ internal static class DiskHelper
 
     private static string GetImageKey(LogicalStatus status)
     {
-        LogicalStatus state = status;
-        switch (state)
+        switch (status)
         {
             case LogicalStatus.SystemDisk:
                 return "noalpha_computer";
@@ -381,8 +380,7 @@ internal static class DiskHelper
 
     private static string GetStatus(LogicalStatus status, IDisk disk)
     {
-        LogicalStatus state = status;
-        switch (state)
+        switch (status)
         {
             case LogicalStatus.SystemDisk:
             case LogicalStatus.ErrorSystemDisk:
@@ -426,8 +424,7 @@ internal static class DiskHelper
 
     private static ListViewGroup GetDiskGroup(LogicalStatus status)
     {
-        LogicalStatus state = status;
-        switch (state)
+        switch (status)
         {
             // The system disk is grouped with the storage pool. All error and unknown states go to
             // AttentionRequired.
