@@ -77,10 +77,10 @@ internal static class DiskHelper
     {
         // Only disks that are already tracked get replaced. An unknown disk is ignored here and is
         // not added.
-        IDisk t = GetDisk(disk.QsmId);
-        if (t != null)
+        IDisk tracked = GetDisk(disk.QsmId);
+        if (tracked != null)
         {
-            RemoveFromDisks(t);
+            RemoveFromDisks(tracked);
             AddToDisks(disk);
         }
     }
