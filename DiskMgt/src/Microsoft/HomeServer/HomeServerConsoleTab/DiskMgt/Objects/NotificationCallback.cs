@@ -54,11 +54,9 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Objects
 			// notifications are ignored, and both the ID and the type must match.
 			if (UniqueID == "WHSDiskManagement.SettingsTab.Settings.Saved" && Type == WHS_Notification_Type.WHSNotificationType_Task)
 			{
-				const TraceLevel level = TraceLevel.Info;
-				const Component component = Component.EventLog;
 				// The server's header and description are logged, joined by a space, before the
 				// screen is refreshed.
-				Logger.Write(level, component, string.Format("{0} {1}", textHeader, textDescription));
+				Logger.Write(TraceLevel.Info, Component.EventLog, string.Format("{0} {1}", textHeader, textDescription));
 				if (this._refreshDelegate != null)
 					this._refreshDelegate();
 			}
