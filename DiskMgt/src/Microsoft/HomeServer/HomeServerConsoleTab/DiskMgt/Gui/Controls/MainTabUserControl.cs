@@ -870,7 +870,7 @@ namespace Microsoft.HomeServer.HomeServerConsoleTab.DiskMgt.Gui.Controls
 		{
 			try
 			{
-				((IDiskManager) diskManagementService).ForceRefresh();
+				diskManagementService.ForceRefresh();
 			}
 			catch (RemotingException remotingException)
 			{
