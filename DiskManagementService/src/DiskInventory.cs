@@ -626,8 +626,11 @@ internal static class DiskInventory
 
     private static void Volume(DiskDrive diskDrive, ManagementObject win32DiskDrive)
     {
-        // A MISSING disk keeps its earlier space fields; in any other status they are recalculated.
-        if (diskDrive.Status == QSM_OBJECT_STATUS.QSM_OBJECT_STATUS_MISSING) return;
+        // A MISSING disk keeps its earlier space fields, and a disk with a pool role keeps the pool's
+        // capacity, used, free and mount points (SetQsmFields copies them); only a present disk
+        // outside the pool has them recalculated from its volumes.
+        if (diskDrive.Status == QSM_OBJECT_STATUS.QSM_OBJECT_STATUS_MISSING ||
+            diskDrive.Role != default(Microsoft.HomeServer.Controls.QSM.DiskRole)) return;
 
         diskDrive.VolumeMountPoints.Clear();
 

@@ -170,8 +170,18 @@ namespace Service.Tests
         {
             service.Reset(s => s.RefreshIntervalSize = 1);
             Observer o = service.Subscribe();
-            service.Edit(s => Disk(s, 1).Elements("volume").Last().SetAttributeValue("free", 270410061824), true);
-            WaitFor(o, n => n.Disk.Name == "Disk 1" && n.Disk.Used == 220034123776 && n.Disk.Free == 280073738240);
+            service.Edit(s =>
+            {
+                Disk(s, 2).SetAttributeValue("used", 500102443008);
+                Disk(s, 2).SetAttributeValue("free", 500102443008);
+                Disk(s, 2).Element("volume").SetAttributeValue("letter", "");
+                Disk(s, 4).Element("volume").SetAttributeValue("free", 110453397504);
+            }, true);
+            // A pool disk keeps the pool's space, also when its volume has no letter; a disk
+            // outside the pool gets its volumes'.
+            WaitFor(o, n => n.Disk.Name == "Disk 2" && n.Disk.Used == 500102443008 && n.Disk.Free == 500102443008);
+            WaitUntil(() => service.Disk("Disk 4").Free == 110453397504);
+            Assert.Equal(320070483968L - 110453397504L, service.Disk("Disk 4").Used);
         }
 
         [Fact]
@@ -205,7 +215,7 @@ namespace Service.Tests
             WaitUntil(() => File.ReadAllLines(csv).Length > 4);
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("Time,UsedSpace,BytesPerSecond,TemperatureCelcius", lines[3]);
-            Assert.EndsWith(",400079107686,,41", lines[4]);
+            Assert.EndsWith(",400081954406,,41", lines[4]);
             Assert.Contains("Tracing started", TraceLog());
         }
 

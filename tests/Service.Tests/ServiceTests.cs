@@ -43,7 +43,7 @@ namespace Service.Tests
 
             IDisk pool = disks["Disk 2"];
             Assert.Equal((DiskRole.REDUNDANCY, "SCSI", 1, "1:0:1:0 (Intel(R) ICH9R SATA AHCI Controller)", "9VP00002"), (pool.Role, pool.Interface, pool.PhysicalDiskId, pool.IDiskPath.Name, pool.SerialNumber));
-            Assert.Equal((1000202039296L, 400079107686L, 600122931610L, 41), (pool.Capacity, pool.Used, pool.Free, pool.Temperature));
+            Assert.Equal((1000204886016L, 400081954406L, 600122931610L, 41), (pool.Capacity, pool.Used, pool.Free, pool.Temperature));
             Assert.Equal(new[] { @"E:\" }, pool.VolumeMountPoints);
 
             IDisk backup = disks["Disk 3"];
