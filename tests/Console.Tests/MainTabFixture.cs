@@ -81,7 +81,8 @@ namespace Console.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
-            shown.Wait();
+            // A display that can't be opened ends the UI thread before the window shows.
+            Assert.True(shown.Wait(TimeSpan.FromSeconds(60)), "the main tab's window did not show");
             window = Tab.FindForm();
 
             RefusedLabel = Ui(() => Item("ButtonLicense").Text);
@@ -255,6 +256,22 @@ namespace Console.Tests
             string lockFile = Environment.GetEnvironmentVariable("DISKMGT_SERVICE_LOCK");
             StopService();
             File.Delete(lockFile);
+
+            // The stopped service closes its connections on threads of its own; until then a call
+            // may go out on one (and fail with an IOException). Once a call is refused, none is left.
+            ServiceFixture.WaitUntil(() =>
+            {
+                try
+                {
+                    Remote.GetDisks();
+                }
+                catch (RemotingException e) when (e.Message.Contains("refused"))
+                {
+                    return true;
+                }
+
+                return false;
+            });
             Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"));
             try
             {
