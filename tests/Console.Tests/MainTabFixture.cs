@@ -256,22 +256,7 @@ namespace Console.Tests
             string lockFile = Environment.GetEnvironmentVariable("DISKMGT_SERVICE_LOCK");
             StopService();
             File.Delete(lockFile);
-
-            // The stopped service closes its connections on threads of its own; until then a call
-            // may go out on one (and fail with an IOException). Once a call is refused, none is left.
-            ServiceFixture.WaitUntil(() =>
-            {
-                try
-                {
-                    Remote.GetDisks();
-                }
-                catch (RemotingException e) when (e.Message.Contains("refused"))
-                {
-                    return true;
-                }
-
-                return false;
-            });
+            WaitUntilRefused();
             Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalraNo.DiskMgt.Service.exe"));
             try
             {
@@ -290,12 +275,32 @@ namespace Console.Tests
                 }
 
                 Environment.SetEnvironmentVariable("DISKMGT_SERVICE_EXE", null);
+                WaitUntilRefused();
                 ServiceFixture.WaitForFreePort();
                 StartService();
                 Ui(() => Tab.Subscribe());
                 WaitForRows(4);
             }
         }
+
+        /// <summary>
+        /// A stopped service closes its connections on threads of its own; until then a call may
+        /// go out on one (and fail, or reach a service that is going). Once a call is refused, none
+        /// is left.
+        /// </summary>
+        private void WaitUntilRefused() => ServiceFixture.WaitUntil(() =>
+        {
+            try
+            {
+                Remote.GetDisks();
+            }
+            catch (RemotingException e) when (e.Message.Contains("refused"))
+            {
+                return true;
+            }
+
+            return false;
+        });
 
         public bool Called(string call)
         {
